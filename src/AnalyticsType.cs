@@ -1,0 +1,8 @@
+public enum AnalyticsType
+{
+	Overall,
+	Readings,
+	Poems,
+	Minigames,
+	UpgradeClicked
+}

@@ -1,0 +1,8 @@
+public enum AnimationType
+{
+	Move,
+	Scale,
+	FadeIn,
+	FadeOut,
+	None
+}

@@ -1,0 +1,10 @@
+namespace DingaStore
+{
+	public enum DingaStoreEventType
+	{
+		Successful,
+		Illegal,
+		Failed,
+		Unknown
+	}
+}

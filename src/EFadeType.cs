@@ -1,0 +1,5 @@
+public enum EFadeType
+{
+	FadeToBlack,
+	FadeToNormal
+}

@@ -1,0 +1,7 @@
+public enum ELanguage
+{
+	English,
+	Myanmar,
+	Myanmar_Zawgyi,
+	None
+}

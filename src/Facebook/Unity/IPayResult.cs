@@ -1,0 +1,10 @@
+namespace Facebook.Unity
+{
+	public interface IPayResult : IResult
+	{
+		long ErrorCode
+		{
+			get;
+		}
+	}
+}

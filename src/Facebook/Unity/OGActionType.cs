@@ -1,0 +1,9 @@
+namespace Facebook.Unity
+{
+	public enum OGActionType
+	{
+		SEND,
+		ASKFOR,
+		TURN
+	}
+}

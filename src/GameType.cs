@@ -1,0 +1,7 @@
+public enum GameType
+{
+	Reading,
+	Practice,
+	Minigames,
+	None
+}

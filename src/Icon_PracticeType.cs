@@ -1,0 +1,26 @@
+public enum Icon_PracticeType
+{
+	Icon_Practice_001,
+	Icon_Practice_002,
+	Icon_Practice_003,
+	Icon_Practice_004,
+	Icon_Practice_005,
+	Icon_Practice_006,
+	Icon_Practice_007,
+	Icon_Practice_008,
+	Icon_Practice_009,
+	Icon_Practice_010,
+	Icon_Practice_011,
+	Icon_Practice_012,
+	Icon_Practice_013,
+	Icon_Practice_014,
+	Icon_Practice_015,
+	Icon_Practice_016,
+	Icon_Practice_017,
+	Icon_Practice_018,
+	Icon_Practice_019,
+	Icon_Practice_020,
+	Icon_Practice_021,
+	Icon_Practice_022,
+	Max
+}

@@ -1,0 +1,20 @@
+public enum Icon_ReadingType
+{
+	Icon_Reading_001,
+	Icon_Reading_002,
+	Icon_Reading_003,
+	Icon_Reading_004,
+	Icon_Reading_005,
+	Icon_Reading_006,
+	Icon_Reading_007,
+	Icon_Reading_008,
+	Icon_Reading_009,
+	Icon_Reading_010,
+	Icon_Reading_011,
+	Icon_Reading_012,
+	Icon_Reading_013,
+	Icon_Reading_014,
+	Icon_Reading_015,
+	Icon_Reading_016,
+	Max
+}

@@ -1,0 +1,9 @@
+public enum KeyboardKeyType
+{
+	Keys,
+	Shift,
+	Delete,
+	Language,
+	Spacebar,
+	Enter
+}

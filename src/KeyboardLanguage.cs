@@ -1,0 +1,6 @@
+public enum KeyboardLanguage
+{
+	English,
+	MMZawGyi,
+	MMUnicode
+}

@@ -1,0 +1,19 @@
+public enum MenuType
+{
+	MainMenu,
+	SettingsMenu,
+	CreditsMenu,
+	PauseMenu,
+	SummaryMenu,
+	ReadingsSelectionMenu,
+	PoemsSelectionMenu,
+	MinigamesSelectionMenu,
+	Box_Profile,
+	Box_FullVersion,
+	ChatMenu,
+	ShopMenu,
+	DashboardMenu,
+	LoginMenu,
+	LoginWithOthersMenu,
+	None
+}

@@ -1,0 +1,113 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+
+public class Minigame001 : Minigame
+{
+    protected override void Started()
+    {
+        StartCoroutine(ShowNextQuestions(0.5f));
+
+        answerBoxes = new ArrayList();
+
+        PrepareQuestions();
+    }
+
+    protected override IEnumerator ShowNextQuestions(float delay = 1f)
+    {
+        bAnswerClicked = false;
+
+        Timer.instance.Reset(10);
+
+        yield return new WaitForSeconds(delay);
+
+        Question_Minigame question = GetNextQuestion();
+
+        Messenger<int>.Invoke("QuestionAdded", curQuestionIndex + 1);
+
+        List<Sprite> spriteAnswerList = PrepareAnswersSprites();
+
+        objQuestionBox.GetComponent<QuestionBox>().Initialise(question.Question);
+
+        TweenUtility.MoveObjectTo(objQuestionBox, endPosQuestionBox.position, LeanTweenType.easeOutQuart, 0.5f);
+
+        answerBoxes.Clear();
+
+        for (int i = 0; i < endPosAnswerBoxes.Length; i++)
+        {
+            Transform trans = SpawnManager.instance.SpawnAnswerBoxMinigame(MinigameType.Minigame_001, endPosAnswerBoxes[i].transform.position, false);
+            answerBoxes.Add(trans);
+
+            trans.GetComponent<AnswerBox_Minigame>().Initialise(spriteAnswerList[i]);
+            trans.transform.parent = endPosAnswerBoxes[i];
+            trans.transform.localScale = new Vector3(1, 1, 1);
+            trans.Translate(new Vector3(11.6f, 0, 0));
+
+            TweenUtility.MoveObjectTo(trans.gameObject, endPosAnswerBoxes[i].transform.position, LeanTweenType.easeOutQuart, 0.5f);
+
+            yield return new WaitForSeconds(0.1f);
+        }
+
+        Timer.instance.StartTimer();
+    }
+
+    protected override IEnumerator DestroyQuestions(float delay = 0f)
+    {
+        yield return new WaitForSeconds(delay);
+
+        bRoundedEnded = true;
+
+        TweenUtility.MoveObjectTo(objQuestionBox, endPosQuestionBox.position + new Vector3(-11.6f, 0, 0), LeanTweenType.easeInQuart, 0.5f);
+
+        for (int i = answerBoxes.Count - 1; i >= 0; i--)
+        {
+            Transform trans = (Transform)answerBoxes[i];
+            trans.GetComponent<AnswerBox_Minigame>().DeSpawn(1f);
+            TweenUtility.MoveObjectTo(trans.gameObject, trans.transform.position + new Vector3(11.6f, 0, 0), LeanTweenType.easeInQuart, 0.5f);
+            yield return new WaitForSeconds(0.1f);
+        }
+    }
+
+    protected override void onAnswerClicked(Answer val)
+    {
+        if (bAnswerClicked == true)
+            return;
+
+        Vector3 pos = val.sender.transform.position;
+        pos.z -= 5;
+
+        if (curQuestion.Answer == val.strID)
+        {
+            SpawnManager.instance.SpawnParticle(ParticleType.Particle_Stars_Green, pos, 3f);
+            StartCoroutine(DestroyAnswerBoxes(0f));
+
+            Messenger<bool>.Invoke("BoxChosen", true);
+            SoundManager.instance.PlayRandomRightSFX();
+            Debug.Log("Correct");
+        }
+        else
+        {
+            SpawnManager.instance.SpawnParticle(ParticleType.Particle_Stars_Red, pos, 3f);
+            StartCoroutine(DestroyAnswerBoxes(0f));
+
+            Messenger<bool>.Invoke("BoxChosen", false);
+            SoundManager.instance.PlayRandomWrongSFX();
+            Debug.Log("Wrong answer");
+        }
+
+        StartCoroutine(DestroyQuestions(0.5f));
+
+        if (curQuestionIndex + 1 >= maxQuestions)
+        {
+            SoundManager.instance.PlayRandomWinSFX();
+
+            GlobalVariables.bGamePaused = true;
+
+            Messenger<bool>.Invoke("GameEnded", true);
+            Invoke("ShowSummaryMenu", 1.5f);
+        }
+        else
+            StartCoroutine(ShowNextQuestions(1.5f));
+    }
+}

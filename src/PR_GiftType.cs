@@ -1,0 +1,24 @@
+public enum PR_GiftType
+{
+	AluminumBottle,
+	BabyBibs,
+	Badge,
+	Cap,
+	Clock,
+	Coaster,
+	Croptop,
+	Crystal,
+	GlassPhotoFrame,
+	JizzsawPuzzle,
+	Keyrings,
+	KidsBottle,
+	KidsTshirt,
+	MousePad,
+	Mug,
+	PhoneCover,
+	Pillow,
+	Plate,
+	Towel,
+	TravelMug,
+	Tshirt
+}

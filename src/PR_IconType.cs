@@ -1,0 +1,24 @@
+public enum PR_IconType
+{
+	Icon_About,
+	Icon_Achievements,
+	Icon_Challenge,
+	Icon_Coin,
+	Icon_CoinDouble,
+	Icon_CoinMultiple,
+	Icon_Credits,
+	Icon_Difficulty,
+	Icon_DingaStore,
+	Icon_Facebook,
+	Icon_GameSessions,
+	Icon_Gifts,
+	Icon_Leaderboards,
+	Icon_Logout,
+	Icon_MPT,
+	Icon_MyProfile,
+	Icon_Ooredoo,
+	Icon_Profile,
+	Icon_Rankings,
+	Icon_Refresh,
+	Icon_Belverex
+}

@@ -1,0 +1,26 @@
+public enum PracticeType
+{
+	Practice_001,
+	Practice_002,
+	Practice_003,
+	Practice_004,
+	Practice_005,
+	Practice_006,
+	Practice_007,
+	Practice_008,
+	Practice_009,
+	Practice_010,
+	Practice_011,
+	Practice_012,
+	Practice_013,
+	Practice_014,
+	Practice_015,
+	Practice_016,
+	Practice_017,
+	Practice_018,
+	Practice_019,
+	Practice_020,
+	Practice_021,
+	Practice_022,
+	Max
+}

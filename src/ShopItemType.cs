@@ -1,0 +1,12 @@
+public enum ShopItemType
+{
+	Coins,
+	Gems,
+	VIP,
+	Tickets,
+	Cars,
+	Subscriptions,
+	Subscription,
+	Packages,
+	None
+}

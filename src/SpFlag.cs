@@ -1,0 +1,6 @@
+public enum SpFlag
+{
+	None,
+	JustCreated,
+	MarkedForDestruction
+}

@@ -1,0 +1,6 @@
+public enum SpPadStyle
+{
+	Transparent,
+	Clamp,
+	Repeat
+}

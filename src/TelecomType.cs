@@ -1,0 +1,7 @@
+public enum TelecomType
+{
+	Ooredoo,
+	Belverex,
+	MPT,
+	MyTel
+}

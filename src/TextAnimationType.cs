@@ -1,0 +1,5 @@
+public enum TextAnimationType
+{
+	FadeInAndScale,
+	FadeOutAndScale
+}

@@ -1,0 +1,7 @@
+public enum UI_AnimationType
+{
+	Movement,
+	Scale,
+	Alpha,
+	ScaleAndFade
+}

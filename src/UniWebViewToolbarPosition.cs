@@ -1,0 +1,5 @@
+public enum UniWebViewToolbarPosition
+{
+	Top,
+	Bottom
+}

@@ -1,0 +1,8 @@
+public enum UniWebViewTransitionEdge
+{
+	None,
+	Top,
+	Left,
+	Bottom,
+	Right
+}
