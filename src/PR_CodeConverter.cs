@@ -35,7 +35,7 @@ public class PR_CodeConverter
     /// </summary>
     private static string IS_MYANMAR_RANGE = "[\u1000-\u1021]+|[\u1025-\u1027]"; //for Zg & Uni
     private static string IS_UNICODE_MY = @"[\u1003\u1004\u1005\u1006\u1007\u1008\u1009\u100a\u1010\u100b\u100c\u100d\u100e\u100f\u1012\u1013\u1014\u1018\u101b\u101d\u101f\u1020\u1021]\u103A|\u103B[\u1000-\u1021]\u102B|\u103B[\u102B-\u1038]|\u103E|\u103F|\u1031[^\u1000-\u1021\u103B\u106A\u106B\u107E-\u1084\u108F\u1090]|\u1031$|\u100B\u1039|\u1031[\u1000-\u1021]\u1032|\u1025\u102F|\u103C\u103D";
-    private static string IS_ZAWGYI = @"[\u1050-\u109F]| [\u103B\u107E-\u1084]| \u1031|^\u1031|^\103b|\u1038\u103B|\u1038\u1031|\u1033|\u1034|[\u102D\u102E\u1032]\u103B|\u1039[^\1000-1021]|\u1039$|\u108C";
+    private static string IS_ZAWGYI = @"[\u1050-\u109F]| [\u103B\u107E-\u1084]| \u1031|^\u1031|^\u103B|\u1038\u103B|\u1038\u1031|\u1033|\u1034|[\u102D\u102E\u1032]\u103B|\u1039[^\u1000-\u1021]|\u1039$|\u108C";
 
     /// <summary>
     /// Casts the int straight to a char, keeping only the low 16 bits in the default unchecked
@@ -86,7 +86,7 @@ public class PR_CodeConverter
         strUnicode = Regex.Replace(strUnicode, @"(?<=\u103c)\u103e", '\u1087' + "");
 
         strUnicode = Regex.Replace(strUnicode, @"\u1009(?=[\u103a])", '\u1025' + "");
-        strUnicode = Regex.Replace(strUnicode, @"\u1009(?=\u1039[\u1000-\u1021])", '\u1025' + "");
+        strUnicode = Regex.Replace(strUnicode, @"\u1009(?=\u1039[\u1000-\u1021])", '\u106A' + "");
 
         strUnicode = Regex.Replace(strUnicode, @"([\u1000-\u1021\u1029])((?:\u1039[\u1000-\u1021])?)((?:[\u103b-\u103e\u1087]*)?)\u1031", "\u1031$1$2$3");
         strUnicode = Regex.Replace(strUnicode, @"([\u1000-\u1021\u1029])((?:\u1039[\u1000-\u1021\u1000-\u1021])?)(\u103c)", "$3$1$2");
@@ -202,20 +202,20 @@ public class PR_CodeConverter
         strZawgyi = Regex.Replace(strZawgyi, @"[\u103B\u107E\u107F\u1080\u1081\u1082\u1083\u1084]", '\u103C' + "");
         strZawgyi = Regex.Replace(strZawgyi, @"[\u103A\u107D]", '\u103B' + "");
         strZawgyi = Regex.Replace(strZawgyi, @"\u103D\u103B", "\u103B\u103D");
-        strZawgyi = Regex.Replace(strZawgyi, @"\u108A", "\u103D\u103D");
+        strZawgyi = Regex.Replace(strZawgyi, @"\u108A", "\u103D\u103E");
         strZawgyi = Regex.Replace(strZawgyi, @"\u103D\u103D", "\u103D\u103D");
 
         //Kinzi
-        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)((?:\u103c)?)([\u1000-\u1021])\u1064", "\u1064$1$2$3");
-        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)((?:\u103c)?)([\u1000-\u1021])\u108b", "\u1064$1$2$3\u102D");
-        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)((?:\u103c)?)([\u1000-\u1021])\u108c", "\u1064$1$2$3\u102E");
-        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)((?:\u103c)?)([\u1000-\u1021])\u108d", "\u1064$1$2$3\u1036");
+        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)((?:\u103c)?)([\u1000-\u1021]\u103b?)\u1064", "\u1064$1$2$3");
+        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)((?:\u103c)?)([\u1000-\u1021]\u103b?)\u108b", "\u1064$1$2$3\u102D");
+        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)((?:\u103c)?)([\u1000-\u1021]\u103b?)\u108c", "\u1064$1$2$3\u102E");
+        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)((?:\u103c)?)([\u1000-\u1021]\u103b?)\u108d", "\u1064$1$2$3\u1036");
         strZawgyi = Regex.Replace(strZawgyi, @"\u105a", "\u102b\u103a");
         strZawgyi = Regex.Replace(strZawgyi, @"\u108e", "\u102d\u1036");
         strZawgyi = Regex.Replace(strZawgyi, @"\u1033", '\u102f' + "");
         strZawgyi = Regex.Replace(strZawgyi, @"\u1034", '\u1030' + "");
-        strZawgyi = Regex.Replace(strZawgyi, @"\u1088", "\u103D\u102f");
-        strZawgyi = Regex.Replace(strZawgyi, @"\u1089", "\u103D\u1030");
+        strZawgyi = Regex.Replace(strZawgyi, @"\u1088", "\u103E\u102f");
+        strZawgyi = Regex.Replace(strZawgyi, @"\u1089", "\u103E\u1030");
         //Asat
         strZawgyi = Regex.Replace(strZawgyi, @"\u1039", '\u103A' + "");
         //Aukmyit
@@ -262,14 +262,14 @@ public class PR_CodeConverter
         strZawgyi = Regex.Replace(strZawgyi, @"(\u103c)([\u1000-\u1021])((?:\u1039[\u1000-\u1021])?)", ("$2" + "$3" + "$1"));
 
         strZawgyi = Regex.Replace(strZawgyi, @"(\u103d)(\u103d)([\u103b\u103c])", ("$3" + "$2" + "$1"));
-        strZawgyi = Regex.Replace(strZawgyi, @"(\u103d)([\u103b\u103c])", ("$2" + "$1"));
+        strZawgyi = Regex.Replace(strZawgyi, @"([\u103d\u103e])([\u103b\u103c])", ("$2" + "$1"));
         strZawgyi = Regex.Replace(strZawgyi, @"(\u103d)([\u103b\u103c])", ("$2" + "$1"));
         strZawgyi = Regex.Replace(strZawgyi, @"(?<=([\u1000-\u101c\u101e-\u102a\u102c\u102e-\u103d\u104c-\u109f]))(\u1040)(?=\s)?", ('\u101D' + ""));
         strZawgyi = Regex.Replace(strZawgyi, @"(?<=(\u101d))(\u1040)(?=\s)?", ('\u101D' + ""));
         strZawgyi = Regex.Replace(strZawgyi, @"(?<=([\u1000-\u101c\u101e-\u102a\u102c\u102e-\u103d\u104c-\u109f\s]))(\u1047)", ('\u101B' + ""));
         strZawgyi = Regex.Replace(strZawgyi, @"(\u1047)(?=[\u1000-\u101c\u101e-\u102a\u102c\u102e-\u103d\u104c-\u109f\s])", ('\u101B' + ""));
 
-        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)([\u1000-\u1021])((?:\u1039[\u1000-\u1021])?)((?:[\u102d\u102e\u1032])?)([\u1036\u1037\u1038]{0,2})([\u103b-\u103d]{0,3})((?:[\u102f\u1030])?)([\u1036\u1037\u1038]{0,2})((?:[\u102d\u102e\u1032])?)", "$2" + "$3" + "$6" + "$1" + "$4" + "$9" + "$7" + "$5" + "$8");
+        strZawgyi = Regex.Replace(strZawgyi, @"((?:\u1031)?)([\u1000-\u1021])((?:\u1039[\u1000-\u1021])?)((?:[\u102d\u102e\u1032])?)([\u1036\u1037\u1038]{0,2})([\u103b-\u103e]{0,3})((?:[\u102f\u1030])?)([\u1036\u1037\u1038]{0,2})((?:[\u102d\u102e\u1032])?)", "$2" + "$3" + "$6" + "$1" + "$4" + "$9" + "$7" + "$5" + "$8");
 
         strZawgyi = Regex.Replace(strZawgyi, @"\u1036\u102f", "\u102f\u1036");
 
@@ -386,6 +386,7 @@ public class PR_CodeConverter
                     tempWinVal = 0x76;
                     break;
                 case 0x101d:
+                case 0x1040:
                     tempWinVal = 0x30;
                     break;
                 case 0x101e:

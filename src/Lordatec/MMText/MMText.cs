@@ -40,7 +40,7 @@ namespace Lordatec.MMText
         /// shifted last so that the conversion tables and syllable step still see Myanmar-block
         /// code points. An unknown EncodedText value passes through unconverted.
         /// </summary>
-        public static string processText(string original_text, int EncodedText, bool SamsungSafe, bool SyllabelBreak)
+        public static string processText(string original_text, int EncodedText = TEXT_UNICODE, bool SamsungSafe = true, bool SyllabelBreak = true)
         {
             switch (EncodedText)
             {
@@ -109,7 +109,7 @@ namespace Lordatec.MMText
 
         public static string ZG2UNI(string s)
         {
-			return Lordatec.Myanmar.Rabbit.uni2zg(s);
+			return Lordatec.Myanmar.Rabbit.zg2uni(s);
         }
 
         public static string ZG2XP(string s)
