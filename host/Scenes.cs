@@ -1,0 +1,276 @@
+// The scenes: one builder per scene the code loads by name, registered in build order. A builder
+// creates the scene's root objects with the project's components and sets the references between
+// them, as the scene files of the Unity project did; it runs inside EngineLoop's DeferAwake, so
+// Awake runs once every reference is set.
+using System.Collections.Generic;
+using System.Linq;
+using AldaRex;
+using PathologicalGames;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+	static class Scenes
+	{
+		// Prefabs and assets of src/Resources that the scenes' inspector fields hold.
+		const string TilePrefab = "Prefabs/UI/ContentButton";
+		const string SoundClipPrefab = "Prefabs/SoundClip";
+		const string MinigamePrefabs = "Prefabs/Minigames/";
+		static readonly string[] QRImages = { "QRCodes/QRCode01", "QRCodes/QRCode02" };
+
+		public static void Register()
+		{
+			EngineLoop.AddScene("Splash", Splash);
+			EngineLoop.AddScene("Menu", MenuScene);
+			EngineLoop.AddScene("Game_Reading", () => Game(GameType.Reading));
+			EngineLoop.AddScene("Game_Practice", () => Game(GameType.Practice));
+			EngineLoop.AddScene("Game_Minigames", () => Game(GameType.Minigames));
+			EngineLoop.AddScene("Game", () => Game(GameType.None));
+			EngineLoop.AddScene("Main", DingaMain);
+			EngineLoop.AddScene("DingaStore_Demo", DingaStoreDemo);
+			EngineLoop.AddScene("UnicodeConverter", UnicodeConverterDemo);
+			EngineLoop.AddScene("QRCodeDemo", QRCodeDemo);
+			EngineLoop.AddScene("PoolManagerExamples", PoolManagerExamples);
+		}
+
+		static Dictionary<string, int> Count(string field, int n) { return new Dictionary<string, int> { { field, n } }; }
+
+		// ---- what every scene holds ----
+
+		/// <summary>
+		/// The managers and boxes the scripts find as singletons. Those that keep themselves across
+		/// scenes (GameResources) are made only once; the others belong to each scene, as in Unity.
+		/// </summary>
+		static void Common(bool menu = false)
+		{
+			B.Single<PR_Config>();
+			B.Single<Localisation>();
+			B.Single<UI_FontManager>();
+			B.Single<GameResources>();
+			B.Single<PR_Connector>();
+			B.Single<AldaRex.AldaRex>("AldaRex");
+			B.Single<AldaRexManager>();
+			B.Single<PR_OfflineCacheManagerExtended>("PR_OfflineCacheManager");
+			B.Single<MyConfigurationsManager>();
+			B.Single<AnalyticsManager>();
+			B.Single<FacebookManager>();
+			B.Single<PermissionsManager>();
+			B.Single<CheatDetector>();
+			B.Root<EventSystem>("EventSystem");
+
+			GameObject sound = B.Go("SoundManager");
+			sound.Add<AudioSource>();
+			SoundManager soundManager = sound.Add<SoundManager>();
+			soundManager.soundClip = B.Prefab(SoundClipPrefab);
+			soundManager.bMenu = menu;
+
+			SpawnManager spawn = B.Root<SpawnManager>();
+			spawn.txtAnswer006 = B.Prefab(MinigamePrefabs + "txtAnswer006")?.transform;
+			spawn.txtAnswer007 = B.Prefab(MinigamePrefabs + "txtAnswer007")?.transform;
+			spawn.SpawnpointCloud = B.Go("SpawnpointCloud", spawn.transform).transform;
+			B.Root<SpawnPool>("ObjectPool").poolName = "ObjectPool";
+
+			B.Panel<FadeManager>(back: null, set: f => f.objQuad = B.Go("Quad", f.transform).Add<Image>().gameObject);
+			B.Panel<Box_Message>(back: "Cancel", enter: "OK");
+			B.Panel<Box_BusyIndicator>(back: null);
+			B.Panel<Box_Toast>(back: null);
+			B.Panel<Box_FullVersion>(back: "Close", enter: "Buy");
+		}
+
+		static void Splash()
+		{
+			Common();
+			B.Root<SplashMenu>();
+		}
+
+		// ---- Menu ----
+
+		static void MenuScene()
+		{
+			Common(true);
+			B.Root<PR_IAPManager>();
+			B.Root<HiyPay>();
+
+			MainMenuManager manager = B.Root<MainMenuManager>();
+			MainMenu main = B.Panel<MainMenu>(back: null);
+			PlayerInfoSetter badge = B.Go("PlayerInfo", main.transform).Add<PlayerInfoSetter>();
+			badge.defaultAvater = B.Asset<Sprite>("Sprites/DefaultAvatar");
+			B.Fill(badge);
+
+			SettingsMenu settings = B.Panel<SettingsMenu>();
+			ToggleGroup languages = settings.gameObject.Add<ToggleGroup>();
+			settings.btnMyanmar.GetComponent<Toggle>().group = languages;
+			settings.btnEnglish.GetComponent<Toggle>().group = languages;
+
+			GameObject tile = B.Prefab(TilePrefab);
+			manager.objMainMenu = main.gameObject;
+			manager.objSettingsMenu = settings.gameObject;
+			manager.objCreditsMenu = B.Panel<CreditsMenu>().gameObject;
+			manager.objPauseMenu = B.Panel<PauseMenu>(back: null).gameObject;
+			manager.objSummaryMenu = B.Panel<SummaryMenu>(back: null, counts: Count("stars", 3)).gameObject;
+			manager.objReadingsSelectionMenu = B.Panel<ReadingsSelectionMenu>(set: m => m.objReading = tile).gameObject;
+			manager.objPoemsSelectionMenu = B.Panel<PracticesSelectionMenu>(set: m => m.objPractice = tile).gameObject;
+			manager.objMinigamesSelectionMenu = B.Panel<MinigamesSelectionMenu>(set: m => m.objReading = tile).gameObject;
+			manager.objLoginMenu = LoginMenu().gameObject;
+			manager.objLoginWithOthersMenu = LoginWithOthersMenu().gameObject;
+
+			B.Panel<Box_SSOLogin>(back: null);
+			B.Panel<Box_MyProfileExtended>(back: "Close", set: ProfileRows);
+			B.Panel<Box_MoreProfile>(back: null);
+			B.Panel<Box_Download>(back: "Later", enter: "Download");
+			B.Panel<Box_MoreGames>();
+			B.Panel<Box_PaymentProviders>();
+			B.Panel<Box_SubscriptionRules>();
+			B.Panel<Box_BelverexPayment>();
+			B.Panel<Box_PhoneNumber>();
+			B.Panel<Box_Shop>();
+			B.Panel<Box_WaitingSMS>();
+			B.Panel<Box_PaymentMode>();
+			B.Panel<Box_Easypoint>();
+			B.Panel<Box_KBZPay>();
+			B.Panel<Box_CBPay>();
+			B.Panel<Box_WavePay>();
+			B.Panel<Box_CustomerService>(counts: Count("btnCustomerServices", 4));
+			B.Panel<Box_Ratings>(back: null);
+			B.Panel<Box_TrialEnded>(back: "Close", enter: "Buy");
+			B.Panel<Box_SendCode>();
+			B.Panel<LoadingBox>(back: null);
+			Keyboard();
+		}
+
+		/// <summary>No login screen class exists: the scene's LoginMenu is a Menu whose buttons the scene wires.</summary>
+		static Menu LoginMenu()
+		{
+			Menu login = B.Panel<Menu>(name: "LoginMenu");
+			B.Txt<FontSelector>(login.transform, "txtTitle", "Login");
+			Button facebook = B.Btn(login.transform, "btnFacebook", "Login with Facebook").GetComponent<Button>();
+			facebook.onClick.AddListener(AldaRex.AldaRex.LoginWithFacebook);
+			Button others = B.Btn(login.transform, "btnOthers", "Login with phone number").GetComponent<Button>();
+			others.onClick.AddListener(login.DestroyMenu);
+			others.onClick.AddListener(() => MainMenuManager.instance.CreateMenu(MenuType.LoginWithOthersMenu));
+			return login;
+		}
+
+		static Menu LoginWithOthersMenu()
+		{
+			Menu others = B.Panel<Menu>(name: "LoginWithOthersMenu");
+			Menu_AccountKit kit = others.gameObject.Add<Menu_AccountKit>();
+			kit.btnStart = B.Btn(others.transform, "btnStart", "Login with phone number");
+			B.Fill(kit);
+			return others;
+		}
+
+		/// <summary>Each telecom row of the profile holds its number and its verified mark.</summary>
+		static void ProfileRows(Box_MyProfileExtended p)
+		{
+			foreach (string t in new[] { "Ooredoo", "Belverex", "MPT", "MyTel" })
+			{
+				GameObject row = B.Marker(p.transform, "obj" + t);
+				typeof(Box_MyProfileExtended).GetField("obj" + t).SetValue(p, row);
+				typeof(Box_MyProfileExtended).GetField("txtPhNo" + t).SetValue(p, B.Txt<FontSelector>(row.transform, "txtPhNo" + t));
+				typeof(Box_MyProfileExtended).GetField("objVerified" + t).SetValue(p, B.Marker(row.transform, "objVerified" + t));
+			}
+		}
+
+		/// <summary>Box_Keyboard: 36 letter keys and the Shift, Language, Delete, Space and Enter keys; the keys tell the box by SendMessageUpwards.</summary>
+		static void Keyboard()
+		{
+			B.Panel<Box_Keyboard>(back: null, set: k =>
+			{
+				k.keyboardButtons = Enumerable.Range(1, 36).Select(i => Key(k.transform, "Key" + i.ToString("00"), KeyboardKeyType.Keys)).ToArray();
+				k.txtShift = Key(k.transform, "Shift", KeyboardKeyType.Shift).txtFont;
+				k.txtLanguage = Key(k.transform, "Language", KeyboardKeyType.Language).txtFont;
+				Key(k.transform, "Delete", KeyboardKeyType.Delete);
+				Key(k.transform, "Space", KeyboardKeyType.Spacebar);
+				Key(k.transform, "Enter", KeyboardKeyType.Enter);
+			});
+		}
+
+		static KeyboardButton Key(Transform parent, string name, KeyboardKeyType type)
+		{
+			KeyboardButton key = B.Btn<KeyboardButton>(parent, name, type == KeyboardKeyType.Keys ? "" : name);
+			key.keyboardType = type;
+			key.objMiddleBreak = B.Go("MiddleBreak", key.transform);
+			key.objMiddleBreak.SetActive(false);
+			return key;
+		}
+
+		// ---- game scenes ----
+
+		/// <summary>Game_Reading, Game_Practice, Game_Minigames, and "Game" (the type the menu chose).</summary>
+		static void Game(GameType type)
+		{
+			Common();
+			GameObject cameraObject = B.Go("Main Camera");
+			cameraObject.tag = "MainCamera";
+			Camera camera = cameraObject.Add<Camera>();
+			cameraObject.Add<AudioListener>();
+
+			InputManager input = B.Root<InputManager>();
+			input.cam2D = camera;
+			input.cam3D = camera;
+			B.Root<QuadUI>();
+
+			IngameMenuManager manager = B.Root<IngameMenuManager>();
+			HUDMinigamesMenu hudMinigames = B.Panel<HUDMinigamesMenu>(back: null, counts: Count("stars", 3));
+			manager.objHUDLessons = B.Panel<HUDLessonsMenu>(back: null).gameObject;
+			manager.objHUDMinigames = Enumerable.Repeat(hudMinigames.gameObject, (int)MinigameType.Max).ToArray();
+			manager.objPauseMenu = B.Panel<PauseMenu>(back: null).gameObject;
+			manager.objSummaryLessonsMenu = B.Panel<SummaryLessonsMenu>(back: null, counts: Count("stars", 3)).gameObject;
+			manager.objSummaryMenu = B.Panel<SummaryMenu>(back: null, counts: Count("stars", 3)).gameObject;
+			manager.objQuadBlack = B.Panel<Menu>(back: null, name: "QuadBlack").gameObject;
+
+			LevelBehaviors level = B.Root<LevelBehaviors>();
+			level.CurIndex = -1;
+			level.gameType = type;
+			level.MaxIndex = type == GameType.Reading ? PlayerProfile.maxLevelReadings : type == GameType.Practice ? PlayerProfile.maxLevelPoems : PlayerProfile.maxLevelMinigames;
+			level.objHUD_Small = B.Go("HUD_Small", level.transform);
+			level.objHUD_Full = B.Go("HUD_Full", level.transform);
+
+			B.Fill(B.Root<Timer>());
+
+			if (type == GameType.None)
+			{
+				B.Root<InputManager3D>().cam = camera;
+				B.Fill(B.Root<GameTapTap>());
+			}
+		}
+
+		// ---- demo scenes ----
+
+		static void DingaMain()
+		{
+			Common();
+			B.Fill(B.Root<Dinga_MainMenu>());
+		}
+
+		static void DingaStoreDemo()
+		{
+			Common();
+			B.Fill(B.Root<TestDingaStore>());
+		}
+
+		static void UnicodeConverterDemo()
+		{
+			Common();
+			B.Fill(B.Root<UnicodeConverter>());
+		}
+
+		static void QRCodeDemo()
+		{
+			Common();
+			B.Root<QRCodeDemo2>().testImages = QRImages.Select(B.Asset<Texture2D>).ToArray();
+		}
+
+		/// <summary>PoolManager's example scripts: the delegate that runs when the "Audio" pool is made, and a spawnable item that logs its spawns.</summary>
+		static void PoolManagerExamples()
+		{
+			Common();
+			B.Root<OnCreatedDelegateExample>();
+			B.Root<SpawnPool>("AudioPool").poolName = "Audio";
+			B.Root<OnSpawnedExample>();
+		}
+	}
+}

@@ -1,0 +1,249 @@
+// What the player sees and touches: `screen` lists every open menu and box (and the other UI in
+// the scene) with its texts, buttons, toggles, input fields and tappable objects; `tap`, `type`
+// and `drag` find an object there by its name, its label, or "Section/name".
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+	static class View
+	{
+		class Item
+		{
+			public string Kind, Name, Label, Section;
+			public bool Popup, Enabled = true;
+			public GameObject Go;
+			public override string ToString()
+			{
+				string label = Kind == "text" ? ": " + Label : Label != "" ? " \"" + Label + "\"" : "";
+				return "  " + Kind + " " + Name + label + (Enabled ? "" : " (disabled)");
+			}
+		}
+
+		// ---- reading the scene ----
+
+		static List<Item> Collect(List<string> sections)
+		{
+			List<Item> items = new List<Item>();
+			foreach (GameObject root in EngineLoop.RootObjects())
+				if (root.activeInHierarchy) Walk(root.transform, root.name, false, items, sections);
+			return items;
+		}
+
+		static void Walk(Transform t, string section, bool popup, List<Item> items, List<string> sections)
+		{
+			GameObject go = t.gameObject;
+			if (!go.activeInHierarchy) return;
+			MonoBehaviour panel = (MonoBehaviour)go.GetComponent<Menu>() ?? go.GetComponent<HUDBox>();
+			if (panel is FadeManager) return;
+			if (panel != null)
+			{
+				if (!t.Cast<Transform>().Any(c => c.gameObject.activeSelf)) return;
+				section = go.name;
+				popup = panel is HUDBox;
+				sections?.Add(section + (popup ? " (box)" : " (menu)"));
+			}
+			Item item = Element(go);
+			if (item != null)
+			{
+				item.Section = section;
+				item.Popup = popup;
+				if (sections != null && !sections.Contains(section) && !sections.Contains(section + " (box)") && !sections.Contains(section + " (menu)")) sections.Add(section);
+				items.Add(item);
+				if (item.Kind != "text") return;
+			}
+			foreach (Transform child in t.Cast<Transform>().ToArray()) Walk(child, section, popup, items, sections);
+		}
+
+		/// <summary>The element an object is, or null: its children's texts make the label of a button.</summary>
+		static Item Element(GameObject go)
+		{
+			Item item = new Item { Go = go, Name = go.name };
+			Selectable selectable = go.GetComponent<Selectable>();
+			if (go.GetComponent<InputField>() is InputField input) { item.Kind = "input"; item.Label = input.text ?? ""; }
+			else if (go.GetComponent<Toggle>() is Toggle toggle) { item.Kind = "toggle"; item.Label = Texts(go) + (toggle.isOn ? " [on]" : " [off]"); }
+			else if (go.GetComponent<Button>()) item.Kind = "button";
+			else if (go.GetComponent<tk2dButton>()) item.Kind = "tap";
+			else if (go.GetComponent<Collider>() && Receives(go, "OnClicked")) item.Kind = "drag";
+			else if (TextOf(go) is string text && text.Trim() != "") { item.Kind = "text"; item.Label = text.Trim(); }
+			else return null;
+			if (item.Label == null) item.Label = Texts(go);
+			if (selectable) item.Enabled = Interactable(selectable);
+			return item;
+		}
+
+		/// <summary>As Unity's Selectable.IsInteractable: its own flag and every CanvasGroup above it.</summary>
+		static bool Interactable(Selectable s)
+		{
+			if (!s.interactable) return false;
+			for (Transform t = s.transform; t != null; t = t.parent)
+				if (t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.interactable) return false;
+			return true;
+		}
+
+		static bool Receives(GameObject go, string method)
+		{
+			return go.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+		}
+
+		static readonly Dictionary<Type, PropertyInfo> s_TextProps = new Dictionary<Type, PropertyInfo>();
+
+		/// <summary>The shown text of a text component (UI Text, TextMesh, TextMeshPro, tk2d and EasyFont text meshes), or null.</summary>
+		static string TextOf(GameObject go)
+		{
+			foreach (Component c in go.GetComponents<Component>())
+			{
+				Type t = c.GetType();
+				if (c is InputField || c is FontSelector || c is UI_InputField) continue;
+				if (!s_TextProps.TryGetValue(t, out PropertyInfo p))
+					s_TextProps[t] = p = t.GetProperty("text", typeof(string)) ?? (t.Name.EndsWith("TextMesh") ? t.GetProperty("Text", typeof(string)) : null);
+				if (p != null && (!(c is Behaviour b) || b.enabled)) return p.GetValue(c) as string;
+			}
+			return null;
+		}
+
+		/// <summary>The texts shown in go and its active children, joined.</summary>
+		static string Texts(GameObject go)
+		{
+			List<string> texts = new List<string>();
+			void Add(Transform t)
+			{
+				if (!t.gameObject.activeInHierarchy) return;
+				string s = TextOf(t.gameObject);
+				if (!string.IsNullOrWhiteSpace(s)) texts.Add(s.Trim());
+				foreach (Transform c in t) Add(c);
+			}
+			Add(go.transform);
+			return string.Join(" / ", texts);
+		}
+
+		// ---- screen ----
+
+		public static void Print(TextWriter w)
+		{
+			List<string> sections = new List<string>();
+			List<Item> items = Collect(sections);
+			w.WriteLine("== " + SceneManager.GetActiveScene().name + " at " + Time.time.ToString("0.0") + " s");
+			foreach (string section in sections)
+			{
+				string name = section.EndsWith(" (box)") || section.EndsWith(" (menu)") ? section.Substring(0, section.LastIndexOf(" (")) : section;
+				w.WriteLine(section);
+				foreach (Item item in items.Where(i => i.Section == name)) w.WriteLine(item);
+			}
+			List<string> gui = Gui.Lines().ToList();
+			if (gui.Count > 0)
+			{
+				w.WriteLine("OnGUI");
+				foreach (string line in gui) w.WriteLine("  " + line);
+			}
+		}
+
+		// ---- finding ----
+
+		/// <summary>"NAME REST" or "\"NAME WITH SPACES\" REST".</summary>
+		public static (string, string) SplitName(string s)
+		{
+			s = s.Trim();
+			if (s.StartsWith("\""))
+			{
+				int end = s.IndexOf('"', 1);
+				if (end > 0) return (s.Substring(1, end - 1), s.Substring(end + 1).Trim());
+			}
+			int space = s.IndexOfAny(new[] { ' ', '\t' });
+			return space < 0 ? (s, "") : (s.Substring(0, space), s.Substring(space + 1).Trim());
+		}
+
+		static Item Find(string name, params string[] kinds)
+		{
+			name = name.Trim().Trim('"');
+			List<Item> found = Collect(null).Where(i => kinds.Contains(i.Kind) && Matches(i, name)).ToList();
+			if (found.Count == 0) return null;
+			Item best = found.OrderByDescending(i => i.Enabled).ThenByDescending(i => i.Popup).First();
+			if (found.Count > 1) Console.WriteLine("(" + found.Count + " match \"" + name + "\"; using " + best.Section + "/" + best.Name + ")");
+			return best;
+		}
+
+		static bool Matches(Item i, string name)
+		{
+			StringComparison ic = StringComparison.OrdinalIgnoreCase;
+			return string.Equals(i.Name, name, ic) || string.Equals(i.Section + "/" + i.Name, name, ic)
+				|| i.Label != "" && (string.Equals(i.Label, name, ic) || string.Equals(i.Section + "/" + i.Label, name, ic));
+		}
+
+		static Exception NotFound(string what, string name) { return new Exception("no " + what + " named \"" + name + "\" on screen"); }
+
+		// ---- acting ----
+
+		public static void Tap(string name)
+		{
+			Item item = Find(name, "button", "toggle", "tap", "drag");
+			if (item == null)
+			{
+				if (Gui.Tap(name.Trim('"'))) return;
+				throw NotFound("button or tappable object", name);
+			}
+			if (!item.Enabled) { Console.WriteLine(item.Name + " is not interactable"); return; }
+			GameObject go = item.Go;
+			switch (item.Kind)
+			{
+				case "button": go.GetComponent<Button>().onClick.Invoke(); break;
+				case "toggle": Toggle toggle = go.GetComponent<Toggle>(); toggle.isOn = !toggle.isOn; break;
+				case "tap":
+					tk2dButton button = go.GetComponent<tk2dButton>();
+					if (button.targetObject) button.targetObject.SendMessage(button.messageName, SendMessageOptions.DontRequireReceiver);
+					break;
+				default:
+					go.SendMessage("OnClicked", new TouchInfo { objGame = go, touchPos = go.transform.position }, SendMessageOptions.DontRequireReceiver);
+					EngineLoop.Step();
+					go.SendMessage("OnReleased", SendMessageOptions.DontRequireReceiver);
+					break;
+			}
+		}
+
+		public static void Type(string name, string text)
+		{
+			Item item = Find(name, "input") ?? throw NotFound("input field", name);
+			InputField field = item.Go.GetComponent<InputField>();
+			field.text = text;
+			field.onEndEdit.Invoke(text);
+		}
+
+		/// <summary>
+		/// Holds the object as a touch would (OnClicked), moves the touch onto the other object so that
+		/// the object follows it and the triggers fire, then lifts the finger (the touch ends).
+		/// </summary>
+		public static void Drag(string name, string onto)
+		{
+			Item item = Find(name, "drag") ?? throw NotFound("draggable object", name);
+			Item target = Find(onto, "tap", "drag", "button", "text") ?? throw NotFound("object", onto);
+			Vector3 pos = target.Go.transform.position;
+			QuadUI.instance.curTouchPos = pos;
+			item.Go.SendMessage("OnClicked", new TouchInfo { objGame = item.Go, touchPos = pos }, SendMessageOptions.DontRequireReceiver);
+			EngineLoop.Run(0.5f);
+			Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Ended, position = pos });
+		}
+	}
+
+	/// <summary>The GUI stand-in's record of what OnGUI drew in the last frame, and its tap.</summary>
+	static class Gui
+	{
+		public static IEnumerable<string> Lines()
+		{
+			foreach (PropertyInfo p in typeof(GUI).GetProperties(BindingFlags.Static | BindingFlags.Public))
+				if (p.GetValue(null) is System.Collections.IEnumerable list && !(list is string))
+					foreach (object o in list) yield return o.ToString();
+		}
+
+		public static bool Tap(string label)
+		{
+			MethodInfo tap = typeof(GUI).GetMethod("Tap", new[] { typeof(string) });
+			return tap != null && !(tap.Invoke(null, new object[] { label }) is false);
+		}
+	}
+}
