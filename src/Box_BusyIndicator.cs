@@ -1,20 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Cycles the frames sprites on imageIcon at framerate frames per second, with a title set through
-/// Initialise.
+/// The busy box shown around server calls: cycles the frames sprites on imageIcon at framerate
+/// frames per second, with a title set through Initialise.
 /// </summary>
-public class UI_BusyIndicator : HUDBox
+public class Box_BusyIndicator : HUDBox
 {
-    static UI_BusyIndicator	s_Instance = null;
-	public static UI_BusyIndicator instance
+    static Box_BusyIndicator	s_Instance = null;
+	public static Box_BusyIndicator instance
     {
 		get
 		{
 			if (s_Instance == null)
 			{
-				s_Instance = FindObjectOfType(typeof(UI_BusyIndicator)) as UI_BusyIndicator;
-				if (s_Instance == null) Debug.Log("Could not locate an MenuManager object. \n You have to have exactly one MenuManager in the scene.");
+				s_Instance = FindObjectOfType(typeof(Box_BusyIndicator)) as Box_BusyIndicator;
+				if (s_Instance == null) Debug.Log("Could not locate an Box_BusyIndicator object. \n You have to have exactly one Box_BusyIndicator in the scene.");
 			}
 			return s_Instance;
 		}
