@@ -3,5 +3,6 @@ public enum ELanguage
 	English,
 	Myanmar,
 	Myanmar_Zawgyi,
-	None
+	None,
+	Unicode
 }

@@ -54,7 +54,7 @@ public class PlayerProfile : BaseProfile
         }
         set
         {
-            SetBooleanValue(prefNeedSync, value);
+            SetBoolValue(prefNeedSync, value);
         }
     }
 
@@ -217,7 +217,7 @@ public class PlayerProfile : BaseProfile
 
     public static void SetMinigameStarsFromIndex (int index, int val)
     {
-        SetFloatArrayValueWithIndex(prefMinigameStars, 
+        SetIntArrayValueWithIndex(prefMinigameStars, 
             index, 
             val);
     }

@@ -10,7 +10,7 @@ using AldaRex;
 public static class TweenUtility
 {
   private static GameObject objTarget;
-	public static void MoveObjectTo(GameObject obj, Vector3 newPos, LeanTweenType easeType, float transitionTime = 1.0f, float delay = 0f, bool bUseScreenPos = true)
+	public static void MoveObjectTo(this GameObject obj, Vector3 newPos, LeanTweenType easeType, float transitionTime = 1.0f, float delay = 0f, bool bUseScreenPos = true)
 	{
 		Hashtable hash = new Hashtable();
 		hash.Add("delay",delay);
@@ -20,7 +20,7 @@ public static class TweenUtility
     LeanTween.move(obj, newPos, transitionTime).setDelay(delay).setEase(easeType);
 	}
 
-  public static void ScaleObjectTo(GameObject obj, Vector3 newScale, LeanTweenType easeType, float transitionTime = 1.0f, float delay = 0f)
+  public static void ScaleObjectTo(this GameObject obj, Vector3 newScale, LeanTweenType easeType, float transitionTime = 1.0f, float delay = 0f)
 	{
 		Hashtable hash = new Hashtable();
 		hash.Add("delay",delay);
@@ -61,7 +61,7 @@ public static class TweenUtility
   /// curVal is the start value, and callOnUpdate receives each eased value. With linear ease, 0 to
   /// 100 over 1 s passes about 50 at 0.5 s.
   /// </summary>
-  public static void ValueTo(GameObject obj, float curVal, float toVal, LeanTweenType easeType, Action<float> callOnUpdate, float transitionTime = 1.0f, float delay = 0f)
+  public static void ValueTo(this GameObject obj, float curVal, float toVal, LeanTweenType easeType, Action<float> callOnUpdate, float transitionTime = 1.0f, float delay = 0f)
   {
     // objTarget is shared and keeps only the most recent obj.
     objTarget = obj;
