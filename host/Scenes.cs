@@ -18,6 +18,7 @@ namespace GameHost
 		const string TilePrefab = "Prefabs/UI/ContentButton";
 		const string SoundClipPrefab = "Prefabs/SoundClip";
 		const string MinigamePrefabs = "Prefabs/Minigames/";
+		const string ItemPrefabs = "Prefabs/UI/";
 		static readonly string[] QRImages = { "QRCodes/QRCode01", "QRCodes/QRCode02" };
 
 		public static void Register()
@@ -46,7 +47,6 @@ namespace GameHost
 		static void Common(bool menu = false)
 		{
 			B.Single<PR_Config>();
-			B.Single<Localisation>();
 			B.Single<UI_FontManager>();
 			B.Single<GameResources>();
 			B.Single<PR_Connector>();
@@ -67,6 +67,9 @@ namespace GameHost
 			soundManager.bMenu = menu;
 
 			SpawnManager spawn = B.Root<SpawnManager>();
+			spawn.shopItem = B.Prefab(ItemPrefabs + "ShopItem")?.transform;
+			spawn.providerItem = B.Prefab(ItemPrefabs + "ProviderItem")?.transform;
+			spawn.moreGameItem = B.Prefab(ItemPrefabs + "MoreGameItem")?.transform;
 			spawn.txtAnswer006 = B.Prefab(MinigamePrefabs + "txtAnswer006")?.transform;
 			spawn.txtAnswer007 = B.Prefab(MinigamePrefabs + "txtAnswer007")?.transform;
 			spawn.SpawnpointCloud = B.Go("SpawnpointCloud", spawn.transform).transform;
@@ -205,13 +208,15 @@ namespace GameHost
 			Common();
 			GameObject cameraObject = B.Go("Main Camera");
 			cameraObject.tag = "MainCamera";
+			cameraObject.transform.position = new Vector3(0, 0, -10);
 			Camera camera = cameraObject.Add<Camera>();
+			camera.orthographicSize = 5.4f;
 			cameraObject.Add<AudioListener>();
 
 			InputManager input = B.Root<InputManager>();
 			input.cam2D = camera;
 			input.cam3D = camera;
-			B.Root<QuadUI>();
+			B.Root<QuadUI>().cam = camera;
 
 			IngameMenuManager manager = B.Root<IngameMenuManager>();
 			HUDMinigamesMenu hudMinigames = B.Panel<HUDMinigamesMenu>(back: null, counts: Count("stars", 3));

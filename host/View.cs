@@ -198,12 +198,23 @@ namespace GameHost
 					tk2dButton button = go.GetComponent<tk2dButton>();
 					if (button.targetObject) button.targetObject.SendMessage(button.messageName, SendMessageOptions.DontRequireReceiver);
 					break;
-				default:
-					go.SendMessage("OnClicked", new TouchInfo { objGame = go, touchPos = go.transform.position }, SendMessageOptions.DontRequireReceiver);
-					EngineLoop.Step();
-					go.SendMessage("OnReleased", SendMessageOptions.DontRequireReceiver);
-					break;
+				default: Finger(go.transform.position, go.transform.position); break;
 			}
+		}
+
+		/// <summary>A finger touches the screen where from is seen, moves to where to is seen (holding half a second there), and lifts.</summary>
+		static void Finger(Vector3 from, Vector3 to)
+		{
+			Camera cam = QuadUI.instance && QuadUI.instance.cam ? QuadUI.instance.cam : Camera.main;
+			Vector2 a = cam.WorldToScreenPoint(from), b = cam.WorldToScreenPoint(to);
+			Input.SetTouches(new Touch { phase = TouchPhase.Began, position = a, rawPosition = a, tapCount = 1 });
+			EngineLoop.Step();
+			if (b != a)
+			{
+				Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = b, rawPosition = b, deltaPosition = b - a });
+				EngineLoop.Run(0.5f);
+			}
+			Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = b, rawPosition = b });
 		}
 
 		public static void Type(string name, string text)
@@ -214,19 +225,12 @@ namespace GameHost
 			field.onEndEdit.Invoke(text);
 		}
 
-		/// <summary>
-		/// Holds the object as a touch would (OnClicked), moves the touch onto the other object so that
-		/// the object follows it and the triggers fire, then lifts the finger (the touch ends).
-		/// </summary>
+		/// <summary>A touch on the object, moved onto the other one, then lifted: the object follows the finger and the triggers fire.</summary>
 		public static void Drag(string name, string onto)
 		{
 			Item item = Find(name, "drag") ?? throw NotFound("draggable object", name);
-			Item target = Find(onto, "tap", "drag", "button", "text") ?? throw NotFound("object", onto);
-			Vector3 pos = target.Go.transform.position;
-			QuadUI.instance.curTouchPos = pos;
-			item.Go.SendMessage("OnClicked", new TouchInfo { objGame = item.Go, touchPos = pos }, SendMessageOptions.DontRequireReceiver);
-			EngineLoop.Run(0.5f);
-			Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Ended, position = pos });
+			Item target = Find(onto, "tap", "drag", "text") ?? throw NotFound("object", onto);
+			Finger(item.Go.transform.position, target.Go.transform.position);
 		}
 	}
 
