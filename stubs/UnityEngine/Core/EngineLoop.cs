@@ -159,7 +159,7 @@ namespace UnityEngine
 		internal static IEnumerable<GameObject> AllGameObjects() { return s_Objects.Where(g => !g.m_Destroyed).ToArray(); }
 
 		/// <summary>The root objects alive now, in creation order (what the host lists on screen).</summary>
-		public static GameObject[] RootObjects() { return s_Objects.Where(g => !g.m_Destroyed && g.transform.parent == null).ToArray(); }
+		public static GameObject[] RootObjects() { return s_Objects.Where(g => !g.m_Destroyed && !g.m_IsAsset && g.transform.parent == null).ToArray(); }
 
 		static IEnumerable<MonoBehaviour> Live()
 		{

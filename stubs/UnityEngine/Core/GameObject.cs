@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal Transform m_Transform;
 		internal bool m_ActiveSelf = true;
 		internal bool m_DontDestroyOnLoad;
+		internal bool m_IsAsset; // a prefab loaded by Resources: never live, never found
 		internal int m_Scene;
 		string m_Tag = "Untagged";
 
@@ -36,7 +37,7 @@ namespace UnityEngine
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
-		public bool activeInHierarchy { get { return !m_Destroyed && m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return !m_Destroyed && !m_IsAsset && m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); } }
 		public bool isStatic { get; set; }
 		public int layer { get; set; }
 		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
