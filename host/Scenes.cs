@@ -85,6 +85,7 @@ namespace GameHost
 		static void Splash()
 		{
 			Common();
+			B.Root<PR_ResourcesManager>().ManageResources = B.Prefab("Prefabs/MyManagedResources");
 			B.Root<SplashMenu>();
 		}
 

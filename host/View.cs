@@ -194,10 +194,7 @@ namespace GameHost
 			{
 				case "button": go.GetComponent<Button>().onClick.Invoke(); break;
 				case "toggle": Toggle toggle = go.GetComponent<Toggle>(); toggle.isOn = !toggle.isOn; break;
-				case "tap":
-					tk2dButton button = go.GetComponent<tk2dButton>();
-					if (button.targetObject) button.targetObject.SendMessage(button.messageName, SendMessageOptions.DontRequireReceiver);
-					break;
+				case "tap": go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver); break;
 				default: Finger(go.transform.position, go.transform.position); break;
 			}
 		}
