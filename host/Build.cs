@@ -119,8 +119,7 @@ namespace GameHost
 		static UI_Button Btn(Type t, Transform parent, string name, string label)
 		{
 			GameObject go = Go(name, parent);
-			go.Add<Image>();
-			go.Add<Button>();
+			go.Add<Button>().targetGraphic = go.Add<Image>();
 			Text text = Label(go.transform, "Text", "");
 			UI_Button b = (UI_Button)Add(go, t);
 			b.txtFont = text;
@@ -132,8 +131,7 @@ namespace GameHost
 		public static UI_ToggleButton Tog(Transform parent, string name, string label = null)
 		{
 			GameObject go = Go(name, parent);
-			go.Add<Image>();
-			go.Add<Toggle>();
+			go.Add<Toggle>().targetGraphic = go.Add<Image>();
 			Txt<FontSelector>(go.transform, "Label", label ?? Words(name));
 			return go.Add<UI_ToggleButton>();
 		}
@@ -141,8 +139,9 @@ namespace GameHost
 		public static InputField Input(Transform parent, string name)
 		{
 			GameObject go = Go(name, parent);
-			go.Add<Image>();
-			return go.Add<InputField>();
+			InputField field = go.Add<InputField>();
+			field.targetGraphic = go.Add<Image>();
+			return field;
 		}
 
 		/// <summary>An input field whose end of editing goes to UI_InputField.OnSubmit, as the scenes wire it.</summary>

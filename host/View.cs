@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -74,17 +75,8 @@ namespace GameHost
 			else if (TextOf(go) is string text && text.Trim() != "") { item.Kind = "text"; item.Label = text.Trim(); }
 			else return null;
 			if (item.Label == null) item.Label = Texts(go);
-			if (selectable) item.Enabled = Interactable(selectable);
+			if (selectable) item.Enabled = selectable.IsInteractable();
 			return item;
-		}
-
-		/// <summary>As Unity's Selectable.IsInteractable: its own flag and every CanvasGroup above it.</summary>
-		static bool Interactable(Selectable s)
-		{
-			if (!s.interactable) return false;
-			for (Transform t = s.transform; t != null; t = t.parent)
-				if (t.GetComponent<CanvasGroup>() is CanvasGroup g && !g.interactable) return false;
-			return true;
 		}
 
 		static bool Receives(GameObject go, string method)
@@ -192,11 +184,20 @@ namespace GameHost
 			GameObject go = item.Go;
 			switch (item.Kind)
 			{
-				case "button": go.GetComponent<Button>().onClick.Invoke(); break;
-				case "toggle": Toggle toggle = go.GetComponent<Toggle>(); toggle.isOn = !toggle.isOn; break;
+				case "button": case "toggle": Click(go); break;
 				case "tap": go.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver); break;
 				default: Finger(go.transform.position, go.transform.position); break;
 			}
+		}
+
+		/// <summary>A click as the event system gives it: pointer down, up and click to the object's handlers.</summary>
+		static void Click(GameObject go)
+		{
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = go.transform.position };
+			MonoBehaviour[] handlers = go.GetComponents<MonoBehaviour>();
+			foreach (IPointerDownHandler h in handlers.OfType<IPointerDownHandler>()) h.OnPointerDown(data);
+			foreach (IPointerUpHandler h in handlers.OfType<IPointerUpHandler>()) h.OnPointerUp(data);
+			foreach (IPointerClickHandler h in handlers.OfType<IPointerClickHandler>()) h.OnPointerClick(data);
 		}
 
 		/// <summary>A finger touches the screen where from is seen, moves to where to is seen (holding half a second there), and lifts.</summary>
