@@ -7,6 +7,7 @@ using UnityEngine.Analytics;
 
 public class AnalyticsManager : MonoBehaviour
 {
+    static class Analytics { public static void CustomEvent(string name, Dictionary<string, object> data) { UnityEngine.Analytics.Analytics.CustomEvent(name, data); } } // the game's own Analytics class hides Unity's here
     private static AnalyticsManager s_Instance;
     private float elapasedTime = 0;
     private ArrayList analyticsData;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 using AldaRex;
 
 public class PR_GameManager : MonoBehaviour

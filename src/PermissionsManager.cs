@@ -2,8 +2,6 @@ using AldaRex;
 using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
-using Antares.Common;
-using Antares.UI;
 
 /// <summary>
 /// Scene singleton that checks Android runtime permissions, asks for the still-requestable ones in

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Text;
 using System.Linq;
-using AndroidNative;
 
 
 namespace AldaRex
