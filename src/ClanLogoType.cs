@@ -36,5 +36,6 @@ public enum ClanLogoType
 	icon_clan_pack01_08,
 	icon_clan_pack01_09,
 	icon_clan_pack01_10,
+	icon_clan_sq,
 	Max
 }

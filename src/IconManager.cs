@@ -1,12 +1,6 @@
 using UnityEngine;
 using System;
 
-public enum ClanLogoType {
-    icon_clan_l,
-    icon_clan_p,
-    icon_clan_sq,
-    icon_clan_j
-}
 public class IconManager : MonoBehaviour {
     private static IconManager s_Instance;
     public static IconManager instance{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AndroidNative;
 
 namespace AldaRex
 {

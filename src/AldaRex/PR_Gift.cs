@@ -30,7 +30,7 @@ namespace AldaRex
             {
                 PR_GiftType gift_type = (PR_GiftType)System.Enum.Parse(typeof(PR_GiftType), icon_str, true);
 
-                icon = PR_IconManager.instance.Gifts[(int)gift_type];
+                icon = IconManager.instance.Gifts[(int)gift_type];
             }
             catch (System.Exception)
             {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Text;
 using System.Linq;
-using AndroidNative;
 
 
 namespace AldaRex
@@ -319,11 +318,11 @@ namespace AldaRex
     /// <summary>
     /// Obtain the permission status for a given android permission
     /// </summary>
-    /// <returns>int indicating permission status</returns>
+    /// <returns>the permission status</returns>
     /// <param name="permission">Permission.</param>
-    public static int GetPermissionStatus(string permission)
+    public static AndroidPermissions.StatusResponse GetPermissionStatus(string permission)
     {
-      return CallJavaMethodIntegerWithParams("GetPermissionStatus", permission);
+      return (AndroidPermissions.StatusResponse)CallJavaMethodIntegerWithParams("GetPermissionStatus", permission);
     }
 
     /// <summary>

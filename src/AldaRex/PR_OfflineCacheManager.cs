@@ -42,7 +42,7 @@ namespace AldaRex
         {
             filePath = GetApplicationPath() + "/" + fileName;
 
-            Loom.RunAsync(() =>
+            QPickle.Loom.RunAsync(() =>
             {
                 if (!PR_Config.bReleaseVersion)
                     Debug.Log("Caching data to file : " + filePath);

@@ -1,6 +1,6 @@
 using System;
 
-namespace AldaRex.AndroidPermissions
+namespace AldaRex
 {
     /// <summary>
     /// Represents a result received from native Android when result is received.
@@ -21,7 +21,7 @@ namespace AldaRex.AndroidPermissions
         /// <summary>
         /// Status of the permission.
         /// </summary>
-        public NativeAndroidPermissionStatus Status => (NativeAndroidPermissionStatus) RawStatus;
+        public AndroidPermissions.NativeAndroidPermissionStatus Status => (AndroidPermissions.NativeAndroidPermissionStatus) RawStatus;
 
         /// <summary>
         /// When set to true, prompt on permission status bar won't appear again for this permission
