@@ -8,9 +8,9 @@ namespace AldaRex
     public class PR_Profile
     {
         static string GetString(string key) { return PlayerPrefs.GetString("PR_" + key, ""); }
-        static void SetString(string key, string value) { PlayerPrefs.SetString("PR_" + key, value ?? ""); PlayerPrefs.Save(); }
+        static void SetString(string key, string value) { PlayerPrefs.SetString("PR_" + key, value ?? ""); }
         static int GetInt(string key) { return PlayerPrefs.GetInt("PR_" + key, 0); }
-        static void SetInt(string key, int value) { PlayerPrefs.SetInt("PR_" + key, value); PlayerPrefs.Save(); }
+        static void SetInt(string key, int value) { PlayerPrefs.SetInt("PR_" + key, value); }
 
         public static string AccessToken { get { return GetString("AccessToken"); } set { SetString("AccessToken", value); } }
         public static string AppSecret { get { return GetString("AppSecret"); } set { SetString("AppSecret", value); } }
