@@ -216,7 +216,7 @@ namespace AldaRex
                             .AddClaim("app_id", AppID)
                             .AddClaim("app_key", AppKey)
                             .AddClaim("secret_code", PR_Config.SecretCode)
-                            .Encode();
+                            .Build();
 
             long unixTimestamp = new DateTimeOffset(System.DateTime.UtcNow).ToUnixTimeSeconds();
 
@@ -228,7 +228,7 @@ namespace AldaRex
                             .AddClaim("bundle_code", (int)PR_NativeWrapper.GetCurAppBundleVersion())
                             .AddClaim("random_seed", (unixTimestamp/2))
                             .AddClaim("application_code", "mm")
-                            .Encode();
+                            .Build();
 
             headers["app_info"] = appJWTToken.ToString();
             headers["app_auth"] = JWTToken.ToString();
