@@ -1,0 +1,57 @@
+// Unity engine stand-in: CanvasGroup, Canvas and CanvasScaler as plain state holders (no rendering).
+using System;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+	public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
+
+	public sealed class CanvasGroup : Behaviour
+	{
+		[SerializeField] float m_Alpha = 1f;
+		[SerializeField] bool m_Interactable = true;
+		[SerializeField] bool m_BlocksRaycasts = true;
+		[SerializeField] bool m_IgnoreParentGroups;
+
+		public float alpha { get { return m_Alpha; } set { m_Alpha = value; } }
+		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+		public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
+		public bool ignoreParentGroups { get { return m_IgnoreParentGroups; } set { m_IgnoreParentGroups = value; } }
+
+		/// <summary>As Unity: every enabled group on t and above it allows, up to one that ignores its parents.</summary>
+		internal static bool Allows(Transform t, Func<CanvasGroup, bool> allows)
+		{
+			for (; t != null; t = t.parent)
+				foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
+				{
+					if (!g.enabled) continue;
+					if (!allows(g)) return false;
+					if (g.ignoreParentGroups) return true;
+				}
+			return true;
+		}
+	}
+
+	public sealed class Canvas : Behaviour
+	{
+		[SerializeField] RenderMode m_RenderMode;
+		[SerializeField] int m_SortingOrder;
+
+		public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; } }
+		public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
+	}
+}
+
+namespace UnityEngine.UI
+{
+	public class CanvasScaler : UIBehaviour
+	{
+		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+
+		[SerializeField] ScaleMode m_UiScaleMode;
+		[SerializeField] Vector2 m_ReferenceResolution = new Vector2(800, 600);
+
+		public ScaleMode uiScaleMode { get { return m_UiScaleMode; } set { m_UiScaleMode = value; } }
+		public Vector2 referenceResolution { get { return m_ReferenceResolution; } set { m_ReferenceResolution = value; } }
+	}
+}
