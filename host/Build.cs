@@ -127,11 +127,13 @@ namespace GameHost
 			return b;
 		}
 
-		/// <summary>A toggle (Image, Toggle, UI_ToggleButton) with its label.</summary>
+		/// <summary>A toggle (Image, Toggle, UI_ToggleButton) with its label; on, as Unity makes a new toggle.</summary>
 		public static UI_ToggleButton Tog(Transform parent, string name, string label = null)
 		{
 			GameObject go = Go(name, parent);
-			go.Add<Toggle>().targetGraphic = go.Add<Image>();
+			Toggle toggle = go.Add<Toggle>();
+			toggle.targetGraphic = go.Add<Image>();
+			toggle.isOn = true;
 			Txt<FontSelector>(go.transform, "Label", label ?? Words(name));
 			return go.Add<UI_ToggleButton>();
 		}

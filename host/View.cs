@@ -18,7 +18,9 @@ namespace GameHost
 		class Item
 		{
 			public string Kind, Name, Label, Section;
-			public bool Popup, Enabled = true;
+			public string PanelKind = "";
+			public bool Enabled = true;
+			public bool Popup { get { return PanelKind == "box"; } }
 			public GameObject Go;
 			public override string ToString()
 			{
@@ -29,15 +31,16 @@ namespace GameHost
 
 		// ---- reading the scene ----
 
-		static List<Item> Collect(List<string> sections)
+		static List<Item> Collect()
 		{
 			List<Item> items = new List<Item>();
 			foreach (GameObject root in EngineLoop.RootObjects())
-				if (root.activeInHierarchy) Walk(root.transform, root.name, false, items, sections);
+				if (root.activeInHierarchy) Walk(root.transform, root.name, "", items);
 			return items;
 		}
 
-		static void Walk(Transform t, string section, bool popup, List<Item> items, List<string> sections)
+		/// <summary>The elements under t; a menu or box starts a section of its own and is skipped when none of its children is shown.</summary>
+		static void Walk(Transform t, string section, string kind, List<Item> items)
 		{
 			GameObject go = t.gameObject;
 			if (!go.activeInHierarchy) return;
@@ -47,19 +50,17 @@ namespace GameHost
 			{
 				if (!t.Cast<Transform>().Any(c => c.gameObject.activeSelf)) return;
 				section = go.name;
-				popup = panel is HUDBox;
-				sections?.Add(section + (popup ? " (box)" : " (menu)"));
+				kind = panel is HUDBox ? "box" : "menu";
 			}
 			Item item = Element(go);
 			if (item != null)
 			{
 				item.Section = section;
-				item.Popup = popup;
-				if (sections != null && !sections.Contains(section) && !sections.Contains(section + " (box)") && !sections.Contains(section + " (menu)")) sections.Add(section);
+				item.PanelKind = kind;
 				items.Add(item);
 				if (item.Kind != "text") return;
 			}
-			foreach (Transform child in t.Cast<Transform>().ToArray()) Walk(child, section, popup, items, sections);
+			foreach (Transform child in t.Cast<Transform>().ToArray()) Walk(child, section, kind, items);
 		}
 
 		/// <summary>The element an object is, or null: its children's texts make the label of a button.</summary>
@@ -119,20 +120,17 @@ namespace GameHost
 
 		public static void Print(TextWriter w)
 		{
-			List<string> sections = new List<string>();
-			List<Item> items = Collect(sections);
 			w.WriteLine("== " + SceneManager.GetActiveScene().name + " at " + Time.time.ToString("0.0") + " s");
-			foreach (string section in sections)
+			foreach (IGrouping<string, Item> section in Collect().GroupBy(i => i.Section))
 			{
-				string name = section.EndsWith(" (box)") || section.EndsWith(" (menu)") ? section.Substring(0, section.LastIndexOf(" (")) : section;
-				w.WriteLine(section);
-				foreach (Item item in items.Where(i => i.Section == name)) w.WriteLine(item);
+				string kind = section.First().PanelKind;
+				w.WriteLine(section.Key + (kind != "" ? " (" + kind + ")" : ""));
+				foreach (Item item in section) w.WriteLine(item);
 			}
-			List<string> gui = Gui.Lines().ToList();
-			if (gui.Count > 0)
+			if (GUI.Drawn.Count > 0)
 			{
 				w.WriteLine("OnGUI");
-				foreach (string line in gui) w.WriteLine("  " + line);
+				foreach (GUI.Item drawn in GUI.Drawn) w.WriteLine("  gui " + drawn.Kind + " \"" + drawn.Text + "\"");
 			}
 		}
 
@@ -154,7 +152,7 @@ namespace GameHost
 		static Item Find(string name, params string[] kinds)
 		{
 			name = name.Trim().Trim('"');
-			List<Item> found = Collect(null).Where(i => kinds.Contains(i.Kind) && Matches(i, name)).ToList();
+			List<Item> found = Collect().Where(i => kinds.Contains(i.Kind) && Matches(i, name)).ToList();
 			if (found.Count == 0) return null;
 			Item best = found.OrderByDescending(i => i.Enabled).ThenByDescending(i => i.Popup).First();
 			if (found.Count > 1) Console.WriteLine("(" + found.Count + " match \"" + name + "\"; using " + best.Section + "/" + best.Name + ")");
@@ -177,7 +175,7 @@ namespace GameHost
 			Item item = Find(name, "button", "toggle", "tap", "drag");
 			if (item == null)
 			{
-				if (Gui.Tap(name.Trim('"'))) return;
+				if (GUI.Tap(name.Trim('"'))) return;
 				throw NotFound("button or tappable object", name);
 			}
 			if (!item.Enabled) { Console.WriteLine(item.Name + " is not interactable"); return; }
@@ -229,23 +227,6 @@ namespace GameHost
 			Item item = Find(name, "drag") ?? throw NotFound("draggable object", name);
 			Item target = Find(onto, "tap", "drag", "text") ?? throw NotFound("object", onto);
 			Finger(item.Go.transform.position, target.Go.transform.position);
-		}
-	}
-
-	/// <summary>The GUI stand-in's record of what OnGUI drew in the last frame, and its tap.</summary>
-	static class Gui
-	{
-		public static IEnumerable<string> Lines()
-		{
-			foreach (PropertyInfo p in typeof(GUI).GetProperties(BindingFlags.Static | BindingFlags.Public))
-				if (p.GetValue(null) is System.Collections.IEnumerable list && !(list is string))
-					foreach (object o in list) yield return o.ToString();
-		}
-
-		public static bool Tap(string label)
-		{
-			MethodInfo tap = typeof(GUI).GetMethod("Tap", new[] { typeof(string) });
-			return tap != null && !(tap.Invoke(null, new object[] { label }) is false);
 		}
 	}
 }
