@@ -158,9 +158,7 @@ namespace GameHost
 		/// <summary>A marker object (verified mark, lock, profile panel) with a text saying what it is.</summary>
 		public static GameObject Marker(Transform parent, string name)
 		{
-			GameObject go = Go(name, parent);
-			Label(go.transform, "Text", Words(name));
-			return go;
+			return Label(parent, name, Words(name)).gameObject;
 		}
 
 		// ---- menus and boxes ----

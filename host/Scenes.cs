@@ -38,6 +38,12 @@ namespace GameHost
 
 		static Dictionary<string, int> Count(string field, int n) { return new Dictionary<string, int> { { field, n } }; }
 
+		/// <summary>The three stars of a HUD or summary (a star scaled to zero is gone).</summary>
+		static RectTransform[] Stars(Transform parent)
+		{
+			return Enumerable.Range(1, 3).Select(i => (RectTransform)B.Label(parent, "Star" + i, "*").transform).ToArray();
+		}
+
 		// ---- what every scene holds ----
 
 		/// <summary>
@@ -99,7 +105,7 @@ namespace GameHost
 
 			MainMenuManager manager = B.Root<MainMenuManager>();
 			MainMenu main = B.Panel<MainMenu>(back: null);
-			PlayerInfoSetter badge = B.Go("PlayerInfo", main.transform).Add<PlayerInfoSetter>();
+			PlayerInfoSetter badge = B.Root<PlayerInfoSetter>("PlayerInfo");
 			badge.defaultAvater = B.Asset<Sprite>("Sprites/DefaultAvatar");
 			B.Fill(badge);
 
@@ -114,7 +120,7 @@ namespace GameHost
 			manager.objSettingsMenu = settings.gameObject;
 			manager.objCreditsMenu = B.Panel<CreditsMenu>().gameObject;
 			manager.objPauseMenu = B.Panel<PauseMenu>(back: null).gameObject;
-			manager.objSummaryMenu = B.Panel<SummaryMenu>(back: null, counts: Count("stars", 3)).gameObject;
+			manager.objSummaryMenu = B.Panel<SummaryMenu>(back: null, set: m => m.stars = Stars(m.transform)).gameObject;
 			manager.objReadingsSelectionMenu = B.Panel<ReadingsSelectionMenu>(set: m => m.objReading = tile).gameObject;
 			manager.objPoemsSelectionMenu = B.Panel<PracticesSelectionMenu>(set: m => m.objPractice = tile).gameObject;
 			manager.objMinigamesSelectionMenu = B.Panel<MinigamesSelectionMenu>(set: m => m.objReading = tile).gameObject;
@@ -221,12 +227,12 @@ namespace GameHost
 			B.Root<QuadUI>().cam = camera;
 
 			IngameMenuManager manager = B.Root<IngameMenuManager>();
-			HUDMinigamesMenu hudMinigames = B.Panel<HUDMinigamesMenu>(back: null, counts: Count("stars", 3));
+			HUDMinigamesMenu hudMinigames = B.Panel<HUDMinigamesMenu>(back: null, set: m => m.stars = Stars(m.transform));
 			manager.objHUDLessons = B.Panel<HUDLessonsMenu>(back: null).gameObject;
 			manager.objHUDMinigames = Enumerable.Repeat(hudMinigames.gameObject, (int)MinigameType.Max).ToArray();
 			manager.objPauseMenu = B.Panel<PauseMenu>(back: null).gameObject;
-			manager.objSummaryLessonsMenu = B.Panel<SummaryLessonsMenu>(back: null, counts: Count("stars", 3)).gameObject;
-			manager.objSummaryMenu = B.Panel<SummaryMenu>(back: null, counts: Count("stars", 3)).gameObject;
+			manager.objSummaryLessonsMenu = B.Panel<SummaryLessonsMenu>(back: null, set: m => m.stars = Stars(m.transform)).gameObject;
+			manager.objSummaryMenu = B.Panel<SummaryMenu>(back: null, set: m => m.stars = Stars(m.transform)).gameObject;
 			manager.objQuadBlack = B.Panel<Menu>(back: null, name: "QuadBlack").gameObject;
 
 			LevelBehaviors level = B.Root<LevelBehaviors>();

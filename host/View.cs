@@ -17,15 +17,15 @@ namespace GameHost
 	{
 		class Item
 		{
-			public string Kind, Name, Label, Section;
+			public string Kind, Name, Label, Section, Handle;
 			public string PanelKind = "";
 			public bool Enabled = true;
 			public bool Popup { get { return PanelKind == "box"; } }
 			public GameObject Go;
 			public override string ToString()
 			{
-				string label = Kind == "text" ? ": " + Label : Label != "" ? " \"" + Label + "\"" : "";
-				return "  " + Kind + " " + Name + label + (Enabled ? "" : " (disabled)");
+				string label = Kind == "text" || Kind == "image" ? ": " + Label : Label != "" ? " \"" + Label + "\"" : "";
+				return "  " + Kind + " " + Handle + label + (Enabled ? "" : " (disabled)");
 			}
 		}
 
@@ -36,6 +36,12 @@ namespace GameHost
 			List<Item> items = new List<Item>();
 			foreach (GameObject root in EngineLoop.RootObjects())
 				if (root.activeInHierarchy) Walk(root.transform, root.name, "", items);
+			// objects of the same name in a section (list items, clones) get a number: NAME#1, NAME#2...
+			foreach (IGrouping<string, Item> same in items.GroupBy(i => i.Section + "/" + i.Name))
+			{
+				int n = 0;
+				foreach (Item i in same) i.Handle = same.Count() > 1 ? i.Name + "#" + ++n : i.Name;
+			}
 			return items;
 		}
 
@@ -43,7 +49,7 @@ namespace GameHost
 		static void Walk(Transform t, string section, string kind, List<Item> items)
 		{
 			GameObject go = t.gameObject;
-			if (!go.activeInHierarchy) return;
+			if (!go.activeInHierarchy || Mathf.Abs(t.localScale.x) < 0.01f) return;
 			MonoBehaviour panel = (MonoBehaviour)go.GetComponent<Menu>() ?? go.GetComponent<HUDBox>();
 			if (panel is FadeManager) return;
 			if (panel != null)
@@ -58,7 +64,7 @@ namespace GameHost
 				item.Section = section;
 				item.PanelKind = kind;
 				items.Add(item);
-				if (item.Kind != "text") return;
+				if (item.Kind != "text" && item.Kind != "image") return;
 			}
 			foreach (Transform child in t.Cast<Transform>().ToArray()) Walk(child, section, kind, items);
 		}
@@ -74,6 +80,7 @@ namespace GameHost
 			else if (go.GetComponent<tk2dButton>()) item.Kind = "tap";
 			else if (go.GetComponent<Collider>() && Receives(go, "OnClicked")) item.Kind = "drag";
 			else if (TextOf(go) is string text && text.Trim() != "") { item.Kind = "text"; item.Label = text.Trim(); }
+			else if (SpriteOf(go) is string sprite) { item.Kind = "image"; item.Label = sprite; }
 			else return null;
 			if (item.Label == null) item.Label = Texts(go);
 			if (selectable) item.Enabled = selectable.IsInteractable();
@@ -101,7 +108,14 @@ namespace GameHost
 			return null;
 		}
 
-		/// <summary>The texts shown in go and its active children, joined.</summary>
+		/// <summary>The name of the sprite a SpriteRenderer shows (a picture of the game), or null.</summary>
+		static string SpriteOf(GameObject go)
+		{
+			SpriteRenderer r = go.GetComponent<SpriteRenderer>();
+			return r && r.enabled && r.sprite ? r.sprite.name : null;
+		}
+
+		/// <summary>The texts and pictures shown in go and its active children, joined.</summary>
 		static string Texts(GameObject go)
 		{
 			List<string> texts = new List<string>();
@@ -110,6 +124,7 @@ namespace GameHost
 				if (!t.gameObject.activeInHierarchy) return;
 				string s = TextOf(t.gameObject);
 				if (!string.IsNullOrWhiteSpace(s)) texts.Add(s.Trim());
+				else if (SpriteOf(t.gameObject) is string sprite) texts.Add("[" + sprite + "]");
 				foreach (Transform c in t) Add(c);
 			}
 			Add(go.transform);
@@ -162,11 +177,11 @@ namespace GameHost
 		static bool Matches(Item i, string name)
 		{
 			StringComparison ic = StringComparison.OrdinalIgnoreCase;
-			return string.Equals(i.Name, name, ic) || string.Equals(i.Section + "/" + i.Name, name, ic)
-				|| i.Label != "" && (string.Equals(i.Label, name, ic) || string.Equals(i.Section + "/" + i.Label, name, ic));
+			return string.Equals(i.Name, name, ic) || string.Equals(i.Handle, name, ic) || string.Equals(i.Section + "/" + i.Name, name, ic)
+				|| i.Label != "" && (string.Equals(i.Label, name, ic) || string.Equals(i.Label.Trim('[', ']'), name, ic) || string.Equals(i.Section + "/" + i.Label, name, ic));
 		}
 
-		static Exception NotFound(string what, string name) { return new Exception("no " + what + " named \"" + name + "\" on screen"); }
+		static Exception NotFound(string what, string name) { return new Exception("no " + what + " named \"" + name.Trim('"') + "\" on screen"); }
 
 		// ---- acting ----
 
