@@ -230,7 +230,7 @@ namespace GameHost
 				img.imgIcon = img.GetComponent<RawImage>();
 				return img;
 			}
-			if (t == typeof(GameObject)) return Marker(parent, name);
+			if (t == typeof(GameObject)) return name.StartsWith("obj") ? Marker(parent, name) : Go(name, parent);
 			if (t == typeof(Transform) || t == typeof(RectTransform)) return Go(name, parent).transform;
 			return null;
 		}

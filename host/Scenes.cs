@@ -246,6 +246,9 @@ namespace GameHost
 
 			if (type == GameType.None)
 			{
+				GameObject uiCamera = B.Go("UI Camera");
+				uiCamera.tag = "Camera_UI";
+				uiCamera.Add<Camera>();
 				B.Root<InputManager3D>().cam = camera;
 				B.Fill(B.Root<GameTapTap>());
 			}
