@@ -79,6 +79,7 @@ namespace GameHost
 			else if (go.GetComponent<Button>()) item.Kind = "button";
 			else if (go.GetComponent<tk2dButton>()) item.Kind = "tap";
 			else if (go.GetComponent<Collider>() && Receives(go, "OnClicked")) item.Kind = "drag";
+			else if (go.GetComponent<Collider>() && Receives(go, "OnTriggerEnter")) item.Kind = "drop";
 			else if (TextOf(go) is string text && text.Trim() != "") { item.Kind = "text"; item.Label = text.Trim(); }
 			else if (SpriteOf(go) is string sprite) { item.Kind = "image"; item.Label = sprite; }
 			else return null;
@@ -240,7 +241,7 @@ namespace GameHost
 		public static void Drag(string name, string onto)
 		{
 			Item item = Find(name, "drag") ?? throw NotFound("draggable object", name);
-			Item target = Find(onto, "tap", "drag", "text") ?? throw NotFound("object", onto);
+			Item target = Find(onto, "drop", "tap", "drag", "text") ?? throw NotFound("object", onto);
 			Finger(item.Go.transform.position, target.Go.transform.position);
 		}
 	}
