@@ -52,7 +52,7 @@ namespace GameHost
 			TextReader input = script != null ? new StreamReader(script) : Console.In;
 			bool echo = script != null || Console.IsInputRedirected;
 			string line;
-			while (!EngineLoop.QuitRequested && (line = input.ReadLine()) != null)
+			while (!EngineLoop.QuitRequested && (echo || Prompt()) && (line = input.ReadLine()) != null)
 			{
 				line = line.Trim();
 				if (line == "" || line.StartsWith("#")) continue;
@@ -64,6 +64,8 @@ namespace GameHost
 			gameServer?.Stop();
 			return 0;
 		}
+
+		static bool Prompt() { Console.Write("> "); return true; }
 
 		/// <summary>Starts the server stand-in at the client's Host setting, unless something listens there already.</summary>
 		static GameServerStandIn.GameServer StartServer()
