@@ -106,7 +106,7 @@ namespace AldaRex
                     languageCode = "my";
                     break;
                 default:
-                    languageCode = "my";
+                    languageCode = "mm";
                     break;
             }
 
