@@ -48,7 +48,7 @@ namespace GameHost
 
 		/// <summary>
 		/// The managers and boxes the scripts find as singletons. Those that keep themselves across
-		/// scenes (GameResources) are made only once; the others belong to each scene, as in Unity.
+		/// scenes (GameResources, PR_Connector) are made only once; the others belong to each scene, as in Unity.
 		/// </summary>
 		static void Common(bool menu = false)
 		{
