@@ -2,7 +2,6 @@
 // would hold (texts, buttons, toggles, input fields), and the filling of a menu's or box's own
 // fields with children named after those fields.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -51,7 +50,7 @@ namespace GameHost
 			List<Type> chain = new List<Type>();
 			for (; t != null && t != stop && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) chain.Insert(0, t);
 			return chain.SelectMany(c => c.GetFields(Inst)).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
-				&& !f.IsNotSerialized && !f.IsInitOnly && !f.IsLiteral);
+				&& !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && !f.IsLiteral);
 		}
 
 		/// <summary>Unity never leaves a serialized string, array, list or [Serializable] object null.</summary>

@@ -3,6 +3,7 @@
 // input or from a script file.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -43,8 +44,9 @@ namespace GameHost
 			}
 			if (log != null) Debug.Writer = new StreamWriter(log) { AutoFlush = true };
 
-			GameServerStandIn.GameServer gameServer = server ? StartServer() : null;
 			Scenes.Register();
+			if (!EngineLoop.SceneNames.Contains(scene)) { Console.Error.WriteLine("No scene " + scene + "; the scenes: " + string.Join(", ", EngineLoop.SceneNames)); return 2; }
+			GameServerStandIn.GameServer gameServer = server ? StartServer() : null;
 			SceneManager.sceneLoaded += (s, mode) => Console.WriteLine("-- scene " + s.name);
 			EngineLoop.LoadScene(scene);
 			EngineLoop.Run(StartSeconds);
