@@ -22,7 +22,7 @@ namespace GameHost
 			"Commands: screen | tap NAME | type NAME TEXT | key NAME | drag NAME ONTO | wait SECONDS | quit";
 
 		/// <summary>Simulated seconds run after the start and after each action, so that its effects show.</summary>
-		const float StartSeconds = 4f, SettleSeconds = 1f, SceneSettleSeconds = 2f;
+		internal const float StartSeconds = 4f, SettleSeconds = 1f, SceneSettleSeconds = 2f;
 
 		static int Main(string[] args)
 		{
@@ -87,7 +87,7 @@ namespace GameHost
 		}
 
 		/// <summary>Runs one command line.</summary>
-		static void Run(string line)
+		internal static void Run(string line)
 		{
 			string[] words = line.Split(new[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
 			string rest = words.Length > 1 ? words[1].Trim() : "";
