@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using GameHost;
 using GameServerStandIn;
@@ -11,8 +13,8 @@ using Xunit;
 
 /// <summary>
 /// The harness: the game as the host starts it, driven by the host's own commands. One server
-/// stand-in serves the whole run, at the client's Host setting; each Start is a new player on a
-/// new device (fresh saved data).
+/// stand-in serves the whole run on a free local port: the tests read a copy of src/Resources whose
+/// settings file points there. Each Start is a new player on a new device (fresh saved data).
 /// </summary>
 public static class Game
 {
@@ -34,9 +36,23 @@ public static class Game
 		{
 			if (s_Server == null)
 			{
+				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				string host = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+				string root = Path.Combine(Path.GetTempPath(), "game-tests", "Resources-" + Guid.NewGuid().ToString("N"));
+				foreach (string f in Directory.GetFiles(Resources.Root, "*", SearchOption.AllDirectories))
+				{
+					string to = Path.Combine(root, Path.GetRelativePath(Resources.Root, f));
+					Directory.CreateDirectory(Path.GetDirectoryName(to));
+					File.Copy(f, to);
+				}
+				string config = Path.Combine(root, "PR_Config.json");
+				File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "\"Host\"\\s*:\\s*\"[^\"]*\"", "\"Host\": \"" + host + "\""));
+				Resources.Root = root;
 				s_Server = new GameServer();
 				s_Server.Log = TextWriter.Synchronized(s_ServerLog);
-				s_Server.Start(GameServer.ReadHostSetting());
+				s_Server.Start(host);
 			}
 			return s_Server;
 		}

@@ -25,7 +25,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Type type = systemTypeInstance ?? typeof(Object);
-			string key = type.FullName + "|" + path;
+			string key = Root + "|" + type.FullName + "|" + path;
 			if (s_Cache.TryGetValue(key, out Object cached) && cached) return cached;
 			Object asset = Find(path, type);
 			if (asset != null) s_Cache[key] = asset;
