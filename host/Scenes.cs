@@ -113,7 +113,7 @@ namespace GameHost
 			ToggleGroup languages = settings.gameObject.Add<ToggleGroup>();
 			settings.btnMyanmar.GetComponent<Toggle>().group = languages;
 			settings.btnEnglish.GetComponent<Toggle>().group = languages;
-			settings.btnEnglish.GetComponent<Toggle>().isOn = false;
+			settings.btnMyanmar.GetComponent<Toggle>().isOn = true;
 
 			GameObject tile = B.Prefab(TilePrefab);
 			manager.objMainMenu = main.gameObject;

@@ -33,8 +33,12 @@ public class SettingsMenu : Menu
         btnEnglish.AddEventListener(gameObject, "onEnglish");
         btnCredits.AddEventListener(gameObject, "onCredits");
         btnRate.AddEventListener(gameObject, "onRate");
-        btnMusic.AddEventListener(gameObject, "onMusic");
-        btnSFX.AddEventListener(gameObject, "onSFX");
+        // The saved state is shown before the listeners are set, so that it is not taken for a
+        // switch; both switching on and switching off call onMusic/onSFX.
+        btnMusic.ToggleOnOff(!PlayerProfile.MuteMusic);
+        btnSFX.ToggleOnOff(!PlayerProfile.MuteSFX);
+        btnMusic.AddEventListener(gameObject, "onMusic", "onMusic");
+        btnSFX.AddEventListener(gameObject, "onSFX", "onSFX");
 
 #if !UNITY_EDITOR
         if(PR_NativeWrapper.NetworkCountryISO != "mm")
@@ -53,9 +57,6 @@ public class SettingsMenu : Menu
             btnEnglish.ToggleOnOff(true);
         }
 #endif
-
-        btnMusic.ToggleOnOff(!PlayerProfile.MuteMusic);
-        btnSFX.ToggleOnOff(!PlayerProfile.MuteSFX);
     }
 
     public override void SetupMenu()

@@ -1,0 +1,112 @@
+using System;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Issue 12: settings and credits (J17), language and fonts (J28).</summary>
+public class SettingsAndLanguageTests : IDisposable
+{
+	// Localisation is one for the whole run: every test leaves it in the default language.
+	public void Dispose() { Localisation.instance.ChangeLanguage(ELanguage.Myanmar); }
+
+	static AudioSource Music { get { return SoundManager.instance.GetComponent<AudioSource>(); } }
+
+	[Fact]
+	public void MusicAndSoundTogglesMuteWhatTheSoundManagerPlays()
+	{
+		Game.Start();
+		Game.Do("tap btnSettings", "tap btnMusic", "tap btnSFX");
+		Assert.True(PlayerProfile.MuteMusic);
+		Assert.True(PlayerProfile.MuteSFX);
+		Assert.True(Music.mute);
+		Assert.Null(SoundManager.instance.PlaySFX(SFXType.SFX_WinA, Vector3.zero));
+
+		Game.Do("tap btnMusic");
+		Assert.False(PlayerProfile.MuteMusic);
+		Assert.False(Music.mute);
+
+		// The menu scene built again shows the saved choices, and a tap changes them from there.
+		EngineLoop.LoadScene("Menu");
+		EngineLoop.Run(3);
+		Game.Do("tap btnSettings");
+		Assert.Contains("toggle btnMusic \"Music [on]\"", Game.Screen());
+		Assert.Contains("toggle btnSFX \"SFX [off]\"", Game.Screen());
+		Game.Do("tap btnSFX");
+		Assert.False(PlayerProfile.MuteSFX);
+		Assert.NotNull(SoundManager.instance.PlaySFX(SFXType.SFX_WinA, Vector3.zero));
+		Assert.Equal(0, Game.Exceptions);
+	}
+
+	[Fact]
+	public void SettingsOpenLinksShowVersionUpdateConfigurationsAndReachCredits()
+	{
+		Game.Start();
+		Game.Do("tap btnSettings");
+		Assert.Contains("text txtVersion: ဗားရွင္း 1.0", Game.Screen());
+
+		foreach ((string button, string url) in new[] { ("btnFacebook", Config_Links.CompanyFBFanPage), ("btnTwitter", Config_Links.CompanyTwitterPage),
+			("btnYoutube", Config_Links.CompanyYoutubePage), ("btnRate", Config_Links.GetStoreLink()) })
+		{
+			Game.Do("tap SettingsMenu/" + button);
+			Assert.Equal(url, Application.LastOpenedURL);
+		}
+
+		MyConfigurationsManager.instance.configs = new JObject();
+		Game.Do("tap btnUpdateConfig", "wait 1");
+		Assert.Equal(500, (int)MyConfigurationsManager.instance.configs["bonus_credits"]);
+
+		Game.Do("tap btnCredits");
+		Assert.Contains("CreditsMenu (menu)", Game.Screen());
+		Assert.DoesNotContain("SettingsMenu (menu)", Game.Screen());
+		Game.Do("tap CreditsMenu/btnBack");
+		Assert.Contains("SettingsMenu (menu)", Game.Screen());
+		Game.Do("tap SettingsMenu/btnBack");
+		Assert.Contains("MainMenu (menu)", Game.Screen());
+		Assert.DoesNotContain("SettingsMenu (menu)", Game.Screen());
+	}
+
+	[Fact]
+	public void LanguageSwitchChangesTextsAndFontsAlreadyOnScreen()
+	{
+		Game.Start();
+		AldaRex.AldaRex.LoginWithFacebook();
+		Game.Do("wait 2", "tap btnSettings");
+		Assert.Contains("toggle btnMyanmar \"Myanmar [on]\"", Game.Screen());
+		Assert.Contains("text txtVIP: သက္တမ္းကုန္ၿပီ", Game.Screen());
+		Text label = UnityEngine.Object.FindObjectOfType<SettingsMenu>().btnCredits.txtFont;
+		Assert.Equal("Zawgyi-One", label.font.name);
+
+		Game.Do("tap btnEnglish");
+		Assert.Contains("text txtVIP: Expired", Game.Screen());
+		Assert.Equal("Unicode", label.font.name);
+		Assert.Equal("English", PlayerProfile.Language);
+
+		Game.Do("tap btnMyanmar");
+		Assert.Contains("text txtVIP: သက္တမ္းကုန္ၿပီ", Game.Screen());
+		Assert.Equal("Zawgyi-One", label.font.name);
+		Assert.Equal("Myanmar", PlayerProfile.Language);
+	}
+
+	[Theory]
+	[InlineData("ID_Expired", ELanguage.English, "Expired")]
+	[InlineData("ID_Expired", ELanguage.Unicode, "Expired")]
+	[InlineData("ID_Expired", ELanguage.Myanmar_Zawgyi, "သက္တမ္းကုန္ၿပီ")]
+	[InlineData("Readings", ELanguage.Myanmar, "Readings")]
+	public void LocalisationGivesTheLanguagesTextOrTheIdItself(string id, ELanguage language, string text)
+	{
+		Assert.Equal(text, Localisation.instance.GetText(id, language));
+	}
+
+	[Theory]
+	[InlineData(ELanguage.Myanmar, "Level ၁၂")]
+	[InlineData(ELanguage.English, "Level 12")]
+	public void NumbersAreMyanmarDigitsOnlyInMyanmar(ELanguage language, string shown)
+	{
+		Game.Start();
+		Localisation.instance.ChangeLanguage(language);
+		FontSelector text = UnityEngine.Object.FindObjectOfType<SettingsMenu>().txtVersion;
+		text.SetText("Level 12", false, true);
+		Assert.Equal(shown, text.Text);
+	}
+}
