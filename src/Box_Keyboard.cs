@@ -276,6 +276,9 @@ public class Box_Keyboard : HUDBox
 				string newText = inputText.text.Remove(inputText.text.Length-1);
 				inputText.text = newText;				
 			}
+			if (txtInput != null) {
+				txtInput.Text = inputText.text;
+			}
 			break;
 
 		case KeyboardKeyType.Enter:
@@ -347,6 +350,9 @@ public class Box_Keyboard : HUDBox
 
 		case KeyboardKeyType.Spacebar:
 			inputText.text = inputText.text + " ";
+			if (txtInput != null) {
+				txtInput.Text = inputText.text;
+			}
 			break;
 			
 		}

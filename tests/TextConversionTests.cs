@@ -127,10 +127,12 @@ public class TextConversionTests
 		answer.submitMessage = "OnTyped";
 		Receiver receiver = go.AddComponent<Receiver>();
 		Keyboard.Show(answer);
-		Game.Do("tap Key21", "tap Key17");
-		Assert.Equal("ေက", answer.Text);
+		Game.Do("tap Key21", "tap Key17", "tap Key19");
+		Assert.Equal("ေကသ", answer.Text);
+		Game.Do("tap Delete", "tap Space");
+		Assert.Equal("ေက ", answer.Text);
 		Game.Do("tap Enter");
-		Assert.Equal("ေက", receiver.Submitted);
+		Assert.Equal("ေက ", receiver.Submitted);
 		Assert.DoesNotContain("Box_Keyboard", Game.Screen());
 	}
 }
