@@ -55,7 +55,7 @@ public class HUDLessonsMenu : Menu
 		btnRestart.AddEventListener(gameObject, "onRestart", "onSelectionChanged");
 		btnNext.AddEventListener(gameObject, "onNext", "onSelectionChanged");
 		btnPrevious.AddEventListener(gameObject, "onPrevious", "onSelectionChanged");
-		btnMusic.AddEventListener(gameObject, "onMusic", "");
+		btnMusic.AddEventListener(gameObject, "onMusic", "onMusic");
 
         string tempStr = "";
         if (GlobalVariables.gameType == GameType.Reading)

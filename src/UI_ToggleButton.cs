@@ -43,6 +43,10 @@ public class UI_ToggleButton : MonoBehaviour
 
     public virtual void ToggleOnOff(bool val)
     {
+        if (btnMain == null)
+        {
+            btnMain = GetComponent<Toggle>();
+        }
         if (btnMain)
         {
             btnMain.isOn = val;
