@@ -228,10 +228,10 @@ namespace GameHost
 
 			IngameMenuManager manager = B.Root<IngameMenuManager>();
 			HUDMinigamesMenu hudMinigames = B.Panel<HUDMinigamesMenu>(back: null, set: m => m.stars = Stars(m.transform));
-			manager.objHUDLessons = B.Panel<HUDLessonsMenu>(back: null).gameObject;
+			manager.objHUDLessons = B.Panel<HUDLessonsMenu>(back: null, set: m => m.bDisableBackButton = true).gameObject;
 			manager.objHUDMinigames = Enumerable.Repeat(hudMinigames.gameObject, (int)MinigameType.Max).ToArray();
 			manager.objPauseMenu = B.Panel<PauseMenu>(back: null).gameObject;
-			manager.objSummaryLessonsMenu = B.Panel<SummaryLessonsMenu>(back: null, set: m => m.stars = Stars(m.transform)).gameObject;
+			manager.objSummaryLessonsMenu = B.Panel<SummaryLessonsMenu>(back: null, set: m => { m.stars = Stars(m.transform); m.bDisableBackButton = true; }).gameObject;
 			manager.objSummaryMenu = B.Panel<SummaryMenu>(back: null, set: m => m.stars = Stars(m.transform)).gameObject;
 			manager.objQuadBlack = B.Panel<Menu>(back: null, name: "QuadBlack").gameObject;
 
@@ -243,6 +243,10 @@ namespace GameHost
 			level.objHUD_Full = B.Go("HUD_Full", level.transform);
 
 			B.Fill(B.Root<Timer>());
+
+			// The end of a reading or poem: its content (absent here) opens the lessons summary, which saves the progress.
+			if (type == GameType.Reading || type == GameType.Practice)
+				B.Btn(null, "btnFinished").GetComponent<Button>().onClick.AddListener(() => IngameMenuManager.instance.CreateBox(IngameMenuType.SummaryLessonsMenu));
 
 			if (type == GameType.None)
 			{
