@@ -169,7 +169,9 @@ namespace GameHost
 			Menu others = B.Panel<Menu>(name: "LoginWithOthersMenu");
 			Menu_AccountKit kit = others.gameObject.Add<Menu_AccountKit>();
 			kit.btnStart = B.Btn(others.transform, "btnStart", "Login with phone number");
-			B.Fill(kit);
+			// the profile panel sits below a holder, so that opening the menu does not show it
+			kit.objProfile = B.Marker(B.Go("Holder", others.transform).transform, "objProfile");
+			kit.txtPhoneNumber = B.Label(kit.objProfile.transform, "txtPhoneNumber", "");
 			return others;
 		}
 

@@ -133,6 +133,7 @@ public class Box_PhoneNumber : HUDBox
 			PR_Profile.Player = data ["player"].ToString ();
 			GlobalVariables.User = PR_User.User;
 			GlobalVariables.Player = PR_Player.Player;
+			PR_Events.FirePlayerRefreshEvent (true);
 		}
 
 		Hide ();

@@ -57,6 +57,25 @@ public class Box_SSOLogin : HUDBox
         PR_Events.FireConfigurationsLoaded(true);
     }
 
+    protected override void OnScriptEnable()
+    {
+        base.OnScriptEnable();
+        PR_Events.onUserRegistered += onUserRegistered;
+    }
+
+    protected override void OnScriptDisable()
+    {
+        base.OnScriptDisable();
+        PR_Events.onUserRegistered -= onUserRegistered;
+    }
+
+    // Logged in from the login menu (Facebook): the main menu comes back.
+    void onUserRegistered(bool val)
+    {
+        MainMenuManager.instance.DestroyBox();
+        CreateMainMenu();
+    }
+
 
     #endregion
 

@@ -145,6 +145,7 @@ namespace AldaRex
             PR_Profile.Player = "";
             GlobalVariables.User = null;
             GlobalVariables.Player = null;
+            PR_Events.FirePlayerRefreshEvent(true);
 
             Post("/v2/user/logout", hashtable, callbackFunction);
         }
