@@ -40,7 +40,7 @@ public class Box_MoreGames : HUDBox {
             Box_Message.instance.Show(gameObject,
                 "ID_Error",
                 "ID_ConnectionError",
-                MessageBoxType.OK);
+                MessageBoxType.OK, 0, true);
             return 0;
         }
 

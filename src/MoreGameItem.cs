@@ -29,7 +29,7 @@ public class MoreGameItem : PoolObject
 
     void onItemClicked()
     {
-        PR_Advertisement.IncreaseClickCount(1);
+        advertisement.IncreaseClickCountInternal(1);
         Application.OpenURL(advertisement.GetDownloadLink());
     }
 }
