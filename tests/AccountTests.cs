@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using AldaRex;
 using Facebook.Unity;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 /// <summary>Issue 13: the login menu (Facebook, phone number and OTP), the profile and logout (jobs J18, J19).</summary>
@@ -109,6 +113,28 @@ public class AccountTests
 		Assert.Contains("LoginMenu (menu)", screen);
 		Assert.DoesNotContain("Box_MyProfileExtended (box)", screen);
 		Assert.Contains("txtName: GUEST", screen);
+		Assert.Equal(0, Game.Exceptions);
+	}
+
+	[Fact]
+	public void CancelSubscriptionShowsOnlyWithABelverexSubscriptionAndAsksBeforeCallingTheServer()
+	{
+		StartAtLoginMenu();
+		Game.Do("tap Login with phone number", "tap btnStart", "type inputPhoneNum " + Phone, "tap btnSubmitPhoneNumber");
+		Game.Do("type inputOTP " + Game.Otp(Phone), "tap btnSubmitOTP");
+		Assert.DoesNotContain("btnCancelBelverexSubscription", Game.Screen());
+
+		// test-only: the server's user gets a Belverex subscription, as a paid one would give
+		var users = (Dictionary<string, JObject>)typeof(GameServerStandIn.GameServer).GetField("users", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game.Server);
+		JObject user = users.Values.Last(u => (string)u["ph_belverex"] == Phone);
+		user["belverex_subscription"] = new JObject { ["productCode"] = "education_club", ["msisdn"] = Phone };
+		Game.Do("tap Refresh", "tap btnCancelBelverexSubscription");
+		Assert.Contains("Box_Message (box)", Game.Screen());
+		Assert.NotEqual("", (string)user["belverex_subscription"]["productCode"]);
+
+		Game.Do("tap OK");
+		Assert.False(user["belverex_subscription"].HasValues);
+		Assert.DoesNotContain("btnCancelBelverexSubscription", Game.Screen());
 		Assert.Equal(0, Game.Exceptions);
 	}
 }
