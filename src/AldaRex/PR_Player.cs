@@ -123,6 +123,7 @@ namespace AldaRex
             gender = PR_Utility.ParseString(data, "gender", false);
             email = PR_Utility.ParseString(data, "email", false);
             role = PR_Utility.ParseString(data, "role", false);
+            country_code = PR_Utility.ParseString(data, "country_code", false);
 
             credits = PR_Utility.ParseInt(data, "credits");
             gems = PR_Utility.ParseInt(data, "gems");

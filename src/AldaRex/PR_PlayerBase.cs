@@ -69,7 +69,7 @@ namespace AldaRex
         {
             long client_time_stamp = new DateTimeOffset(System.DateTime.UtcNow).ToUnixTimeSeconds();
             Hashtable data = new Hashtable();
-            data.Add("client_time_stamp", 1234);
+            data.Add("client_time_stamp", client_time_stamp);
             Get("/test/get_server_time_stamp", data, callbackFunction);
         }
 

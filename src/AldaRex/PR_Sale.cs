@@ -21,7 +21,7 @@ namespace AldaRex
 
         public PR_Sale (Hashtable data)
         {
-            SetData (data);
+            SetData (JObject.FromObject (data));
         }
 
         public PR_Sale (JObject data)

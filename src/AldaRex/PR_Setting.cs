@@ -58,7 +58,7 @@ namespace AldaRex
 
                 if (statusCode == 200)
                 {
-                    PR_Profile.Configuration = PR_Extensions.toJson(PR_Utility.ParseHashtable(data, "data"));
+                    PR_Profile.ConfigGlobalSettings = PR_Extensions.toJson(PR_Utility.ParseHashtable(data, "data"));
                 }
             } else
             {

@@ -28,7 +28,7 @@ namespace AldaRex
 
         public PR_Telecom (Hashtable data)
         {
-            SetData (data);
+            SetData (JObject.FromObject (data));
         }
 
         public PR_Telecom (JObject data)

@@ -19,7 +19,7 @@ namespace AldaRex
 
         public PR_Transaction (Hashtable data)
         {
-            SetData (data);
+            SetData (JObject.FromObject (data));
         }
 
         public override void SetData (JObject data)
@@ -28,6 +28,7 @@ namespace AldaRex
             iap_id = PR_Utility.ParseString (data, "iap_id", false);
             amount = PR_Utility.ParseInt (data, "amount");
             balance = PR_Utility.ParseInt (data, "balance");
+            game_type = PR_Utility.ParseString (data, "game_type", false);
         }
 
         public void GetTransactions(Func<WWW, int> callbackFunction = null)

@@ -67,7 +67,7 @@ namespace AldaRex
             Hashtable queryParams = new Hashtable ();
             AddAppDetails (ref queryParams);
             queryParams.Add ("unlock_code", unlock_code);
-            queryParams.Add ("devce_id", PR_NativeWrapper.DeviceID);
+            queryParams.Add ("device_id", PR_NativeWrapper.DeviceID);
             if(callbackFunction == null)
                 Post ("/unlock_code/activate", queryParams, callBackDefault);
             else
@@ -79,7 +79,7 @@ namespace AldaRex
             Hashtable queryParams = new Hashtable ();
             AddAppDetails (ref queryParams);
             queryParams.Add ("unlock_code", unlock_code);
-            queryParams.Add ("devce_id", PR_NativeWrapper.DeviceID);
+            queryParams.Add ("device_id", PR_NativeWrapper.DeviceID);
             if(callbackFunction == null)
                 Post ("/unlock_code/revoke", queryParams, callBackDefault);
             else
