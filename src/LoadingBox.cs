@@ -42,6 +42,7 @@ public class LoadingBox : HUDBox {
     IEnumerator LoadLevelAsync()
     {
         yield return new WaitForSeconds(1);
+        async = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(index);
         yield return async;
 
 

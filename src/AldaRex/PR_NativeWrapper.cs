@@ -391,22 +391,22 @@ namespace AldaRex
 
     public static void SendSMS(string receiverNo, string message)
     {
-      _androidPlugin.Call("SendSMS", receiverNo, message);
+      CallJavaMethod("SendSMS", receiverNo, message);
     }
 
     public static void SendSMS(string message)
     {
-      _androidPlugin.Call("SendSMS", message);
+      CallJavaMethod("SendSMS", message);
     }
 
     public static void SendSMSDirect(string receiverNo, string message)
     {
-      _androidPlugin.Call("SendSMSDirect", receiverNo, message);
+      CallJavaMethod("SendSMSDirect", receiverNo, message);
     }
 
     public static void ComposeEmail(string emailAddress, string subject = "Greetings")
     {
-      _androidPlugin.Call("ComposeEmail", emailAddress, subject);
+      CallJavaMethod("ComposeEmail", emailAddress, subject);
     }
 
     private static void CallJavaMethod(string methodName, string params1)
