@@ -10,7 +10,7 @@ public class Config_Links
     public static string CompanyTwitterPage = "https://twitter.com/exampleeduapps";
     public static string CompanyYoutubePage = "https://www.youtube.com/channel/YOUR_CHANNEL_ID";
 
-    public static string Icon_Link = "";
+    public static string Icon_Link = "https://norlator.example/game/icon.png";
 
     public static string AppStoreLink_iOS = "https://itunes.apple.com/us/app/grade01-myanmar/idYOUR_IOS_APP_ID?ls=1&mt=8";
     public static string AppStoreLink_Android = "http://market.android.com/details?id=com.NorlaTor.Grade01Myanmar";

@@ -132,6 +132,7 @@ public class FacebookManager : MonoBehaviour {
     }
 
     void onShareResult (IShareResult result) {
+        Box_BusyIndicator.instance.Hide();
         bSharing = false;
         if (result.Cancelled || !String.IsNullOrEmpty(result.Error)) {
 
