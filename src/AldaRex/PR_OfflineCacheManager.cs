@@ -117,6 +117,8 @@ namespace AldaRex
                                     JObject parseHolder = JObject.Parse(mline);
 
                                     string cache_type = PR_Utility.ParseString(parseHolder, "cache_type", false);
+                                    if (cache_type == "analytics_event")
+                                        PR_Resource.Post("/analytics/events", (Hashtable)MiniJSONL.jsonDecode(parseHolder["data"].ToString()));
                                 }
                                 else
                                     Debug.Log("Cache parsing error");
@@ -128,6 +130,7 @@ namespace AldaRex
 
                     File.WriteAllText(filePath, "");
                 }
+                Box_BusyIndicator.instance.Hide();
             }
             else
             {
