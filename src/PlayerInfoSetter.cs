@@ -52,7 +52,7 @@ public class PlayerInfoSetter : MonoBehaviour {
         }
         txtName.SetText(GlobalVariables.Player.name);
         imgIcon.AssignDefault(defaultAvater);
-        imgIcon.LoadImage(MyUtility.ProfileIconURL());
+        imgIcon.LoadImage(MyUtility.ProfileIconURL(), false);
 
         if (GlobalVariables.User.HasEducationClubExpired()) {
             txtVIP.SetText ("ID_Expired", true);
