@@ -1022,7 +1022,7 @@ namespace GameServerStandIn
 		/// <summary>
 		/// The fixed outside addresses the code fetches, arriving as /{host}{path}: Facebook Graph
 		/// (profile, friends lists, pictures), the Belverex subscription page, the HiyPay page, the
-		/// club subscription page, and any picture (a blank PNG).
+		/// club subscription page, and any picture (the gradient PNG).
 		/// </summary>
 		Reply Outside(ServerRequest r, string host, string path)
 		{

@@ -643,15 +643,20 @@ namespace GameServerStandIn
 
 		#region Blank PNG
 
-		/// <summary>A 64x64 white PNG, served for every picture and image address.</summary>
+		/// <summary>
+		/// A 64x64 PNG of a colour gradient, served for every picture and image address: a plain
+		/// picture whose PNG is as large as a real one's (the client's image cache keeps files over 1000 bytes).
+		/// </summary>
 		public static readonly byte[] BlankPng = MakeBlankPng(64, 64);
 
 		static byte[] MakeBlankPng(int width, int height)
 		{
-			byte[] rows = new byte[height * (1 + width * 3)];
+			int stride = 1 + width * 3;
+			byte[] rows = new byte[height * stride];
 			for (int i = 0; i < rows.Length; i++)
 			{
-				rows[i] = (i % (1 + width * 3) == 0) ? (byte)0 : (byte)255;
+				int x = (i % stride - 1) / 3, y = i / stride, channel = (i % stride - 1) % 3;
+				rows[i] = (i % stride == 0) ? (byte)0 : (byte)(channel == 0 ? x * 4 : channel == 1 ? y * 4 : (x + y) * 2);
 			}
 
 			byte[] compressed;
