@@ -126,6 +126,7 @@ namespace GameHost
 			manager.objMinigamesSelectionMenu = B.Panel<MinigamesSelectionMenu>(set: m => m.objReading = tile).gameObject;
 			manager.objLoginMenu = LoginMenu().gameObject;
 			manager.objLoginWithOthersMenu = LoginWithOthersMenu().gameObject;
+			Statistics();
 
 			B.Panel<Box_SSOLogin>(back: null);
 			B.Panel<Box_MyProfileExtended>(back: "Close", set: ProfileRows);
@@ -183,6 +184,31 @@ namespace GameHost
 				typeof(Box_MyProfileExtended).GetField("txtPhNo" + t).SetValue(p, B.Txt<FontSelector>(row.transform, "txtPhNo" + t));
 				typeof(Box_MyProfileExtended).GetField("objVerified" + t).SetValue(p, B.Marker(row.transform, "objVerified" + t));
 			}
+		}
+
+		/// <summary>The statistics panels (one per game type, and the overall one): nothing in the code opens them, so they sit in the scene hidden; shown, they read the stored statistics.</summary>
+		static void Statistics()
+		{
+			GameObject statistics = B.Go("Statistics");
+			statistics.SetActive(false);
+			foreach (GameType type in new[] { GameType.Reading, GameType.Practice, GameType.Minigames })
+			{
+				Analytics_Generic panel = B.Go("Analytics_" + type, statistics.transform).Add<Analytics_Generic>();
+				panel.gameType = type;
+				panel.progressBar = Bar(panel.transform, "progressBar");
+				B.Fill(panel);
+			}
+			Analytics_Overall overall = B.Go("Analytics_Overall", statistics.transform).Add<Analytics_Overall>();
+			overall.progressBarReadings = Bar(overall.transform, "progressBarReadings");
+			overall.progressBarPoems = Bar(overall.transform, "progressBarPoems");
+			overall.progressBarMinigames = Bar(overall.transform, "progressBarMinigames");
+		}
+
+		static UI_ProgressBar Bar(Transform parent, string name)
+		{
+			UI_ProgressBar bar = B.Go(name, parent).Add<UI_ProgressBar>();
+			bar.imgProgressBar = bar.gameObject.Add<Image>();
+			return bar;
 		}
 
 		/// <summary>Box_Keyboard: 36 letter keys and the Shift, Language, Delete, Space and Enter keys; the keys tell the box by SendMessageUpwards.</summary>
