@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using AldaRex;
+using Facebook.Unity;
+using GameServerStandIn;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 16 (J25): the Facebook share after the last level of a set, the invite reward and the rewarded video.</summary>
+public class FacebookTests
+{
+	/// <summary>
+	/// The sign-in stand-in always answers with the same Facebook account: the server forgets it, so
+	/// that each test's Facebook player is new (no credits, no invites yet).
+	/// </summary>
+	static void NewFacebookPlayer()
+	{
+		AldaRex.AldaRex.LogoutFromFacebook();
+		Dictionary<string, JObject> users = Store("users"), players = Store("players");
+		lock (typeof(GameServer).GetField("sync", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server))
+			foreach (string id in users.Where(u => (string)u.Value["fb_id"] == FB.TestUserId).Select(u => u.Key).ToList())
+			{
+				users.Remove(id);
+				players.Remove(id);
+			}
+	}
+
+	static Dictionary<string, JObject> Store(string field)
+	{
+		return (Dictionary<string, JObject>)typeof(GameServer).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server);
+	}
+
+	/// <summary>A new player signs in with Facebook from the login menu (the main menu's Profile leads there).</summary>
+	static void SignIn()
+	{
+		NewFacebookPlayer();
+		Game.Start();
+		Game.Do("tap btnProfile", "tap btnFacebook");
+		Assert.True(PR_User.LoggedIn);
+	}
+
+	/// <summary>The last minigame ends: its summary opens, as the minigame's own ShowSummaryMenu opens it.</summary>
+	static void FinishLastMinigame()
+	{
+		GlobalVariables.gameType = GameType.Minigames;
+		GlobalVariables.curLevel = PlayerProfile.maxLevelMinigames - 1;
+		EngineLoop.LoadScene("Game_Minigames");
+		EngineLoop.Run(2f);
+		IngameMenuManager.instance.CreateBox(IngameMenuType.SummaryMenu);
+		EngineLoop.Run(1f);
+	}
+
+	static string Text(string id) { return Localisation.instance.GetText(id); }
+
+	static void OnScreen(string text) { Assert.Contains(text, Game.Screen(), System.StringComparison.Ordinal); }
+
+	static bool Logged(string text) { lock (Game.Log) return Game.Log.Any(l => l.Contains(text)); }
+
+	[Fact]
+	public void FinishingTheLastMinigameSharesOnFacebook()
+	{
+		SignIn();
+		FinishLastMinigame();
+
+		OnScreen(Text("ID_Success"));
+		Assert.Equal(0f, Box_BusyIndicator.instance.GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(1, PR_Profile.ShareCount);
+		Assert.True(Logged("Analytics event share_on_facebook"));
+		Assert.True(PlayerProfile.MinigamesCompleted);
+
+		FinishLastMinigame();
+		Assert.Equal(1, PR_Profile.ShareCount);
+		Assert.Equal(0, Game.Exceptions);
+	}
+
+	[Fact]
+	public void SharingWhenSignedOutOfFacebookSignsInFirst()
+	{
+		NewFacebookPlayer();
+		Game.Start();
+		FinishLastMinigame();
+
+		Assert.True(FB.IsLoggedIn);
+		Assert.Equal(0, PR_Profile.ShareCount);
+		Assert.False(Logged("share_on_facebook"));
+		Assert.Equal(0, Game.Exceptions);
+	}
+
+	[Fact]
+	public void InvitingAFriendGivesTheClampedReward()
+	{
+		SignIn();
+		FacebookManager.instance.InviteFriends("ID_Invite", "ID_InviteMessage");
+		EngineLoop.Run(1f);
+
+		OnScreen(string.Format(Text("ID_Reward_FriendsInvited"), 1, 5000));
+		Assert.Equal(5000, PR_Player.Player.credits);
+		Assert.Equal(1, PR_Utility.ParseInt(PR_Player.Player.custom_data, "invite_count"));
+		Assert.Equal(0, Game.Exceptions);
+	}
+
+	[Fact]
+	public void PastTheInviteLimitNoRewardIsGiven()
+	{
+		SignIn();
+		for (int i = 0; i < 3; i++)
+		{
+			FacebookManager.instance.InviteFriends("ID_Invite", "ID_InviteMessage");
+			EngineLoop.Run(1f);
+			if (i < 2) Game.Do("tap btnEnter");
+		}
+
+		OnScreen(Text("ID_InviteLimitReached"));
+		Assert.Equal(10000, PR_Player.Player.credits);
+		Assert.Equal(3, PR_Utility.ParseInt(PR_Player.Player.custom_data, "invite_count"));
+	}
+
+	[Fact]
+	public void ARewardedVideoAddsItsCredits()
+	{
+		SignIn();
+		PR_AdsEvents.FireCoinsRewardedEvent(true);
+		EngineLoop.Run(1f);
+
+		OnScreen(string.Format(Text("ID_Reward_Video"), 10000));
+		Assert.Equal(10000, PR_Player.Player.credits);
+		Assert.Equal(0, Game.Exceptions);
+	}
+}
