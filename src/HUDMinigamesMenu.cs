@@ -41,7 +41,8 @@ public class HUDMinigamesMenu : Menu
 
         btnHome.AddEventListener(gameObject, "onHome", "onSelectionChanged");
         btnRestart.AddEventListener(gameObject, "onRestart", "onSelectionChanged");
-        btnMusic.AddEventListener(gameObject, "onMusic", "");
+        btnMusic.ToggleOnOff(!PlayerProfile.MuteMusic);
+        btnMusic.AddEventListener(gameObject, "onMusic", "onMusic");
 
         curRight = 0;
         curWrong = 0;
@@ -54,7 +55,6 @@ public class HUDMinigamesMenu : Menu
                         "ID_TitleMinigame07", "ID_TitleMinigame08"
                     };
         txtTitle.SetText(titles[GlobalVariables.curLevel], true);
-        btnMusic.ToggleOnOff(!PlayerProfile.MuteMusic);
     }
 	
 	public override void SetupMenu()

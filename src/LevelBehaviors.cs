@@ -109,6 +109,7 @@ public class LevelBehaviors : MonoBehaviour
 			IngameMenuManager.instance.CreateBox (IngameMenuType.HUD_Lessons);
 			break;
 		case GameType.Minigames:
+			GlobalVariables.minigameType = (MinigameType)CurIndex;
 			IngameMenuManager.instance.CreateBox (IngameMenuType.HUD_Minigames);
 			break;
         }

@@ -88,19 +88,19 @@ public class Minigame : MonoBehaviour
     protected virtual IEnumerator DestroyAnswerBoxes(float delay = 0f)
     {
         bAnswerClicked = true;
+        ArrayList boxes = new ArrayList(answerBoxes);
+        answerBoxes.Clear();
 
         yield return new WaitForSeconds(delay);
 
-        for (int i = answerBoxes.Count - 1; i >= 0; i--)
+        for (int i = boxes.Count - 1; i >= 0; i--)
         {
-            Transform trans = (Transform)answerBoxes[i];
+            Transform trans = (Transform)boxes[i];
             trans.GetComponent<AnswerBox_Minigame>().DeSpawn(0.6f);
             trans.GetComponent<AnswerBox_Minigame>().parentTransform = null;
             TweenUtility.MoveObjectTo(trans.gameObject, trans.transform.position + new Vector3(0, -10, 0), LeanTweenType.easeInQuart, 0.5f);
             yield return new WaitForSeconds(0.1f);
         }
-
-        answerBoxes.Clear();
     }
 
     protected virtual IEnumerator DestroyQuestions(float delay = 0f)
@@ -169,6 +169,9 @@ public class Minigame : MonoBehaviour
 
     protected virtual void ShowSummaryMenu()
     {
+        if (IngameMenuManager.instance.curIngameMenuType == IngameMenuType.SummaryMenu)
+            return;
+
         IngameMenuManager.instance.DestroyBox();
         IngameMenuManager.instance.CreateBox(IngameMenuType.SummaryMenu);
     }
@@ -195,6 +198,7 @@ public class Minigame : MonoBehaviour
     {    
         if (bRoundedEnded == false)
         {
+            bAnswerClicked = true;
             SpawnManager.instance.SpawnParticle(ParticleType.Particle_Stars_Timer, new Vector3(9.6f, -5.4f, -5f), 3f);
             SoundManager.instance.PlayRandomWrongSFX();
 

@@ -16,11 +16,11 @@ public class Minigame001 : Minigame
 
     protected override IEnumerator ShowNextQuestions(float delay = 1f)
     {
-        bAnswerClicked = false;
-
         Timer.instance.Reset(10);
 
         yield return new WaitForSeconds(delay);
+
+        bAnswerClicked = false;
 
         Question_Minigame question = GetNextQuestion();
 

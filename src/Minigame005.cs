@@ -31,6 +31,7 @@ public class Minigame005 : Minigame
 
         bAnswerClicked = false;
         Question_Minigame question = GetNextQuestion();
+        subQuestionIndex = 0;
             
         bRoundedEnded = false;
 

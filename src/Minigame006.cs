@@ -31,6 +31,7 @@ public class Minigame006 : Minigame
 
         bAnswerClicked = false;
         Question_Minigame question = GetNextQuestion();
+        subQuestionIndex = 0;
 
         Timer.instance.Reset(10f);
 
