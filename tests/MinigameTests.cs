@@ -142,22 +142,22 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void RightWrongAndTimeoutCountAndTheStarsLeftShowOnTheTile()
+	public void TimeoutWrongAndRightCountAndTheStarsLeftShowOnTheTile()
 	{
 		Open(1);
 		WaitForQuestion(1);
-		AnswerRight(1);
-		Game.Do("wait 0.5");
-		Assert.Equal(("1", "0", 3), (Text("txtRight"), Text("txtWrong"), Stars("HUDMinigamesMenu")));
-
-		WaitForQuestion(2);
-		Game.Do("tap " + Handle(Current.Answer, not: true), "wait 0.5");
-		Assert.Equal(("1", "1", 2), (Text("txtRight"), Text("txtWrong"), Stars("HUDMinigamesMenu")));
-
-		WaitForQuestion(3);
 		string box = Handle(Current.Answer);
 		TimeOut();
 		Game.Do("wait 0.5", "tap " + box);
+		Assert.Equal(("0", "1", 2), (Text("txtRight"), Text("txtWrong"), Stars("HUDMinigamesMenu")));
+
+		WaitForQuestion(2);
+		Game.Do("tap " + Handle(Current.Answer, not: true), "wait 0.5");
+		Assert.Equal(("0", "2", 1), (Text("txtRight"), Text("txtWrong"), Stars("HUDMinigamesMenu")));
+
+		WaitForQuestion(3);
+		AnswerRight(1);
+		Game.Do("wait 0.5");
 		Assert.Equal(("1", "2", 1), (Text("txtRight"), Text("txtWrong"), Stars("HUDMinigamesMenu")));
 
 		WaitForSummary();
@@ -200,9 +200,16 @@ public class MinigameTests
 		if (n == 5) DragHome(UnityEngine.Object.FindObjectsOfType<Question>().First());
 		else Game.Do("tap " + Handle(Current.AnswerIndexesList[0].ToString()));
 		TimeOut();
+
 		WaitForQuestion(2);
-		AnswerRight(n);
-		Assert.Equal(("1", "1"), (Text("txtRight"), Text("txtWrong")));
+		List<Action> parts = n == 5
+			? UnityEngine.Object.FindObjectsOfType<Question>().Select(item => (Action)(() => DragHome(item))).ToList()
+			: Current.AnswerIndexesList.Cast<object>().Select(part => (Action)(() => Game.Do("tap " + Handle(part.ToString())))).ToList();
+		for (int i = 0; i < parts.Count; i++)
+		{
+			parts[i]();
+			Assert.Equal((i == parts.Count - 1 ? "1" : "0", "1"), (Text("txtRight"), Text("txtWrong")));
+		}
 		WaitForQuestion(3);
 	}
 
