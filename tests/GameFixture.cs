@@ -60,7 +60,12 @@ public static class Game
 
 	public static void Start(string scene = "Splash")
 	{
-		_ = Server;
+		// a fresh server too: what one test did to its players does not reach the next
+		string host = Server.Address;
+		s_Server.Stop();
+		s_Server = new GameServer();
+		s_Server.Log = TextWriter.Synchronized(s_ServerLog);
+		s_Server.Start(host);
 		EngineLoop.Reset();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		lock (Log) Log.Clear();
