@@ -393,8 +393,9 @@ namespace UnityEngine
 						case Coroutine other: if (other.Done) continue; c.Waiting = other; return;
 						case AsyncOperation op: if (op.isDone) continue; c.Waiting = op; return;
 						case IEnumerator nested:
-							if (nested is CustomYieldInstruction cy && cy.keepWaiting) { c.Waiting = cy; return; }
-							if (!(nested is CustomYieldInstruction)) c.Stack.Push(nested);
+							// keepWaiting is first asked in the frame loop, as the engine does (after Update).
+							if (nested is CustomYieldInstruction cy) { c.Waiting = cy; return; }
+							c.Stack.Push(nested);
 							continue;
 						default: c.Waiting = s_NextFrame; return;
 					}
