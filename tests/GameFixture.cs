@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using GameHost;
 using GameServerStandIn;
@@ -62,11 +64,22 @@ public static class Game
 	{
 		_ = Server;
 		EngineLoop.Reset();
+		LaunchGlobals();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		lock (Log) Log.Clear();
 		Scenes.Register();
 		EngineLoop.LoadScene(scene);
 		EngineLoop.Run(GameHost.Program.StartSeconds);
+	}
+
+	static Dictionary<FieldInfo, object> s_LaunchGlobals;
+
+	/// <summary>The game's globals as a new launch has them (the first Start keeps them, the later ones put them back).</summary>
+	static void LaunchGlobals()
+	{
+		FieldInfo[] fields = typeof(GlobalVariables).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+		if (s_LaunchGlobals == null) s_LaunchGlobals = fields.ToDictionary(f => f, f => f.GetValue(null));
+		else foreach (FieldInfo f in fields) f.SetValue(null, s_LaunchGlobals[f]);
 	}
 
 	/// <summary>Runs host commands (tap, type, key, drag, wait), each followed by the host's settle time.</summary>
