@@ -9,10 +9,8 @@ public class AldaRexConnectorTests
 	{
 		Game.Start();
 
-		// An account of its own: other tests may give the stand-in's test account a subscription.
-		string fbId = System.Guid.NewGuid().ToString("N");
 		int signInCode = -1;
-		new PR_User().AuthenticateWithFacebook("kid@example.com", 7, fbId, "{\"id\":\"" + fbId + "\",\"name\":\"Test Kid\"}",
+		new PR_User().AuthenticateWithFacebook("kid@example.com", 7, "1001", "{\"id\":\"1001\",\"name\":\"Test Kid\"}",
 			www => { PR_Resource.LoadJData(www.text, out signInCode); return 0; });
 		for (int i = 0; i < 5 && signInCode == -1; i++) EngineLoop.Step();
 
