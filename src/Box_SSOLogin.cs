@@ -33,10 +33,6 @@ public class Box_SSOLogin : HUDBox
     public FontSelector txtStatus;
 
     #region Default Functions
-    void Awake()
-    {
-    }
-
     protected override void Started()
     {
         base.Started();
@@ -115,6 +111,9 @@ public class Box_SSOLogin : HUDBox
                 PR_Profile.User = "";
                 PR_Profile.Player = "";
                 PR_Events.FireUserAuthorisedEvent(false);
+
+                if (PlayerInfoSetter.instance)
+                    PlayerInfoSetter.instance.UpdateProfile();
             }
             else
             {

@@ -106,7 +106,7 @@ public class HUDBox : MonoBehaviour {
     void Update() {
         if (!bDisableBackButton) {
            
-            if (Input.GetKeyDown(KeyCode.Escape) && GlobalVariables.bShowingPopupBox) {
+            if (bActive && Input.GetKeyDown(KeyCode.Escape) && GlobalVariables.bShowingPopupBox) {
                 Debug.Log("Pressed Back Button from : " + gameObject.name);
                 onBack();
             }
@@ -158,6 +158,7 @@ public class HUDBox : MonoBehaviour {
 
     public virtual void Show() {
         if (canvasGroup == null) { return; }
+        CancelInvoke("DeactivatePopupBox");
         if (audioOpened != null && SoundManager.instance != null)
         {
             SoundManager.instance.PlayAudioClip(audioOpened, Vector3.zero, 1f, 1f);

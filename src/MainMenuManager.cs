@@ -48,7 +48,8 @@ public class MainMenuManager : MenuManager
 
 	void CreateMenu()
     {
-        CreateBox(MenuType.MainMenu);
+        if (activeObject == null)
+            CreateBox(MenuType.MainMenu);
     }
 
     protected override void ActivateBox()

@@ -33,6 +33,7 @@ public class Menu : MonoBehaviour {
 	}
 	
 	public virtual void SetupMenu () {
+		CancelInvoke("SetUnActive");
 		bActive = true;
 		
 		Show();
