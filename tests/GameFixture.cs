@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using GameHost;
 using GameServerStandIn;
@@ -23,6 +25,13 @@ public static class Game
 
 	/// <summary>What the game logged since Start (type: text).</summary>
 	public static readonly List<string> Log = new List<string>();
+
+	static readonly FieldInfo[] s_Globals = Array.FindAll(typeof(GlobalVariables).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static), f => !f.IsInitOnly && !f.IsLiteral);
+	static object[] s_FreshGlobals;
+
+	/// <summary>The game's globals as a new process has them, taken before any test runs; each Start puts them back.</summary>
+	[ModuleInitializer]
+	internal static void TakeFreshGlobals() { s_FreshGlobals = Array.ConvertAll(s_Globals, f => f.GetValue(null)); }
 
 	static Game()
 	{
@@ -62,6 +71,7 @@ public static class Game
 	{
 		_ = Server;
 		EngineLoop.Reset();
+		for (int i = 0; i < s_Globals.Length; i++) s_Globals[i].SetValue(null, s_FreshGlobals[i]);
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		lock (Log) Log.Clear();
 		Scenes.Register();
