@@ -113,7 +113,7 @@ namespace GameHost
 			ToggleGroup languages = settings.gameObject.Add<ToggleGroup>();
 			settings.btnMyanmar.GetComponent<Toggle>().group = languages;
 			settings.btnEnglish.GetComponent<Toggle>().group = languages;
-			settings.btnEnglish.GetComponent<Toggle>().isOn = false;
+			settings.btnMyanmar.GetComponent<Toggle>().isOn = true;
 
 			GameObject tile = B.Prefab(TilePrefab);
 			manager.objMainMenu = main.gameObject;
@@ -126,6 +126,7 @@ namespace GameHost
 			manager.objMinigamesSelectionMenu = B.Panel<MinigamesSelectionMenu>(set: m => m.objReading = tile).gameObject;
 			manager.objLoginMenu = LoginMenu().gameObject;
 			manager.objLoginWithOthersMenu = LoginWithOthersMenu().gameObject;
+			Statistics();
 
 			B.Panel<Box_SSOLogin>(back: null);
 			B.Panel<Box_MyProfileExtended>(back: "Close", set: ProfileRows);
@@ -169,7 +170,9 @@ namespace GameHost
 			Menu others = B.Panel<Menu>(name: "LoginWithOthersMenu");
 			Menu_AccountKit kit = others.gameObject.Add<Menu_AccountKit>();
 			kit.btnStart = B.Btn(others.transform, "btnStart", "Login with phone number");
-			B.Fill(kit);
+			// the profile panel sits below a holder, so that opening the menu does not show it
+			kit.objProfile = B.Marker(B.Go("Holder", others.transform).transform, "objProfile");
+			kit.txtPhoneNumber = B.Label(kit.objProfile.transform, "txtPhoneNumber", "");
 			return others;
 		}
 
@@ -183,6 +186,31 @@ namespace GameHost
 				typeof(Box_MyProfileExtended).GetField("txtPhNo" + t).SetValue(p, B.Txt<FontSelector>(row.transform, "txtPhNo" + t));
 				typeof(Box_MyProfileExtended).GetField("objVerified" + t).SetValue(p, B.Marker(row.transform, "objVerified" + t));
 			}
+		}
+
+		/// <summary>The statistics panels (one per game type, and the overall one): nothing in the code opens them, so they sit in the scene hidden; shown, they read the stored statistics.</summary>
+		static void Statistics()
+		{
+			GameObject statistics = B.Go("Statistics");
+			statistics.SetActive(false);
+			foreach (GameType type in new[] { GameType.Reading, GameType.Practice, GameType.Minigames })
+			{
+				Analytics_Generic panel = B.Go("Analytics_" + type, statistics.transform).Add<Analytics_Generic>();
+				panel.gameType = type;
+				panel.progressBar = Bar(panel.transform, "progressBar");
+				B.Fill(panel);
+			}
+			Analytics_Overall overall = B.Go("Analytics_Overall", statistics.transform).Add<Analytics_Overall>();
+			overall.progressBarReadings = Bar(overall.transform, "progressBarReadings");
+			overall.progressBarPoems = Bar(overall.transform, "progressBarPoems");
+			overall.progressBarMinigames = Bar(overall.transform, "progressBarMinigames");
+		}
+
+		static UI_ProgressBar Bar(Transform parent, string name)
+		{
+			UI_ProgressBar bar = B.Go(name, parent).Add<UI_ProgressBar>();
+			bar.imgProgressBar = bar.gameObject.Add<Image>();
+			return bar;
 		}
 
 		/// <summary>Box_Keyboard: 36 letter keys and the Shift, Language, Delete, Space and Enter keys; the keys tell the box by SendMessageUpwards.</summary>
@@ -228,10 +256,10 @@ namespace GameHost
 
 			IngameMenuManager manager = B.Root<IngameMenuManager>();
 			HUDMinigamesMenu hudMinigames = B.Panel<HUDMinigamesMenu>(back: null, set: m => m.stars = Stars(m.transform));
-			manager.objHUDLessons = B.Panel<HUDLessonsMenu>(back: null).gameObject;
+			manager.objHUDLessons = B.Panel<HUDLessonsMenu>(back: null, set: m => m.bDisableBackButton = true).gameObject;
 			manager.objHUDMinigames = Enumerable.Repeat(hudMinigames.gameObject, (int)MinigameType.Max).ToArray();
 			manager.objPauseMenu = B.Panel<PauseMenu>(back: null).gameObject;
-			manager.objSummaryLessonsMenu = B.Panel<SummaryLessonsMenu>(back: null, set: m => m.stars = Stars(m.transform)).gameObject;
+			manager.objSummaryLessonsMenu = B.Panel<SummaryLessonsMenu>(back: null, set: m => { m.stars = Stars(m.transform); m.bDisableBackButton = true; }).gameObject;
 			manager.objSummaryMenu = B.Panel<SummaryMenu>(back: null, set: m => m.stars = Stars(m.transform)).gameObject;
 			manager.objQuadBlack = B.Panel<Menu>(back: null, name: "QuadBlack").gameObject;
 
@@ -243,6 +271,10 @@ namespace GameHost
 			level.objHUD_Full = B.Go("HUD_Full", level.transform);
 
 			B.Fill(B.Root<Timer>());
+
+			// The end of a reading or poem: its content (absent here) opens the lessons summary, which saves the progress.
+			if (type == GameType.Reading || type == GameType.Practice)
+				B.Btn(null, "btnFinished").GetComponent<Button>().onClick.AddListener(() => IngameMenuManager.instance.CreateBox(IngameMenuType.SummaryLessonsMenu));
 
 			if (type == GameType.None)
 			{
