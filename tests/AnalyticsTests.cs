@@ -17,7 +17,7 @@ public class AnalyticsTests
 	{
 		AldaRex.AldaRex.LogoutFromFacebook();
 		Game.Start();
-		Game.Do("tap btnProfile", "tap btnFacebook");
+		Game.Do("tap btnFacebook");
 		Assert.True(PR_User.LoggedIn);
 	}
 

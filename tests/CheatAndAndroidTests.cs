@@ -16,6 +16,7 @@ public class CheatAndAndroidTests
 	public void ADetectionInAGameShowsTheCheatMessageAndOkReturnsToTheMenu(string detector)
 	{
 		Game.Start();
+		Game.ToMainMenu();
 		Game.Do("tap Readings", "tap ContentButton(Clone)#1");
 		Assert.Equal("Game_Reading", SceneManager.GetActiveScene().name);
 

@@ -37,7 +37,7 @@ public class FacebookTests
 	{
 		NewFacebookPlayer();
 		Game.Start();
-		Game.Do("tap btnProfile", "tap btnFacebook");
+		Game.Do("tap btnFacebook");
 		Assert.True(PR_User.LoggedIn);
 	}
 

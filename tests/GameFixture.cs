@@ -67,17 +67,25 @@ public static class Game
 		}
 	}
 
-	public static void Start(string scene = "Splash")
+	public static void Start(string scene = "Splash") { Open(scene, true); }
+
+	/// <summary>The same player opens the game again: a new process (fresh globals) on the same device (saved data) and server.</summary>
+	public static void Restart(string scene = "Splash") { Open(scene, false); }
+
+	static void Open(string scene, bool newDevice)
 	{
 		_ = Server;
 		EngineLoop.Reset();
 		for (int i = 0; i < s_Globals.Length; i++) s_Globals[i].SetValue(null, s_FreshGlobals[i]);
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		if (newDevice) Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		lock (Log) Log.Clear();
 		Scenes.Register();
 		EngineLoop.LoadScene(scene);
 		EngineLoop.Run(GameHost.Program.StartSeconds);
 	}
+
+	/// <summary>Not logged in, the Menu scene opens at the login menu: its Back leads to the main menu.</summary>
+	public static void ToMainMenu() { if (Screen().Contains("LoginMenu (menu)")) Do("tap LoginMenu/btnBack"); }
 
 	/// <summary>Runs host commands (tap, type, key, drag, wait), each followed by the host's settle time.</summary>
 	public static void Do(params string[] commands) { foreach (string c in commands) GameHost.Program.Run(c); }

@@ -16,12 +16,14 @@ public class MinigameTests
 	static void Open(int n)
 	{
 		Game.Start();
+		Game.ToMainMenu();
 		if (n > PlayerProfile.maxFreeLevelMinigames) Subscribe();
 		if (n > 1)
 		{
 			PlayerProfile.SetCurLevel(GameType.Minigames, n - 1);
 			EngineLoop.LoadScene("Menu");
 			EngineLoop.Run(3);
+			Game.ToMainMenu();
 		}
 		Game.Do("tap Minigames", "tap ContentButton(Clone)#" + n);
 	}
@@ -165,7 +167,9 @@ public class MinigameTests
 		Assert.Equal(1, Stars("SummaryMenu"));
 		Assert.Equal(1, PlayerProfile.GetMinigameStarsFromIndex(0));
 
-		Game.Do("tap btnExit", "tap Minigames");
+		Game.Do("tap btnExit");
+		Game.ToMainMenu();
+		Game.Do("tap Minigames");
 		Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<ContentButton>().First(t => t.index == 0).Stars.Count(s => s.activeSelf));
 		Assert.DoesNotContain("ContentButton(Clone)#2 \"ကြက္လပ္ျဖည့္\" (disabled)", Game.Screen());
 	}
@@ -230,6 +234,7 @@ public class MinigameTests
 		Assert.Equal("0", Text("txtRight"));
 
 		Game.Do("tap btnHome");
+		Game.ToMainMenu();
 		Assert.Contains("MainMenu (menu)", Game.Screen());
 	}
 

@@ -19,12 +19,14 @@ public class ReadingsAndPoemsTests
 	static void OpenMenu(GameType type, int progress = 0, bool paid = false)
 	{
 		Game.Start();
+		Game.ToMainMenu();
 		if (paid) Subscribe();
 		if (progress > 0)
 		{
 			PlayerProfile.SetCurLevel(type, progress);
 			EngineLoop.LoadScene("Menu");
 			EngineLoop.Run(3);
+			Game.ToMainMenu();
 		}
 		Game.Do(type == GameType.Reading ? "tap Readings" : "tap Poems");
 	}
@@ -73,6 +75,7 @@ public class ReadingsAndPoemsTests
 		Assert.Equal(1, PlayerProfile.GetCurLevel(type));
 		Game.Do("tap btnHome");
 		Assert.Equal("Menu", Scene);
+		Game.ToMainMenu();
 		Game.Do(type == GameType.Reading ? "tap Readings" : "tap Poems");
 		menu = Game.Screen();
 		Assert.DoesNotContain(Tile(2) + " \"" + (type == GameType.Reading ? "2" : Title(type, 2)) + "\" (disabled)", menu);

@@ -16,6 +16,7 @@ public class SettingsAndLanguageTests : IDisposable
 	public void MusicAndSoundTogglesMuteWhatTheSoundManagerPlays()
 	{
 		Game.Start();
+		Game.ToMainMenu();
 		Game.Do("tap btnSettings", "tap btnMusic", "tap btnSFX");
 		Assert.True(PlayerProfile.MuteMusic);
 		Assert.True(PlayerProfile.MuteSFX);
@@ -29,6 +30,7 @@ public class SettingsAndLanguageTests : IDisposable
 		// The menu scene built again shows the saved choices, and a tap changes them from there.
 		EngineLoop.LoadScene("Menu");
 		EngineLoop.Run(3);
+		Game.ToMainMenu();
 		Game.Do("tap btnSettings");
 		Assert.Contains("toggle btnMusic \"Music [on]\"", Game.Screen());
 		Assert.Contains("toggle btnSFX \"SFX [off]\"", Game.Screen());
@@ -42,6 +44,7 @@ public class SettingsAndLanguageTests : IDisposable
 	public void SettingsOpenLinksShowVersionUpdateConfigurationsAndReachCredits()
 	{
 		Game.Start();
+		Game.ToMainMenu();
 		Game.Do("tap btnSettings");
 		Assert.Contains("text txtVersion: ဗားရွင္း 1.0", Game.Screen());
 

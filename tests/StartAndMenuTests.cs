@@ -13,16 +13,6 @@ public class StartAndMenuTests
 {
 	static string Text(string id) { return Localisation.instance.GetText(id); }
 
-	/// <summary>Logged out at the start, the login menu leads back to the main menu (its first visit).</summary>
-	static void ToMainMenu() { Game.Do("tap LoginMenu/btnBack"); }
-
-	/// <summary>The Menu scene loaded again (as after a game): Box_SSOLogin authorises once more.</summary>
-	static void ReloadMenu()
-	{
-		SceneManager.LoadScene("Menu");
-		Game.Do("wait 1.5");
-	}
-
 	[Fact]
 	public void SplashResetsAFirstRunOnlyAndLoadsTheMenu()
 	{
@@ -33,8 +23,7 @@ public class StartAndMenuTests
 		Assert.NotEqual("", firstRun);
 		Assert.Equal(0, Game.Exceptions);
 
-		SceneManager.LoadScene("Splash");
-		Game.Do("wait 3");
+		Game.Restart();
 		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 		Assert.Equal(firstRun, PlayerProfile.LifeStartTime);
 	}
@@ -50,7 +39,7 @@ public class StartAndMenuTests
 		{
 			Game.Do("tap btnFacebook");
 			PR_Profile.AccessToken = "forgotten-by-the-server";
-			ReloadMenu();
+			Game.Restart();
 		}
 
 		string screen = Game.Screen();
@@ -60,7 +49,7 @@ public class StartAndMenuTests
 		Assert.False(PR_User.LoggedIn);
 	}
 
-	/// <summary>Authorised (200): welcome, badge, main menu; the subscription decides the badge and the nag on the second visit.</summary>
+	/// <summary>Authorised (200) when the game is opened again: welcome, badge, main menu with its update check; the subscription decides the badge and the nag on the second visit.</summary>
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -72,7 +61,8 @@ public class StartAndMenuTests
 		try
 		{
 			if (paid) subscriptions["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = DateTime.UtcNow.AddDays(30).ToString("o") };
-			ReloadMenu();
+			else subscriptions.Remove("education_club");
+			Game.Restart();
 
 			string screen = Game.Screen();
 			Assert.Contains("txtStatus: Welcome Test Parent", screen);
@@ -112,7 +102,7 @@ public class StartAndMenuTests
 	public void EachMainMenuButtonOpensItsScreen()
 	{
 		Game.Start();
-		ToMainMenu();
+		Game.ToMainMenu();
 		Game.Do("tap Later");
 
 		foreach (var (button, opens, back) in new[] {
@@ -139,7 +129,7 @@ public class StartAndMenuTests
 	public void EscapeAsksToQuitCancelStaysOkQuits()
 	{
 		Game.Start();
-		ToMainMenu();
+		Game.ToMainMenu();
 		Game.Do("tap Later", "key Escape");
 
 		string screen = Game.Screen();
@@ -163,7 +153,7 @@ public class StartAndMenuTests
 	{
 		Game.Start();
 		PR_Config.instance.curBundleVersion = appBundle;
-		ToMainMenu();
+		Game.ToMainMenu();
 
 		Assert.Equal(newer, Game.Screen().Contains("Box_Download (box)"));
 		if (newer)
@@ -183,7 +173,7 @@ public class StartAndMenuTests
 	public void TheFullVersionBoxNagsAfterTheFirstVisitAndLeadsALoggedOutPlayerToLogin()
 	{
 		Game.Start();
-		ToMainMenu();
+		Game.ToMainMenu();
 		Game.Do("tap Later", "wait 1");
 		Assert.DoesNotContain("Box_FullVersion", Game.Screen());
 
