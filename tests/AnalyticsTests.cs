@@ -17,7 +17,7 @@ public class AnalyticsTests
 	{
 		AldaRex.AldaRex.LogoutFromFacebook();
 		Game.Start();
-		Game.Do("tap btnFacebook");
+		Game.Do("tap btnFacebook", "tap Box_Download/btnBack");
 		Assert.True(PR_User.LoggedIn);
 	}
 

@@ -37,7 +37,7 @@ public class FacebookTests
 	{
 		NewFacebookPlayer();
 		Game.Start();
-		Game.Do("tap btnFacebook");
+		Game.Do("tap btnFacebook", "tap Box_Download/btnBack");
 		Assert.True(PR_User.LoggedIn);
 	}
 

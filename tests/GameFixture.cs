@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using GameHost;
 using GameServerStandIn;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -77,15 +78,29 @@ public static class Game
 		_ = Server;
 		EngineLoop.Reset();
 		for (int i = 0; i < s_Globals.Length; i++) s_Globals[i].SetValue(null, s_FreshGlobals[i]);
-		if (newDevice) Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		if (newDevice)
+		{
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			// billing never grants a subscription: one a test gave in the server's store ends with that test
+			var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
+			lock (users) foreach (var user in users.Values) user["subscriptions"] = new JObject();
+		}
 		lock (Log) Log.Clear();
 		Scenes.Register();
 		EngineLoop.LoadScene(scene);
 		EngineLoop.Run(GameHost.Program.StartSeconds);
 	}
 
-	/// <summary>Not logged in, the Menu scene opens at the login menu: its Back leads to the main menu.</summary>
-	public static void ToMainMenu() { if (Screen().Contains("LoginMenu (menu)")) Do("tap LoginMenu/btnBack"); }
+	/// <summary>
+	/// Not logged in, the Menu scene opens at the login menu: its Back leads to the last menu (after a
+	/// game, that game's selection menu), whose Back leads to the main menu.
+	/// </summary>
+	public static void ToMainMenu()
+	{
+		if (Screen().Contains("LoginMenu (menu)")) Do("tap LoginMenu/btnBack");
+		Match selection = Regex.Match(Screen(), @"^(\w+SelectionMenu) \(menu\)", RegexOptions.Multiline);
+		if (selection.Success) Do("tap " + selection.Groups[1].Value + "/btnBack");
+	}
 
 	/// <summary>Runs host commands (tap, type, key, drag, wait), each followed by the host's settle time.</summary>
 	public static void Do(params string[] commands) { foreach (string c in commands) GameHost.Program.Run(c); }

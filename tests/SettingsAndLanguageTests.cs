@@ -79,7 +79,7 @@ public class SettingsAndLanguageTests : IDisposable
 		// The server stand-in serves the whole run: the Facebook test account starts unpaid here.
 		var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server);
 		lock (users) foreach (JObject user in users.Values) user["subscriptions"] = new JObject();
-		Game.Do("tap btnProfile", "tap LoginMenu/btnFacebook", "wait 2", "tap btnSettings");
+		Game.Do("tap LoginMenu/btnFacebook", "wait 2", "tap btnSettings");
 		Assert.Contains("toggle btnMyanmar \"Myanmar [on]\"", Game.Screen());
 		Assert.Contains("text txtVIP: သက္တမ္းကုန္ၿပီ", Game.Screen());
 		Text label = UnityEngine.Object.FindObjectOfType<SettingsMenu>().btnCredits.txtFont;

@@ -57,35 +57,26 @@ public class StartAndMenuTests
 	{
 		Game.Start();
 		Game.Do("tap btnFacebook");
-		JObject subscriptions = ServerUser()["subscriptions"] as JObject;
-		try
-		{
-			if (paid) subscriptions["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = DateTime.UtcNow.AddDays(30).ToString("o") };
-			else subscriptions.Remove("education_club");
-			Game.Restart();
+		if (paid) ServerUser()["subscriptions"]["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = DateTime.UtcNow.AddDays(30).ToString("o") };
+		Game.Restart();
 
-			string screen = Game.Screen();
-			Assert.Contains("txtStatus: Welcome Test Parent", screen);
-			Assert.Contains("MainMenu (menu)", screen);
-			Assert.DoesNotContain("LoginMenu (menu)", screen);
-			Assert.Contains("txtName: Test Parent", screen);
-			Assert.Equal(!paid, screen.Contains("txtVIP: " + Text("ID_Expired")));
-			Assert.DoesNotContain("Box_FullVersion", screen);
-			Assert.Contains("Box_Download (box)", screen);	// the first visit's update check (the server has a newer bundle)
+		string screen = Game.Screen();
+		Assert.Contains("txtStatus: Welcome Test Parent", screen);
+		Assert.Contains("MainMenu (menu)", screen);
+		Assert.DoesNotContain("LoginMenu (menu)", screen);
+		Assert.Contains("txtName: Test Parent", screen);
+		Assert.Equal(!paid, screen.Contains("txtVIP: " + Text("ID_Expired")));
+		Assert.DoesNotContain("Box_FullVersion", screen);
+		Assert.Contains("Box_Download (box)", screen);	// the first visit's update check (the server has a newer bundle)
 
-			Game.Do("tap Box_Download/btnBack", "tap btnReadings", "tap ReadingsSelectionMenu/btnBack", "wait 1");
-			screen = Game.Screen();
-			Assert.DoesNotContain("Box_SSOLogin", screen);
-			Assert.Equal(!paid, screen.Contains("Box_FullVersion (box)"));
-			if (!paid)
-			{
-				Game.Do("tap Box_FullVersion/btnEnter");
-				Assert.Contains("Box_PaymentProviders (box)", Game.Screen());
-			}
-		}
-		finally
+		Game.Do("tap Box_Download/btnBack", "tap btnReadings", "tap ReadingsSelectionMenu/btnBack", "wait 1");
+		screen = Game.Screen();
+		Assert.DoesNotContain("Box_SSOLogin", screen);
+		Assert.Equal(!paid, screen.Contains("Box_FullVersion (box)"));
+		if (!paid)
 		{
-			subscriptions.Remove("education_club");
+			Game.Do("tap Box_FullVersion/btnEnter");
+			Assert.Contains("Box_PaymentProviders (box)", Game.Screen());
 		}
 	}
 
