@@ -130,9 +130,6 @@ public class Box_SSOLogin : HUDBox
                 PR_Profile.User = "";
                 PR_Profile.Player = "";
                 PR_Events.FireUserAuthorisedEvent(false);
-
-                if (PlayerInfoSetter.instance)
-                    PlayerInfoSetter.instance.UpdateProfile();
             }
             else
             {
