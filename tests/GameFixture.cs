@@ -75,7 +75,12 @@ public static class Game
 
 	static void Open(string scene, bool newDevice)
 	{
-		_ = Server;
+		// a fresh server too: what one test did to its players does not reach the next
+		string host = Server.Address;
+		s_Server.Stop();
+		s_Server = new GameServer();
+		s_Server.Log = TextWriter.Synchronized(s_ServerLog);
+		s_Server.Start(host);
 		EngineLoop.Reset();
 		for (int i = 0; i < s_Globals.Length; i++) s_Globals[i].SetValue(null, s_FreshGlobals[i]);
 		if (newDevice)
