@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using GameHost;
 using GameServerStandIn;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -75,21 +74,18 @@ public static class Game
 
 	static void Open(string scene, bool newDevice)
 	{
-		// a fresh server too: what one test did to its players does not reach the next
-		string host = Server.Address;
-		s_Server.Stop();
-		s_Server = new GameServer();
-		s_Server.Log = TextWriter.Synchronized(s_ServerLog);
-		s_Server.Start(host);
-		EngineLoop.Reset();
-		for (int i = 0; i < s_Globals.Length; i++) s_Globals[i].SetValue(null, s_FreshGlobals[i]);
 		if (newDevice)
 		{
-			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-			// billing never grants a subscription: one a test gave in the server's store ends with that test
-			var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
-			lock (users) foreach (var user in users.Values) user["subscriptions"] = new JObject();
+			// a fresh server too: what one test did to its players does not reach the next
+			string host = Server.Address;
+			s_Server.Stop();
+			s_Server = new GameServer();
+			s_Server.Log = TextWriter.Synchronized(s_ServerLog);
+			s_Server.Start(host);
 		}
+		EngineLoop.Reset();
+		for (int i = 0; i < s_Globals.Length; i++) s_Globals[i].SetValue(null, s_FreshGlobals[i]);
+		if (newDevice) Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		lock (Log) Log.Clear();
 		Scenes.Register();
 		EngineLoop.LoadScene(scene);
