@@ -32,7 +32,7 @@ public class FacebookTests
 		return (Dictionary<string, JObject>)typeof(GameServer).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server);
 	}
 
-	/// <summary>A new player signs in with Facebook from the login menu (the main menu's Profile leads there).</summary>
+	/// <summary>A new player signs in with Facebook from the login menu, where the game starts; the update box of the main menu that follows is closed.</summary>
 	static void SignIn()
 	{
 		NewFacebookPlayer();
