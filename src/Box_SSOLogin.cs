@@ -33,10 +33,6 @@ public class Box_SSOLogin : HUDBox
     public FontSelector txtStatus;
 
     #region Default Functions
-    void Awake()
-    {
-    }
-
     protected override void Started()
     {
         base.Started();

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using GameHost;
 using GameServerStandIn;
@@ -25,6 +25,13 @@ public static class Game
 
 	/// <summary>What the game logged since Start (type: text).</summary>
 	public static readonly List<string> Log = new List<string>();
+
+	static readonly FieldInfo[] s_Globals = Array.FindAll(typeof(GlobalVariables).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static), f => !f.IsInitOnly && !f.IsLiteral);
+	static object[] s_FreshGlobals;
+
+	/// <summary>The game's globals as a new process has them, taken before any test runs; each Start puts them back.</summary>
+	[ModuleInitializer]
+	internal static void TakeFreshGlobals() { s_FreshGlobals = Array.ConvertAll(s_Globals, f => f.GetValue(null)); }
 
 	static Game()
 	{
@@ -60,31 +67,40 @@ public static class Game
 		}
 	}
 
-	public static void Start(string scene = "Splash")
+	public static void Start(string scene = "Splash") { Open(scene, true); }
+
+	/// <summary>The same player opens the game again: a new process (fresh globals) on the same device (saved data) and server.</summary>
+	public static void Restart(string scene = "Splash") { Open(scene, false); }
+
+	static void Open(string scene, bool newDevice)
 	{
-		// a fresh server too: what one test did to its players does not reach the next
-		string host = Server.Address;
-		s_Server.Stop();
-		s_Server = new GameServer();
-		s_Server.Log = TextWriter.Synchronized(s_ServerLog);
-		s_Server.Start(host);
+		if (newDevice)
+		{
+			// a fresh server too: what one test did to its players does not reach the next
+			string host = Server.Address;
+			s_Server.Stop();
+			s_Server = new GameServer();
+			s_Server.Log = TextWriter.Synchronized(s_ServerLog);
+			s_Server.Start(host);
+		}
 		EngineLoop.Reset();
-		LaunchGlobals();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		for (int i = 0; i < s_Globals.Length; i++) s_Globals[i].SetValue(null, s_FreshGlobals[i]);
+		if (newDevice) Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		lock (Log) Log.Clear();
 		Scenes.Register();
 		EngineLoop.LoadScene(scene);
 		EngineLoop.Run(GameHost.Program.StartSeconds);
 	}
 
-	static Dictionary<FieldInfo, object> s_LaunchGlobals;
-
-	/// <summary>The game's globals as a new launch has them (the first Start keeps them, the later ones put them back).</summary>
-	static void LaunchGlobals()
+	/// <summary>
+	/// Not logged in, the Menu scene opens at the login menu: its Back leads to the last menu (after a
+	/// game, that game's selection menu), whose Back leads to the main menu.
+	/// </summary>
+	public static void ToMainMenu()
 	{
-		FieldInfo[] fields = typeof(GlobalVariables).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
-		if (s_LaunchGlobals == null) s_LaunchGlobals = fields.ToDictionary(f => f, f => f.GetValue(null));
-		else foreach (FieldInfo f in fields) f.SetValue(null, s_LaunchGlobals[f]);
+		if (Screen().Contains("LoginMenu (menu)")) Do("tap LoginMenu/btnBack");
+		Match selection = Regex.Match(Screen(), @"^(\w+SelectionMenu) \(menu\)", RegexOptions.Multiline);
+		if (selection.Success) Do("tap " + selection.Groups[1].Value + "/btnBack");
 	}
 
 	/// <summary>Runs host commands (tap, type, key, drag, wait), each followed by the host's settle time.</summary>

@@ -19,6 +19,7 @@ public class SettingsAndLanguageTests : IDisposable
 	public void MusicAndSoundTogglesMuteWhatTheSoundManagerPlays()
 	{
 		Game.Start();
+		Game.ToMainMenu();
 		Game.Do("tap btnSettings", "tap btnMusic", "tap btnSFX");
 		Assert.True(PlayerProfile.MuteMusic);
 		Assert.True(PlayerProfile.MuteSFX);
@@ -32,6 +33,7 @@ public class SettingsAndLanguageTests : IDisposable
 		// The menu scene built again shows the saved choices, and a tap changes them from there.
 		EngineLoop.LoadScene("Menu");
 		EngineLoop.Run(3);
+		Game.ToMainMenu();
 		Game.Do("tap btnSettings");
 		Assert.Contains("toggle btnMusic \"Music [on]\"", Game.Screen());
 		Assert.Contains("toggle btnSFX \"SFX [off]\"", Game.Screen());
@@ -45,6 +47,7 @@ public class SettingsAndLanguageTests : IDisposable
 	public void SettingsOpenLinksShowVersionUpdateConfigurationsAndReachCredits()
 	{
 		Game.Start();
+		Game.ToMainMenu();
 		Game.Do("tap btnSettings");
 		Assert.Contains("text txtVersion: ဗားရွင္း 1.0", Game.Screen());
 
@@ -76,7 +79,7 @@ public class SettingsAndLanguageTests : IDisposable
 		// The server stand-in serves the whole run: the Facebook test account starts unpaid here.
 		var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server);
 		lock (users) foreach (JObject user in users.Values) user["subscriptions"] = new JObject();
-		Game.Do("tap btnProfile", "tap LoginMenu/btnFacebook", "wait 2", "tap btnSettings");
+		Game.Do("tap LoginMenu/btnFacebook", "wait 2", "tap btnSettings");
 		Assert.Contains("toggle btnMyanmar \"Myanmar [on]\"", Game.Screen());
 		Assert.Contains("text txtVIP: သက္တမ္းကုန္ၿပီ", Game.Screen());
 		Text label = UnityEngine.Object.FindObjectOfType<SettingsMenu>().btnCredits.txtFont;
