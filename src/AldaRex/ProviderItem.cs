@@ -39,7 +39,7 @@ namespace AldaRex
             this.txtTitle.SetText(PR_Utility.EncodeString(telecom.localised_title));
             this.txtDescription.SetText(PR_Utility.EncodeString(telecom.localised_description));
             string appended_image_url =  telecom.icon_url;
-            this.imgIcon.LoadImage( appended_image_url );
+            this.imgIcon.LoadImage( appended_image_url, false );
         }
 
         void onItemClicked()
