@@ -116,6 +116,7 @@ public class Box_BelverexPayment : HUDBox {
         ShowValidateUI();
     }
     int callbackGenerateOTP(WWW www) {
+        Box_BusyIndicator.instance.Hide();
         if (string.IsNullOrEmpty(www.error)) {
             int statusCode = -1;
             object jData = PR_Resource.LoadJData(www.text, out statusCode);
@@ -125,7 +126,7 @@ public class Box_BelverexPayment : HUDBox {
             }
             else {
                 StopAllCoroutines();
-                bnReEnterPhoneNumber.SetText("ID_ReEnterPhoneNUmber");
+                bnReEnterPhoneNumber.SetText("ID_ReEnterPhoneNumber");
                 bnReEnterPhoneNumber.SetInteractable(true);
                 PR_Resource.ShowMessage(www.text);
             }
