@@ -137,7 +137,7 @@ namespace GameHost
 			B.Panel<Box_BelverexPayment>();
 			B.Panel<Box_PhoneNumber>();
 			B.Panel<Box_Shop>();
-			B.Panel<Box_WaitingSMS>();
+			B.Panel<Box_WaitingSMS>(set: w => B.Label(w.transform, "txtMessage", "Waiting for the payment SMS..."));
 			B.Panel<Box_PaymentMode>();
 			B.Panel<Box_Easypoint>();
 			B.Panel<Box_KBZPay>();

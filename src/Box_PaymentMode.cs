@@ -55,4 +55,23 @@ public class Box_PaymentMode : HUDBox
 
 		base.Show ();
 	}
+
+	// The phone bill pays the price to the number of the provider chosen.
+	void onOoredoo ()
+	{
+		Hide ();
+		AldaRex.PR_IAPManager.UseOoredooPhoneBill (GlobalVariables.telecom.number, price);
+	}
+
+	void onBelverex ()
+	{
+		Hide ();
+		AldaRex.PR_IAPManager.UseBelverexPhoneBill (GlobalVariables.telecom.number, price);
+	}
+
+	void onMPT ()
+	{
+		Hide ();
+		AldaRex.PR_IAPManager.UseMPTPhoneBill (GlobalVariables.telecom.number, price);
+	}
 }

@@ -3,8 +3,8 @@ using AldaRex;
 
 /// <summary>
 /// One item of Box_Shop: title, description and price of an in-app purchase. A tap makes it the
-/// current purchase; with the Belverex phone bill chosen as the payment it asks for the phone
-/// number (Box_PhoneNumber), otherwise it goes to the store purchase.
+/// current purchase and pays for it: on the HiyPay web page when HiyPay was the provider chosen,
+/// otherwise by phone bill (Box_PaymentMode).
 /// </summary>
 public class ShopItem : PoolObject
 {
@@ -31,15 +31,15 @@ public class ShopItem : PoolObject
     void onItemClicked()
     {
         GlobalVariables.curIAP = iap;
+        Box_Shop.instance.Hide();
 
-        if (GlobalVariables.telecom != null && GlobalVariables.telecom.type == "belverex")
+        if (GlobalVariables.telecom != null && GlobalVariables.telecom.type == "hiypay")
         {
-            Box_Shop.instance.Hide();
-            Box_PhoneNumber.instance.Show(TelecomType.Belverex, GlobalVariables.User.ph_belverex);
+            HiyPay.instance.MakePayment(GlobalVariables.telecom);
         }
         else
         {
-            PR_IAPManager.instance.PurchaseIAP(iap, 0);
+            Box_PaymentMode.instance.Show((int)iap.localised_price, iap.credits, ShopItemType.Subscriptions);
         }
     }
 }
