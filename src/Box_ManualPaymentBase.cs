@@ -76,7 +76,7 @@ public class Box_ManualPaymentBase : HUDBox
 
 	void onFBMessenger ()
 	{
-		Application.OpenURL ("fb://messaging/"+numberLists[1]);
+		Application.OpenURL ("fb://messaging/"+strPageID);
 	}
 	
 	protected override void onBack ()
