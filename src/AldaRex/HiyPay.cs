@@ -70,7 +70,7 @@ namespace AldaRex
         view.EvaluateJavaScript("document.body.innerHTML", (payload) =>
         {
           var data = payload.data.ToLower();
-          if (data.Contains("Successful") || data.Contains("successful"))
+          if ((data.Contains("Successful") || data.Contains("successful")) && !data.Contains("unsuccessful"))
           {
             Debug.Log("HiyPay Successful!");
             PR_IAPManager.instance.MakeIAPPaymentSucceed("hiypay", GlobalVariables.telecom.operator_code, GlobalVariables.curIAP.credits);
