@@ -1,4 +1,4 @@
-// Stands in for UniWebView 3: Load fetches the page over the engine's HTTP (WWW) and raises OnPageFinished;
+// Stands in for UniWebView 3: Load fetches the page over the engine's HTTP (WWW) from the next frame and raises OnPageFinished;
 // EvaluateJavaScript answers with the page's body, whatever the script; nothing is shown.
 using System;
 using System.Collections;
@@ -29,6 +29,9 @@ public class UniWebView : MonoBehaviour
 
 	IEnumerator Fetch(string url)
 	{
+		// The page loads from the next frame on, so the events set after Load are raised (a reply from
+		// this machine can be in before the first yield).
+		yield return null;
 		WWW www = new WWW(url);
 		yield return www;
 		string html = www.text ?? "";
