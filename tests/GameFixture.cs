@@ -67,6 +67,9 @@ public static class Game
 		s_Server.Log = TextWriter.Synchronized(s_ServerLog);
 		s_Server.Start(host);
 		EngineLoop.Reset();
+		// a new app too: Box_SSOLogin authorises, and so downloads the configurations, only while
+		// this static is false, as it is when the app starts
+		GlobalVariables.bAuthorised = false;
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		lock (Log) Log.Clear();
 		Scenes.Register();
