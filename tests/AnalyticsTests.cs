@@ -141,19 +141,14 @@ public class AnalyticsTests
 		Assert.Contains(id, File.ReadAllText(EventCache));
 		Assert.DoesNotContain(id, ServerEvents());
 
-		// The game is opened again (a new start, not yet authorised): the sign-in (authorisation) syncs the offline caches.
-		GlobalVariables.bAuthorised = false;
-		try
-		{
-			EngineLoop.LoadScene("Menu");
-			EngineLoop.Run(3f);
+		// The game is opened again: the sign-in (authorisation) syncs the offline caches.
+		EngineLoop.LoadScene("Menu");
+		EngineLoop.Run(3f);
 
-			Assert.Contains(id, ServerEvents());
-			Assert.Equal("", File.ReadAllText(EventCache));
-			Assert.Equal(0f, Box_BusyIndicator.instance.GetComponent<CanvasGroup>().alpha);
-			Assert.Equal(0, Game.Exceptions);
-		}
-		finally { GlobalVariables.bAuthorised = false; }
+		Assert.Contains(id, ServerEvents());
+		Assert.Equal("", File.ReadAllText(EventCache));
+		Assert.Equal(0f, Box_BusyIndicator.instance.GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(0, Game.Exceptions);
 	}
 
 	[Fact]

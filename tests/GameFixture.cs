@@ -14,7 +14,8 @@ using Xunit;
 /// <summary>
 /// The harness: the game as the host starts it, driven by the host's own commands. One server
 /// stand-in serves the whole run on a free local port: the tests read a copy of src/Resources whose
-/// settings file points there. Each Start is a new player on a new device (fresh saved data).
+/// settings file points there. Each Start is a new player on a new device (fresh saved data), and a
+/// new start of the game (not yet authorised, which the game keeps in a static).
 /// </summary>
 public static class Game
 {
@@ -64,6 +65,7 @@ public static class Game
 		EngineLoop.Reset();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		lock (Log) Log.Clear();
+		GlobalVariables.bAuthorised = false;
 		Scenes.Register();
 		EngineLoop.LoadScene(scene);
 		EngineLoop.Run(GameHost.Program.StartSeconds);
