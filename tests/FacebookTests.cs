@@ -1,41 +1,16 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using AldaRex;
 using Facebook.Unity;
-using GameServerStandIn;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Issue 16 (J25): the Facebook share after the last level of a set, the invite reward and the rewarded video.</summary>
 public class FacebookTests
 {
-	/// <summary>
-	/// The sign-in stand-in always answers with the same Facebook account: the server forgets it, so
-	/// that each test's Facebook player is new (no credits, no invites yet).
-	/// </summary>
-	static void NewFacebookPlayer()
-	{
-		AldaRex.AldaRex.LogoutFromFacebook();
-		Dictionary<string, JObject> users = Store("users"), players = Store("players");
-		lock (typeof(GameServer).GetField("sync", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server))
-			foreach (string id in users.Where(u => (string)u.Value["fb_id"] == FB.TestUserId).Select(u => u.Key).ToList())
-			{
-				users.Remove(id);
-				players.Remove(id);
-			}
-	}
-
-	static Dictionary<string, JObject> Store(string field)
-	{
-		return (Dictionary<string, JObject>)typeof(GameServer).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server);
-	}
-
 	/// <summary>A new player signs in with Facebook from the login menu (the main menu's Profile leads there).</summary>
 	static void SignIn()
 	{
-		NewFacebookPlayer();
+		AldaRex.AldaRex.LogoutFromFacebook();
 		Game.Start();
 		Game.Do("tap btnProfile", "tap btnFacebook");
 		Assert.True(PR_User.LoggedIn);
@@ -78,7 +53,7 @@ public class FacebookTests
 	[Fact]
 	public void SharingWhenSignedOutOfFacebookSignsInFirst()
 	{
-		NewFacebookPlayer();
+		AldaRex.AldaRex.LogoutFromFacebook();
 		Game.Start();
 		FinishLastMinigame();
 
