@@ -1,5 +1,6 @@
 using System.Linq;
 using AldaRex;
+using Facebook.Unity;
 using UnityEngine;
 using Xunit;
 
