@@ -6,8 +6,10 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
+using AldaRex;
 using GameHost;
 using GameServerStandIn;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -123,4 +125,21 @@ public static class Game
 
 	/// <summary>Script exceptions since Start, as Unity logs them.</summary>
 	public static int Exceptions { get { return EngineLoop.ExceptionCount; } }
+
+	/// <summary>Signs the player in and, in the server stand-in's store, gives the user a month of the education club (test-only: billing itself answers unpaid).</summary>
+	public static void Subscribe()
+	{
+		int code = -1;
+		new PR_User().AuthenticateWithFacebook("kid@example.com", 7, "1001", "{\"id\":\"1001\",\"name\":\"Test Kid\"}",
+			www => { PR_Resource.LoadJData(www.text, out code); return 0; });
+		for (int i = 0; i < 60 && code == -1; i++) EngineLoop.Step();
+		var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
+		lock (users)
+			foreach (JObject user in users.Values)
+				user["subscriptions"]["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = DateTime.UtcNow.AddDays(30).ToString("o") };
+		code = -1;
+		PR_User.RefreshUserData(www => { code = 0; return 0; });
+		for (int i = 0; i < 60 && code == -1; i++) EngineLoop.Step();
+		Assert.False(PR_User.User.HasEducationClubExpired());
+	}
 }

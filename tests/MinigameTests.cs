@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using AldaRex;
-using GameServerStandIn;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +14,7 @@ public class MinigameTests
 	{
 		Game.Start();
 		Game.ToMainMenu();
-		if (n > PlayerProfile.maxFreeLevelMinigames) Subscribe();
+		if (n > PlayerProfile.maxFreeLevelMinigames) Game.Subscribe();
 		if (n > 1)
 		{
 			PlayerProfile.SetCurLevel(GameType.Minigames, n - 1);
@@ -26,23 +23,6 @@ public class MinigameTests
 			Game.ToMainMenu();
 		}
 		Game.Do("tap Minigames", "tap ContentButton(Clone)#" + n);
-	}
-
-	/// <summary>Signs the player in and, in the server stand-in's store, gives the user a month of the education club (billing itself answers unpaid).</summary>
-	static void Subscribe()
-	{
-		int code = -1;
-		new PR_User().AuthenticateWithFacebook("kid@example.com", 7, "1001", "{\"id\":\"1001\",\"name\":\"Test Kid\"}",
-			www => { PR_Resource.LoadJData(www.text, out code); return 0; });
-		for (int i = 0; i < 60 && code == -1; i++) EngineLoop.Step();
-		var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server);
-		lock (users)
-			foreach (JObject user in users.Values)
-				user["subscriptions"]["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = DateTime.UtcNow.AddDays(30).ToString("o") };
-		code = -1;
-		PR_User.RefreshUserData(www => { code = 0; return 0; });
-		for (int i = 0; i < 60 && code == -1; i++) EngineLoop.Step();
-		Assert.False(PR_User.User.HasEducationClubExpired());
 	}
 
 	static Minigame Minigame { get { return UnityEngine.Object.FindObjectOfType<Minigame>(); } }

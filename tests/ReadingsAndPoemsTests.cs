@@ -1,10 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using AldaRex;
-using GameServerStandIn;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +15,7 @@ public class ReadingsAndPoemsTests
 	{
 		Game.Start();
 		Game.ToMainMenu();
-		if (paid) Subscribe();
+		if (paid) Game.Subscribe();
 		if (progress > 0)
 		{
 			PlayerProfile.SetCurLevel(type, progress);
@@ -29,23 +24,6 @@ public class ReadingsAndPoemsTests
 			Game.ToMainMenu();
 		}
 		Game.Do(type == GameType.Reading ? "tap Readings" : "tap Poems");
-	}
-
-	/// <summary>Signs the player in and gives the user a month of the education club in the server stand-in's store (test-only: billing answers unpaid).</summary>
-	static void Subscribe()
-	{
-		int code = -1;
-		new PR_User().AuthenticateWithFacebook("kid@example.com", 7, "1001", "{\"id\":\"1001\",\"name\":\"Test Kid\"}",
-			www => { PR_Resource.LoadJData(www.text, out code); return 0; });
-		for (int i = 0; i < 30 && code == -1; i++) EngineLoop.Step();
-		var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server);
-		lock (users)
-			foreach (JObject user in users.Values)
-				user["subscriptions"]["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = DateTime.UtcNow.AddDays(30).ToString("o") };
-		code = -1;
-		PR_User.RefreshUserData(www => { code = 0; return 0; });
-		for (int i = 0; i < 30 && code == -1; i++) EngineLoop.Step();
-		Assert.False(PR_User.User.HasEducationClubExpired());
 	}
 
 	static string Title(GameType type, int n)
