@@ -28,15 +28,7 @@ public static class Utility
 
     public static ArrayList ShuffleArrayList(ArrayList list)
     {
-        ArrayList result = new ArrayList(list);
-        for (int i = result.Count - 1; i > 0; i--)
-        {
-            int j = Random.Range(0, i + 1);
-            object temp = result[i];
-            result[i] = result[j];
-            result[j] = temp;
-        }
-        return result;
+        return new ArrayList(ShuffleList(new List<object>(list.ToArray())));
     }
 
     /// <summary>
