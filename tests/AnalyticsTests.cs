@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using AldaRex;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -24,10 +22,7 @@ public class AnalyticsTests
 	/// <summary>The game server (and the outside addresses it serves) cannot be reached: the client is pointed at a closed port.</summary>
 	static void ServerDown()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		string closed = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
+		string closed = Game.FreeAddress();
 		PR_Config.instance.Host = WebHosts.Server = closed;
 	}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using AldaRex;
 using Newtonsoft.Json.Linq;
@@ -178,10 +177,7 @@ public class BuyingTests
 	public void HiyPayPageSayingUnsuccessfulGrantsNothing()
 	{
 		LogInAndBuy();
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		string page = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
+		string page = Game.FreeAddress();
 		string server = WebHosts.Server;
 		using (HttpListener listener = new HttpListener())
 		{

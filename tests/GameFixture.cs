@@ -16,9 +16,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The harness: the game as the host starts it, driven by the host's own commands. One server
-/// stand-in serves the whole run on a free local port: the tests read a copy of src/Resources whose
-/// settings file points there. Each Start is a new player on a new device (fresh saved data).
+/// The harness: the game as the host starts it, driven by the host's own commands. The server
+/// stand-in listens on a free local port: the tests read a copy of src/Resources whose settings file
+/// points there. Each Start is a new player on a new device (fresh saved data and a fresh server).
 /// </summary>
 public static class Game
 {
@@ -47,10 +47,7 @@ public static class Game
 		{
 			if (s_Server == null)
 			{
-				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-				probe.Start();
-				string host = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-				probe.Stop();
+				string host = FreeAddress();
 				string root = Path.Combine(Path.GetTempPath(), "game-tests", "Resources-" + Guid.NewGuid().ToString("N"));
 				foreach (string f in Directory.GetFiles(Resources.Root, "*", SearchOption.AllDirectories))
 				{
@@ -61,12 +58,27 @@ public static class Game
 				string config = Path.Combine(root, "PR_Config.json");
 				File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "\"Host\"\\s*:\\s*\"[^\"]*\"", "\"Host\": \"" + host + "\""));
 				Resources.Root = root;
-				s_Server = new GameServer();
-				s_Server.Log = TextWriter.Synchronized(s_ServerLog);
-				s_Server.Start(host);
+				StartServer(host);
 			}
 			return s_Server;
 		}
+	}
+
+	static void StartServer(string host)
+	{
+		s_Server = new GameServer();
+		s_Server.Log = TextWriter.Synchronized(s_ServerLog);
+		s_Server.Start(host);
+	}
+
+	/// <summary>The address of a local port that nothing listens on now.</summary>
+	public static string FreeAddress()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		string address = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return address;
 	}
 
 	public static void Start(string scene = "Splash") { Open(scene, true); }
@@ -81,9 +93,7 @@ public static class Game
 			// a fresh server too: what one test did to its players does not reach the next
 			string host = Server.Address;
 			s_Server.Stop();
-			s_Server = new GameServer();
-			s_Server.Log = TextWriter.Synchronized(s_ServerLog);
-			s_Server.Start(host);
+			StartServer(host);
 		}
 		EngineLoop.Reset();
 		for (int i = 0; i < s_Globals.Length; i++) s_Globals[i].SetValue(null, s_FreshGlobals[i]);

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using AldaRex;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -56,10 +54,7 @@ public class MoreGamesTests
 	public void WithTheServerDownTheErrorBoxShows()
 	{
 		Game.Start();
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		string closed = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
+		string closed = Game.FreeAddress();
 		string host = PR_Config.instance.Host;
 		PR_Config.instance.Host = closed;
 		try
