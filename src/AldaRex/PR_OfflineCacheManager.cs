@@ -130,13 +130,12 @@ namespace AldaRex
 
                     File.WriteAllText(filePath, "");
                 }
-                Box_BusyIndicator.instance.Hide();
             }
             else
             {
-                Box_BusyIndicator.instance.Hide();
                 Debug.Log("No internet connection!");
             }
+            Box_BusyIndicator.instance.Hide();
             return 0;
         }
 
