@@ -33,6 +33,18 @@ public class FacebookTests
 
 	static bool Logged(string text) { lock (Game.Log) return Game.Log.Any(l => l.Contains(text)); }
 
+	/// <summary>The player as the server keeps it, once the invite count has come back: the credits and custom-data replies of an invite come back in either order, and each sets the local player.</summary>
+	static PR_Player OnServer(int invites)
+	{
+		for (int i = 0; i < 60 && PR_Utility.ParseInt(PR_Player.Player.custom_data, "invite_count") < invites; i++) EngineLoop.Step();
+		int code = -1;
+		PR_Player player = null;
+		PR_Player.GetPlayerInfo(PR_Player.ID, www => { player = new PR_Player(PR_Resource.LoadJData(www.text, out code)); return 0; });
+		for (int i = 0; i < 60 && code == -1; i++) EngineLoop.Step();
+		Assert.Equal(200, code);
+		return player;
+	}
+
 	[Fact]
 	public void FinishingTheLastMinigameSharesOnFacebook()
 	{
@@ -71,8 +83,9 @@ public class FacebookTests
 		EngineLoop.Run(1f);
 
 		OnScreen(string.Format(Text("ID_Reward_FriendsInvited"), 1, 5000));
-		Assert.Equal(5000, PR_Player.Player.credits);
-		Assert.Equal(1, PR_Utility.ParseInt(PR_Player.Player.custom_data, "invite_count"));
+		PR_Player player = OnServer(1);
+		Assert.Equal(5000, player.credits);
+		Assert.Equal(1, PR_Utility.ParseInt(player.custom_data, "invite_count"));
 		Assert.Equal(0, Game.Exceptions);
 	}
 
@@ -88,8 +101,9 @@ public class FacebookTests
 		}
 
 		OnScreen(Text("ID_InviteLimitReached"));
-		Assert.Equal(10000, PR_Player.Player.credits);
-		Assert.Equal(3, PR_Utility.ParseInt(PR_Player.Player.custom_data, "invite_count"));
+		PR_Player player = OnServer(3);
+		Assert.Equal(10000, player.credits);
+		Assert.Equal(3, PR_Utility.ParseInt(player.custom_data, "invite_count"));
 	}
 
 	[Fact]
