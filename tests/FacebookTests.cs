@@ -37,12 +37,7 @@ public class FacebookTests
 	static PR_Player OnServer(int invites)
 	{
 		for (int i = 0; i < 60 && PR_Utility.ParseInt(PR_Player.Player.custom_data, "invite_count") < invites; i++) EngineLoop.Step();
-		int code = -1;
-		PR_Player player = null;
-		PR_Player.GetPlayerInfo(PR_Player.ID, www => { player = new PR_Player(PR_Resource.LoadJData(www.text, out code)); return 0; });
-		for (int i = 0; i < 60 && code == -1; i++) EngineLoop.Step();
-		Assert.Equal(200, code);
-		return player;
+		return new PR_Player(Game.One(cb => PR_Player.GetPlayerInfo(PR_Player.ID, cb)));
 	}
 
 	[Fact]

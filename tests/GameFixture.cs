@@ -136,20 +136,33 @@ public static class Game
 	/// <summary>Script exceptions since Start, as Unity logs them.</summary>
 	public static int Exceptions { get { return EngineLoop.ExceptionCount; } }
 
+	/// <summary>Makes a call and steps frames until its reply comes.</summary>
+	public static WWW Call(Action<Func<WWW, int>> call)
+	{
+		WWW reply = null;
+		call(www => { reply = www; return 0; });
+		for (int i = 0; i < 10 && reply == null; i++) EngineLoop.Step();
+		Assert.NotNull(reply);
+		return reply;
+	}
+
+	/// <summary>Makes a call and returns its reply's data, which must come with code 200.</summary>
+	public static JObject One(Action<Func<WWW, int>> call)
+	{
+		JObject message = PR_Resource.LoadJData(Call(call).text, out int code);
+		Assert.Equal(200, code);
+		return message;
+	}
+
 	/// <summary>Signs the player in and, in the server stand-in's store, gives the user a month of the education club (test-only: billing itself answers unpaid).</summary>
 	public static void Subscribe()
 	{
-		int code = -1;
-		new PR_User().AuthenticateWithFacebook("kid@example.com", 7, "1001", "{\"id\":\"1001\",\"name\":\"Test Kid\"}",
-			www => { PR_Resource.LoadJData(www.text, out code); return 0; });
-		for (int i = 0; i < 60 && code == -1; i++) EngineLoop.Step();
+		Call(cb => new PR_User().AuthenticateWithFacebook("kid@example.com", 7, "1001", "{\"id\":\"1001\",\"name\":\"Test Kid\"}", cb));
 		var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
 		lock (users)
 			foreach (JObject user in users.Values)
 				user["subscriptions"]["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = DateTime.UtcNow.AddDays(30).ToString("o") };
-		code = -1;
-		PR_User.RefreshUserData(www => { code = 0; return 0; });
-		for (int i = 0; i < 60 && code == -1; i++) EngineLoop.Step();
+		Call(cb => PR_User.RefreshUserData(cb));
 		Assert.False(PR_User.User.HasEducationClubExpired());
 	}
 }
