@@ -190,7 +190,7 @@ public class Box_BelverexPayment : HUDBox {
         return 0;
     }
 
-    protected int callbackSubscription(WWW www) {
+    public int callbackSubscription(WWW www) {
         if (string.IsNullOrEmpty(www.error)) {
             int statusCode = -1;
             object jData = PR_Resource.LoadData(www.text, out statusCode);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Newtonsoft.Json.Linq;
 using AldaRex;
 
 // Paying with an Easypoints top-up card: its code is redeemed for the subscription.
@@ -49,9 +50,14 @@ public class Box_Easypoint : Box_ManualPaymentBase
 		inputCode.text = "";
 	}
 
-	// EasyPoint hides the busy box and shows the answer.
+	// EasyPoint hides the busy box and shows the answer; a card it accepts grants the subscription item that the amount pays for.
 	void onRedeem ()
 	{
+		foreach (JToken item in MyConfigurationsManager.instance.GetIAPList (ShopItemType.Subscriptions))
+		{
+			PR_IAP iap = new PR_IAP ((JObject)item);
+			if ((int)iap.localised_price == GlobalVariables.purchaseAmount) GlobalVariables.curIAP = iap;
+		}
 		Box_BusyIndicator.instance.Show ();
 		EasyPoint.RedeemEasypoints (inputCode.text, GlobalVariables.purchaseAmount);
 	}

@@ -37,6 +37,9 @@ public class Box_PhoneNumber : HUDBox
 	
 	#endregion
 
+	// The telecom whose subscription is asked for once the number is confirmed; none for a phone login.
+	TelecomType? subscribingTelecomType;
+
 	protected override void Started ()
 	{
 		base.Started ();
@@ -52,14 +55,16 @@ public class Box_PhoneNumber : HUDBox
 		inputPhoneNum.text = "";
 		inputOTP.text = "";
 		txtMessage.SetText ("ID_EnterPhoneNumber");
+		subscribingTelecomType = null;
 	}
 
-	// The number to verify again; the server tells its telecom from the number itself.
+	// The number to confirm again before that telecom's subscription is asked for.
 	public void Show (TelecomType telecomType, string phoneNo)
 	{
 		Show ();
 
 		inputPhoneNum.text = phoneNo;
+		subscribingTelecomType = telecomType;
 	}
 
 	void onSubmitPhoneNumber ()
@@ -138,6 +143,13 @@ public class Box_PhoneNumber : HUDBox
 
 		Hide ();
 		PR_Events.FirePhoneVerifiedEvent (inputPhoneNum.text);
+
+		if (subscribingTelecomType == TelecomType.Belverex)
+		{
+			Box_BusyIndicator.instance.Show ();
+			PR_BelverexPayment.SubscribeFromWebsite ("education_club", inputPhoneNum.text, 1500, "subscribe", Box_BelverexPayment.instance.callbackSubscription);
+			return 0;
+		}
 
 		if (Box_MyProfile.instance != null)
 		{

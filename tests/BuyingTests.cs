@@ -62,10 +62,15 @@ public class BuyingTests
 		Assert.Equal("0971234567", Box_PhoneNumber.instance.inputPhoneNum.text);
 		AssertUnpaid();
 
-		// The number is stored now: the next Belverex purchase asks to verify it again instead.
+		// The number is stored now: the next Belverex purchase confirms it again, then asks for the subscription.
 		Game.Do("tap Box_PhoneNumber/btnBack", "tap MainMenu/btnBuy", "tap ProviderItem001", "tap Box_SubscriptionRules/btnConfirm");
 		Assert.True(Shown("Box_PhoneNumber"));
 		Assert.False(Shown("Box_BelverexPayment"));
+		Game.Do("tap btnSubmitPhoneNumber");
+		Game.Do("type inputOTP " + Game.Otp("0971234567"), "tap btnSubmitOTP", "wait 4");
+		Assert.Equal(2, Requests("/belverex/subscribe"));
+		Assert.False(Shown("Box_MyProfile"));
+		AssertUnpaid();
 	}
 
 	[Theory]
