@@ -231,6 +231,7 @@ namespace GameHost
 		{
 			KeyboardButton key = B.Btn<KeyboardButton>(parent, name, type == KeyboardKeyType.Keys ? "" : name);
 			key.keyboardType = type;
+			if (type == KeyboardKeyType.Keys) key.txtFont = null; // a letter key's label is its own (ApplyText), not a localised text
 			key.objMiddleBreak = B.Go("MiddleBreak", key.transform);
 			key.objMiddleBreak.SetActive(false);
 			return key;
@@ -317,8 +318,26 @@ namespace GameHost
 		{
 			Common();
 			B.Root<OnCreatedDelegateExample>();
-			B.Root<SpawnPool>("AudioPool").poolName = "Audio";
-			B.Root<OnSpawnedExample>();
+			SpawnPool audio = B.Root<SpawnPool>("AudioPool");
+			audio.poolName = "Audio";
+			AudioSource sound = B.Root<OnSpawnedExample>().gameObject.Add<AudioSource>();
+			sound.clip = B.Asset<AudioClip>("Sounds/Example");
+			AudioSource music = B.Root<OnSpawnedExample>("Music").gameObject.Add<AudioSource>();
+			music.clip = sound.clip;
+			music.loop = true;
+			ReallySimpleAudioSpawner audioSpawner = audio.gameObject.Add<ReallySimpleAudioSpawner>();
+			audioSpawner.prefab = sound;
+			audioSpawner.musicPrefab = music;
+
+			B.Root<SpawnPool>("ParticlesPool");
+			ParticleSystem particles = B.Root<ParticleSystem>("Particles");
+			particles.gameObject.Add<OnSpawnedExample>();
+			ReallySimpleParticleSpawner particleSpawner = B.Root<ReallySimpleParticleSpawner>();
+			particleSpawner.poolName = "Particles";
+			particleSpawner.prefab = particles;
+			ParticleWaitTest waitTest = B.Root<ParticleWaitTest>();
+			waitTest.particlesPoolName = "Particles";
+			waitTest.particleSystemPrefab = particles;
 		}
 	}
 }

@@ -97,9 +97,14 @@ public class AccountTests
 		Assert.Contains("txtVIP: " + Localisation.instance.GetText("ID_Expired"), screen);
 		Assert.DoesNotContain("btnCancelBelverexSubscription", screen);
 
+		// test-only: the server's user gets days left, as a paid subscription would give; Refresh shows them on the badge too
+		var users = (Dictionary<string, JObject>)typeof(GameServerStandIn.GameServer).GetField("users", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game.Server);
+		lock (users) foreach (JObject user in users.Values) user["subscriptions"]["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = System.DateTime.UtcNow.AddDays(30).ToString("o") };
 		GlobalVariables.User.email = "stale@example.com";
 		Game.Do("tap Refresh");
-		Assert.Contains("txtEmail: test.parent@example.com", Game.Screen());
+		screen = Game.Screen();
+		Assert.Contains("txtEmail: test.parent@example.com", screen);
+		Assert.DoesNotContain("txtVIP: " + Localisation.instance.GetText("ID_Expired"), screen);
 
 		Game.Do("tap Logout");
 		Assert.Contains("Box_Message (box)", Game.Screen());

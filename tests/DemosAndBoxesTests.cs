@@ -70,6 +70,14 @@ public class DemosAndBoxesTests
 		pool.Despawn(item);
 		Assert.True(Logged("OnSpawned running for '" + item.name + "' in pool 'Audio'"));
 		Assert.True(Logged("OnDespawned unning for '" + item.name + "' in pool 'Audio'"));
+
+		// The scene's spawners: sounds and music in the Audio pool, particles in their own pool.
+		Game.Do("wait 4");
+		foreach (string spawned in new[] { "'OnSpawnedExample001' in pool 'Audio'", "'Music001' in pool 'Audio'", "'Particles001' in pool 'Particles'" })
+		{
+			Assert.True(Logged("OnSpawned running for " + spawned), spawned);
+			Assert.True(Logged("OnDespawned unning for " + spawned), spawned);
+		}
 	}
 
 	// ---- J35: boxes of the Menu scene ----

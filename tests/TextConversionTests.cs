@@ -127,6 +127,8 @@ public class TextConversionTests
 		answer.submitMessage = "OnTyped";
 		Receiver receiver = go.AddComponent<Receiver>();
 		Keyboard.Show(answer);
+		// A language change (Settings) leaves the letter keys their letters.
+		Localisation.instance.ChangeLanguage(ELanguage.Myanmar);
 		Game.Do("tap Key21", "tap Key17", "tap Key19");
 		Assert.Equal("ေကသ", answer.Text);
 		Game.Do("tap Delete", "tap Space");

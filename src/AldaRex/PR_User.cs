@@ -261,6 +261,7 @@ namespace AldaRex
                     PR_Profile.User = data.ToString();
                     GlobalVariables.User = PR_User.User;
                     PR_Events.FireUserRefreshEvent(true);
+                    PR_Events.FirePlayerRefreshEvent(true);
                 }
             }
 
