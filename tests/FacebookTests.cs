@@ -16,13 +16,16 @@ public class FacebookTests
 		Assert.True(PR_User.LoggedIn);
 	}
 
-	/// <summary>The last minigame ends: its summary opens, as the minigame's own ShowSummaryMenu opens it.</summary>
+	/// <summary>
+	/// A subscribed player (test-only) who has won the minigames before the last opens it from the
+	/// minigames menu; it ends: its summary opens, as the minigame's own ShowSummaryMenu opens it.
+	/// </summary>
 	static void FinishLastMinigame()
 	{
-		GlobalVariables.gameType = GameType.Minigames;
-		GlobalVariables.curLevel = PlayerProfile.maxLevelMinigames - 1;
-		EngineLoop.LoadScene("Game_Minigames");
-		EngineLoop.Run(2f);
+		Game.Subscribe();
+		Game.SetProgress(GameType.Minigames, PlayerProfile.maxLevelMinigames - 1);
+		Game.Do("tap Minigames", "tap ContentButton(Clone)#" + PlayerProfile.maxLevelMinigames);
+		Assert.Equal(PlayerProfile.maxLevelMinigames - 1, GlobalVariables.curLevel);
 		IngameMenuManager.instance.CreateBox(IngameMenuType.SummaryMenu);
 		EngineLoop.Run(1f);
 	}

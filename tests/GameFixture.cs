@@ -115,6 +115,15 @@ public static class Game
 		if (selection.Success) Do("tap " + selection.Groups[1].Value + "/btnBack");
 	}
 
+	/// <summary>Saved progress, as a returning player has it: the Menu scene opens again, at the main menu.</summary>
+	public static void SetProgress(GameType type, int progress)
+	{
+		PlayerProfile.SetCurLevel(type, progress);
+		EngineLoop.LoadScene("Menu");
+		EngineLoop.Run(3);
+		ToMainMenu();
+	}
+
 	/// <summary>Runs host commands (tap, type, key, drag, wait), each followed by the host's settle time.</summary>
 	public static void Do(params string[] commands) { foreach (string c in commands) GameHost.Program.Run(c); }
 

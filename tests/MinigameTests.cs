@@ -15,13 +15,7 @@ public class MinigameTests
 		Game.Start();
 		Game.ToMainMenu();
 		if (n > PlayerProfile.maxFreeLevelMinigames) Game.Subscribe();
-		if (n > 1)
-		{
-			PlayerProfile.SetCurLevel(GameType.Minigames, n - 1);
-			EngineLoop.LoadScene("Menu");
-			EngineLoop.Run(3);
-			Game.ToMainMenu();
-		}
+		if (n > 1) Game.SetProgress(GameType.Minigames, n - 1);
 		Game.Do("tap Minigames", "tap ContentButton(Clone)#" + n);
 	}
 

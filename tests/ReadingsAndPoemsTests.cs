@@ -16,13 +16,7 @@ public class ReadingsAndPoemsTests
 		Game.Start();
 		Game.ToMainMenu();
 		if (paid) Game.Subscribe();
-		if (progress > 0)
-		{
-			PlayerProfile.SetCurLevel(type, progress);
-			EngineLoop.LoadScene("Menu");
-			EngineLoop.Run(3);
-			Game.ToMainMenu();
-		}
+		if (progress > 0) Game.SetProgress(type, progress);
 		Game.Do(type == GameType.Reading ? "tap Readings" : "tap Poems");
 	}
 
