@@ -4,7 +4,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	public struct ObscuredInt
 	{
 		int value;
-		public static implicit operator ObscuredInt(int value) { return new ObscuredInt { value = value }; }
 		public static implicit operator int(ObscuredInt obscured) { return obscured.value; }
 		public override string ToString() { return value.ToString(); }
 	}

@@ -7,8 +7,6 @@ public class PlayerPrefsX
 {
 	public static bool SetIntArray(string key, int[] intArray) { return Set(key, "int", intArray); }
 	public static int[] GetIntArray(string key) { return Get<int>(key, "int"); }
-	public static bool SetFloatArray(string key, float[] floatArray) { return Set(key, "float", floatArray); }
-	public static float[] GetFloatArray(string key) { return Get<float>(key, "float"); }
 
 	public static bool SetStringArray(string key, string[] stringArray)
 	{

@@ -43,8 +43,6 @@ public class UniWebView : MonoBehaviour
 
 	public void Show() { }
 
-	public void Hide(bool fade, UniWebViewTransitionEdge edge, float duration, Action completionHandler) { completionHandler?.Invoke(); }
-
 	public void EvaluateJavaScript(string jsString, Action<UniWebViewNativeResultPayload> completionHandler)
 	{
 		completionHandler?.Invoke(new UniWebViewNativeResultPayload { resultCode = "0", data = m_Body });
@@ -53,7 +51,6 @@ public class UniWebView : MonoBehaviour
 
 public struct UniWebViewMessage
 {
-	public string RawMessage { get; set; }
 }
 
 public class UniWebViewNativeResultPayload
@@ -64,7 +61,7 @@ public class UniWebViewNativeResultPayload
 
 public class UniWebViewLogger
 {
-	public enum Level { Verbose = 0, Debug = 10, Info = 20, Critical = 80, Off = 99 }
+	public enum Level { Verbose = 0, Critical = 80 }
 
 	public static UniWebViewLogger Instance { get; } = new UniWebViewLogger();
 
