@@ -12,23 +12,13 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { throw NotAndroid(); }
 		public T Call<T>(string methodName, params object[] args) { throw NotAndroid(); }
-		public void CallStatic(string methodName, params object[] args) { throw NotAndroid(); }
 		public T CallStatic<T>(string methodName, params object[] args) { throw NotAndroid(); }
-		public T Get<T>(string fieldName) { throw NotAndroid(); }
 		public T GetStatic<T>(string fieldName) { throw NotAndroid(); }
-		public void Set<T>(string fieldName, T val) { throw NotAndroid(); }
-		public void SetStatic<T>(string fieldName, T val) { throw NotAndroid(); }
 		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) : base(className) { }
-	}
-
-	public class AndroidJavaProxy
-	{
-		public readonly string javaInterface;
-		public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
 	}
 }

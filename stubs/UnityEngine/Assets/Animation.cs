@@ -5,29 +5,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum WrapMode { Default = 0 }
+	public enum PlayMode { StopSameLayer = 0 }
 
 	public sealed class Animator : Behaviour
 	{
-		[SerializeField] float m_Speed = 1f;
 		readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
 
-		public float speed { get { return m_Speed; } set { m_Speed = value; } }
-		/// <summary>The state last started with Play (stand-in only).</summary>
-		public string currentState { get; private set; }
-
 		public void SetBool(string name, bool value) { m_Parameters[name] = value; }
-		public bool GetBool(string name) { return m_Parameters.TryGetValue(name, out object v) && v is bool b && b; }
-		public void SetInteger(string name, int value) { m_Parameters[name] = value; }
-		public int GetInteger(string name) { return m_Parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-		public void SetFloat(string name, float value) { m_Parameters[name] = value; }
-		public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public void SetTrigger(string name) { m_Parameters[name] = true; }
-		public void ResetTrigger(string name) { m_Parameters.Remove(name); }
-		public void Play(string stateName) { currentState = stateName; }
-		public void Play(string stateName, int layer) { Play(stateName); }
-		public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
 	}
 
 	public sealed class AnimationState
@@ -37,18 +22,6 @@ namespace UnityEngine
 
 		public string name { get; internal set; }
 		public WrapMode wrapMode { get; set; }
-		public float speed { get; set; } = 1f;
-		/// <summary>Clips are missing: each is a second long.</summary>
-		public float length { get { return 1f; } }
-		public bool enabled { get { return m_Playing; } set { m_Playing = value; } }
-		public float weight { get; set; } = 1f;
-		public float time { get { return m_Playing ? (Time.time - m_Start) * speed : 0f; } set { m_Start = Time.time - value / Mathf.Max(speed, 0.01f); } }
-		public float normalizedTime { get { return time / length; } set { time = value * length; } }
-
-		internal bool IsPlaying
-		{
-			get { return m_Playing && (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || time < length); }
-		}
 	}
 
 	/// <summary>The clip names come from the prefab ("clips": ["Open", "Close"]); the first is the default.</summary>
@@ -56,11 +29,7 @@ namespace UnityEngine
 	{
 		[SerializeField] string[] m_Clips = new string[0];
 		[SerializeField] WrapMode m_WrapMode;
-		[SerializeField] bool m_PlayAutomatically = true;
 		Dictionary<string, AnimationState> m_States;
-
-		public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
-		public bool playAutomatically { get { return m_PlayAutomatically; } set { m_PlayAutomatically = value; } }
 
 		Dictionary<string, AnimationState> States
 		{
@@ -77,12 +46,6 @@ namespace UnityEngine
 
 		public AnimationState this[string name] { get { return name != null && States.TryGetValue(name, out AnimationState s) ? s : null; } }
 
-		public bool isPlaying { get { foreach (AnimationState s in States.Values) if (s.IsPlaying) return true; return false; } }
-
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.IsPlaying; }
-
-		public bool Play() { return m_Clips.Length > 0 && Play(m_Clips[0]); }
-
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 
 		public bool Play(string animation, PlayMode mode)
@@ -96,15 +59,9 @@ namespace UnityEngine
 		}
 
 		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation); }
 
 		public void Stop() { foreach (AnimationState s in States.Values) s.m_Playing = false; }
-
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.m_Playing = false; }
 	}
-
-	public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
 
 	/// <summary>
 	/// Emits nothing: Play makes it "play" for main.duration seconds (or until Stop when looping) and
@@ -119,18 +76,6 @@ namespace UnityEngine
 		[SerializeField] bool m_PlayOnAwake = true;
 		float m_EmitEnd = float.NegativeInfinity, m_AliveUntil = float.NegativeInfinity;
 		bool m_WasActive;
-
-		public struct MainModule
-		{
-			readonly ParticleSystem m_System;
-			internal MainModule(ParticleSystem system) { m_System = system; }
-			public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
-			public float startLifetimeMultiplier { get { return m_System.m_StartLifetime; } set { m_System.m_StartLifetime = value; } }
-			public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
-			public bool playOnAwake { get { return m_System.m_PlayOnAwake; } set { m_System.m_PlayOnAwake = value; } }
-		}
-
-		public MainModule main { get { return new MainModule(this); } }
 
 		static float Now { get { return Time.time; } }
 
@@ -154,10 +99,6 @@ namespace UnityEngine
 			s_Active = now;
 		}
 
-		public bool isPlaying { get { Notice(); return Now < m_EmitEnd; } }
-
-		public void Play() { Play(true); }
-
 		public void Play(bool withChildren)
 		{
 			Notice();
@@ -166,24 +107,11 @@ namespace UnityEngine
 			if (withChildren) foreach (ParticleSystem p in Children()) p.Play(false);
 		}
 
-		public void Stop() { Stop(true, ParticleSystemStopBehavior.StopEmitting); }
-		public void Stop(bool withChildren) { Stop(withChildren, ParticleSystemStopBehavior.StopEmitting); }
-
-		public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
-		{
-			Notice();
-			if (Now < m_EmitEnd) { m_EmitEnd = Now; m_AliveUntil = Now + m_StartLifetime; }
-			if (stopBehavior == ParticleSystemStopBehavior.StopEmittingAndClear) m_AliveUntil = Now;
-			if (withChildren) foreach (ParticleSystem p in Children()) p.Stop(false, stopBehavior);
-		}
-
 		public void Emit(int count)
 		{
 			Notice();
 			if (count > 0) m_AliveUntil = Mathf.Max(m_AliveUntil, Now + m_StartLifetime);
 		}
-
-		public bool IsAlive() { return IsAlive(true); }
 
 		public bool IsAlive(bool withChildren)
 		{

@@ -12,9 +12,6 @@ namespace UnityEngine
 		internal AudioClip() { }
 
 		public float length { get { return m_Length; } }
-		public int frequency { get { return 44100; } }
-		public int channels { get { return 1; } }
-		public int samples { get { return (int)(m_Length * frequency); } }
 	}
 
 	public sealed class AudioSource : Behaviour
@@ -33,22 +30,9 @@ namespace UnityEngine
 		public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
 		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-		public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
 
 		static float Now { get { return Time.unscaledTime; } }
 		float Speed { get { return Mathf.Max(Mathf.Abs(m_Pitch), 0.01f); } }
-
-		/// <summary>The play position in seconds.</summary>
-		public float time
-		{
-			get
-			{
-				if (!m_Playing) return 0f;
-				float t = m_Paused ? m_PausedAt : (Now - m_StartTime) * Speed;
-				return m_Loop && m_Clip != null && t > 0f ? t % m_Clip.length : Mathf.Max(t, 0f);
-			}
-			set { m_StartTime = Now - value / Speed; m_PausedAt = value; }
-		}
 
 		public bool isPlaying
 		{
@@ -73,13 +57,6 @@ namespace UnityEngine
 			m_StartTime = Now + delay;
 		}
 
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip != null && isActiveAndEnabled) m_OneShotEnd = Mathf.Max(m_OneShotEnd, Now + clip.length / Speed);
-		}
-
 		public void Pause()
 		{
 			if (!m_Playing || m_Paused) return;
@@ -99,9 +76,5 @@ namespace UnityEngine
 
 	public sealed class AudioListener : Behaviour
 	{
-		static float s_Volume = 1f;
-
-		public static float volume { get { return s_Volume; } set { s_Volume = Mathf.Clamp01(value); } }
-		public static bool pause { get; set; }
 	}
 }

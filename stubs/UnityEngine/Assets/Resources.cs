@@ -32,8 +32,6 @@ namespace UnityEngine
 			return asset;
 		}
 
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-
 		static Object Find(string path, Type type)
 		{
 			string name = Path.GetFileName(path);

@@ -16,11 +16,10 @@ namespace UnityEngine
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
-		public byte[] bytes { get { return m_Bytes; } }
 		public override string ToString() { return text; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture : Object
 	{
@@ -66,8 +65,6 @@ namespace UnityEngine
 			return Color.Lerp(bottom, top, fy);
 		}
 
-		public void SetPixel(int x, int y, Color color) { Pixels[y * m_Width + x] = color; }
-
 		public Color[] GetPixels() { return GetPixels(0, 0, m_Width, m_Height); }
 		public Color[] GetPixels(int miplevel) { return GetPixels(); }
 
@@ -80,7 +77,6 @@ namespace UnityEngine
 		}
 
 		public Color32[] GetPixels32() { return (Color32[])Pixels.Clone(); }
-		public Color32[] GetPixels32(int miplevel) { return GetPixels32(); }
 
 		public void SetPixels(Color[] colors) { SetPixels(0, 0, m_Width, m_Height, colors); }
 		public void SetPixels(Color[] colors, int miplevel) { SetPixels(colors); }
@@ -91,12 +87,7 @@ namespace UnityEngine
 				for (int i = 0; i < blockWidth; i++) Pixels[(y + j) * m_Width + x + i] = colors[j * blockWidth + i];
 		}
 
-		public void SetPixels32(Color32[] colors) { m_Pixels = (Color32[])colors.Clone(); }
-		public void SetPixels32(Color32[] colors, int miplevel) { SetPixels32(colors); }
-
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
 		/// <summary>Reads a PNG into the texture (its size follows the image); false when the data is no PNG.</summary>
 		public bool LoadImage(byte[] data) { return LoadImage(data, false); }
@@ -130,8 +121,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SpriteMeshType { FullRect, Tight }
-
 	public sealed class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
@@ -139,7 +128,6 @@ namespace UnityEngine
 		public Rect textureRect { get { return rect; } }
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; } = 100f;
-		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); } }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
 
@@ -147,17 +135,11 @@ namespace UnityEngine
 		{
 			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : "" };
 		}
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType)
-		{
-			return Create(texture, rect, pivot, pixelsPerUnit);
-		}
 	}
 
 	public sealed class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
-		public static int PropertyToID(string name) { return name.GetHashCode(); }
 	}
 
 	public class Material : Object
@@ -165,24 +147,14 @@ namespace UnityEngine
 		Dictionary<string, object> m_Properties = new Dictionary<string, object>();
 
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; name = source.name; m_Properties = new Dictionary<string, object>(source.m_Properties); }
 
 		public Shader shader { get; set; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
-		public bool HasProperty(string name) { return m_Properties.ContainsKey(name); }
 		public void SetFloat(string name, float value) { m_Properties[name] = value; }
-		public float GetFloat(string name) { return m_Properties.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public void SetColor(string name, Color value) { m_Properties[name] = value; }
-		public Color GetColor(string name) { return m_Properties.TryGetValue(name, out object v) && v is Color c ? c : Color.white; }
-		public void SetTexture(string name, Texture value) { m_Properties[name] = value; }
-		public Texture GetTexture(string name) { return m_Properties.TryGetValue(name, out object v) ? v as Texture : null; }
 	}
 
 	public sealed class Font : Object
 	{
 		public Font() { }
-		public Font(string name) { this.name = name; }
 	}
 }

@@ -138,9 +138,6 @@ namespace UnityEngine
 			QuitRequested = true;
 		}
 
-		/// <summary>Sends OnApplicationPause(paused) to every live script, as a phone does when the app goes to the background.</summary>
-		public static void Pause(bool paused) { foreach (MonoBehaviour b in Live()) Messages.Invoke(b, "OnApplicationPause", paused, true); }
-
 		// ---- web requests ----
 
 		internal static void TrackWeb(Task task) { lock (s_WebTasks) s_WebTasks.Add(task); }
@@ -341,8 +338,6 @@ namespace UnityEngine
 		}
 
 		internal static void CancelInvoke(MonoBehaviour target, string method) { s_Invokes.RemoveAll(i => i.Target == target && (method == null || i.Method == method)); }
-
-		internal static bool IsInvoking(MonoBehaviour target, string method) { return s_Invokes.Any(i => i.Target == target && (method == null || i.Method == method)); }
 
 		static void RunInvokes()
 		{

@@ -38,10 +38,8 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy { get { return !m_Destroyed && !m_IsAsset && m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); } }
-		public bool isStatic { get; set; }
 		public int layer { get; set; }
 		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
-		public SceneManagement.Scene scene { get { return new SceneManagement.Scene(m_DontDestroyOnLoad ? -1 : m_Scene); } }
 
 		public bool CompareTag(string tag) { return m_Tag == tag; }
 
@@ -53,8 +51,6 @@ namespace UnityEngine
 			bool now = activeInHierarchy;
 			if (was != now) EngineLoop.ActiveChanged(this, now);
 		}
-
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		// ---- components ----
 
@@ -87,17 +83,9 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		public Component GetComponent(string type) { return m_Components.FirstOrDefault(c => c.GetType().Name == type && !c.m_Destroyed); }
-
-		public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
-
 		public Component[] GetComponents(Type type) { return m_Components.Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray(); }
 
 		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
-
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
-
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
@@ -113,7 +101,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
@@ -132,30 +119,6 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_Transform; t != null; t = t.parent)
-			{
-				if (!t.gameObject.activeInHierarchy) continue;
-				Component c = t.gameObject.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-		{
-			List<Component> found = new List<Component>();
-			for (Transform t = m_Transform; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents(type));
-			return found.ToArray();
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray(); }
 
 		// ---- messages ----
 
@@ -170,9 +133,7 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
@@ -182,10 +143,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
@@ -225,7 +182,5 @@ namespace UnityEngine
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
 		public static GameObject FindGameObjectWithTag(string tag) { return EngineLoop.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.CompareTag(tag)); }
-
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineLoop.AllGameObjects().Where(g => g.activeInHierarchy && g.CompareTag(tag)).ToArray(); }
 	}
 }

@@ -5,7 +5,6 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-	public enum TouchType { Direct, Indirect, Stylus }
 
 	public struct Touch
 	{
@@ -13,11 +12,8 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 		public Vector2 rawPosition { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
-		public TouchType type { get; set; }
-		public float pressure { get; set; }
 	}
 
 	public enum KeyCode
@@ -46,47 +42,18 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_ReleaseAtEnd = new HashSet<KeyCode>();
 		static Touch[] s_Touches = new Touch[0];
-		static Touch[] s_NextTouches;
 
 		public static Vector3 mousePosition { get; set; }
-		public static Vector2 mouseScrollDelta { get; set; }
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool touchSupported { get { return true; } }
-		public static bool mousePresent { get { return true; } }
 		public static string inputString { get; set; } = "";
-		public static Vector3 acceleration { get; set; }
-		public static bool anyKey { get { return s_Held.Count > 0; } }
-		public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 		public static Touch[] touches { get { return s_Touches.ToArray(); } }
 		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch GetTouch(int index) { return s_Touches[index]; }
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(Parse(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-		public static bool GetButton(string name) { return false; }
-		public static bool GetButtonDown(string name) { return false; }
-		public static bool GetButtonUp(string name) { return false; }
-		public static float GetAxis(string name) { return 0f; }
-		public static float GetAxisRaw(string name) { return 0f; }
-
-		static KeyCode Parse(string name)
-		{
-			switch (name.ToLowerInvariant())
-			{
-				case "escape": return KeyCode.Escape;
-				case "return": case "enter": return KeyCode.Return;
-				case "space": return KeyCode.Space;
-				case "backspace": return KeyCode.Backspace;
-				default: return System.Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None;
-			}
-		}
 
 		// ---- fed from outside ----
 
@@ -98,9 +65,6 @@ namespace UnityEngine
 			if (down && s_Held.Add(key)) s_Down.Add(key);
 			if (!down && s_Held.Remove(key)) s_Up.Add(key);
 		}
-
-		/// <summary>Moves the mouse and sets button 0.</summary>
-		public static void SetMouse(Vector3 position, bool buttonDown) { mousePosition = position; SetKey(KeyCode.Mouse0, buttonDown); }
 
 		/// <summary>The touches of the next frame.</summary>
 		public static void SetTouches(params Touch[] touches) { s_Touches = touches ?? new Touch[0]; }

@@ -7,7 +7,7 @@ using System.Linq;
 namespace UnityEngine
 {
 	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+	public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
 	public class Object
 	{
@@ -59,16 +59,6 @@ namespace UnityEngine
 			return clone;
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			Object clone = Instantiate(original, parent, false);
-			Transform t = TransformOf(clone);
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return clone;
-		}
-
-		public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-
 		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
 		{
 			if (!IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -87,10 +77,7 @@ namespace UnityEngine
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent, false); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
 		static Transform TransformOf(Object o) { return (o as GameObject)?.transform ?? (o as Component)?.transform; }
 
@@ -102,14 +89,6 @@ namespace UnityEngine
 		{
 			if (!IsAlive(obj)) return;
 			EngineLoop.ScheduleDestroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			if (!IsAlive(obj)) return;
-			EngineLoop.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

@@ -28,26 +28,17 @@ namespace UnityEngine.EventSystems
 
 	public abstract class AbstractEventData
 	{
-		protected bool m_Used;
-		public virtual bool used { get { return m_Used; } }
-		public virtual void Use() { m_Used = true; }
-		public virtual void Reset() { m_Used = false; }
 	}
 
 	public class BaseEventData : AbstractEventData
 	{
 		readonly EventSystem m_EventSystem;
 		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-		public GameObject selectedObject
-		{
-			get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-			set { m_EventSystem?.SetSelectedGameObject(value, this); }
-		}
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+		public enum InputButton { Left = 0, Right = 1 }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public Vector2 position { get; set; }
 		public InputButton button { get; set; }
@@ -56,11 +47,9 @@ namespace UnityEngine.EventSystems
 	public struct RaycastResult
 	{
 		public GameObject gameObject;
-		public float distance;
 		public float index;
 		public int depth;
 		public Vector2 screenPosition;
-		public bool isValid { get { return gameObject != null; } }
 	}
 
 	public class EventSystem : UIBehaviour
@@ -77,7 +66,6 @@ namespace UnityEngine.EventSystems
 		}
 
 		public bool alreadySelecting { get { return m_SelectionGuard; } }
-		public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
 
 		protected override void OnEnable() { s_EventSystems.Add(this); }
 		protected override void OnDisable() { s_EventSystems.Remove(this); }

@@ -9,10 +9,8 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-	public enum UnityEventCallState { Off = 0, EditorAndRuntime = 1, RuntimeOnly = 2 }
-	public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
+	public enum UnityEventCallState { Off = 0, RuntimeOnly = 2 }
 
 	[Serializable]
 	public class PersistentCall
@@ -39,8 +37,6 @@ namespace UnityEngine.Events
 		{
 			m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, stringArgument = argument, hasArgument = argument != null });
 		}
-
-		public abstract void RemoveAllListeners();
 
 		protected void InvokePersistent(object[] eventArgs)
 		{
@@ -80,8 +76,6 @@ namespace UnityEngine.Events
 		[NonSerialized] List<UnityAction> m_Calls = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { (m_Calls ??= new List<UnityAction>()).Add(call); }
-		public void RemoveListener(UnityAction call) { m_Calls?.Remove(call); }
-		public override void RemoveAllListeners() { m_Calls?.Clear(); }
 
 		public void Invoke()
 		{
@@ -96,29 +90,11 @@ namespace UnityEngine.Events
 		[NonSerialized] List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { (m_Calls ??= new List<UnityAction<T0>>()).Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { m_Calls?.Remove(call); }
-		public override void RemoveAllListeners() { m_Calls?.Clear(); }
 
 		public void Invoke(T0 arg0)
 		{
 			InvokePersistent(new object[] { arg0 });
 			if (m_Calls != null) foreach (UnityAction<T0> c in m_Calls.ToArray()) Safe(() => c(arg0));
-		}
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1> : UnityEventBase
-	{
-		[NonSerialized] List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
-
-		public void AddListener(UnityAction<T0, T1> call) { (m_Calls ??= new List<UnityAction<T0, T1>>()).Add(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { m_Calls?.Remove(call); }
-		public override void RemoveAllListeners() { m_Calls?.Clear(); }
-
-		public void Invoke(T0 arg0, T1 arg1)
-		{
-			InvokePersistent(new object[] { arg0, arg1 });
-			if (m_Calls != null) foreach (UnityAction<T0, T1> c in m_Calls.ToArray()) Safe(() => c(arg0, arg1));
 		}
 	}
 }

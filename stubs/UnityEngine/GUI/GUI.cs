@@ -46,9 +46,6 @@ namespace UnityEngine
 			s_Tapping = null;
 			return true;
 		}
-
-		public static void Label(Rect position, string text) { DrawLabel("label", text); }
-		public static bool Button(Rect position, string text) { return DrawButton(text); }
 	}
 
 	public sealed class GUILayoutOption
@@ -69,8 +66,6 @@ namespace UnityEngine
 		public static void EndArea() { }
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
 		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void EndVertical() { }
 		public static void FlexibleSpace() { }
 		public static void Space(float pixels) { }
 	}

@@ -38,14 +38,6 @@ namespace UnityEngine
 						yield return f;
 		}
 
-		public static string ToJson(object obj) { return ToJson(obj, false); }
-
-		public static string ToJson(object obj, bool prettyPrint)
-		{
-			if (obj == null) return "";
-			return JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions(s_Options) { WriteIndented = prettyPrint });
-		}
-
 		public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 
 		public static object FromJson(string json, Type type)

@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -28,8 +26,6 @@ namespace UnityEngine
 		public string url { get; private set; }
 
 		public bool isDone { get { return m_Task.IsCompleted; } }
-
-		public float progress { get { return isDone ? 1f : 0f; } }
 
 		public override bool keepWaiting { get { return !isDone; } }
 
@@ -59,8 +55,6 @@ namespace UnityEngine
 		public void Dispose() { }
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace('+', ' ')); }
 	}
 
 	/// <summary>Form fields sent URL-encoded, as Unity does when the form has no binary data.</summary>
@@ -73,8 +67,6 @@ namespace UnityEngine
 			if (m_Body.Length > 0) m_Body.Append('&');
 			m_Body.Append(WWW.EscapeURL(fieldName)).Append('=').Append(WWW.EscapeURL(value));
 		}
-
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public byte[] data { get { return Encoding.UTF8.GetBytes(m_Body.ToString()); } }
 

@@ -3,7 +3,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
+	public enum LoadSceneMode { Single = 0 }
 
 	public struct Scene
 	{
@@ -11,27 +11,19 @@ namespace UnityEngine.SceneManagement
 		internal Scene(int handle) { m_Handle = handle; }
 		public int handle { get { return m_Handle; } }
 		public string name { get { return m_Handle == EngineLoop.CurrentSceneHandle ? EngineLoop.CurrentSceneName : m_Handle == -1 ? "DontDestroyOnLoad" : ""; } }
-		public int buildIndex { get { return m_Handle == EngineLoop.CurrentSceneHandle ? EngineLoop.CurrentSceneIndex : -1; } }
-		public bool isLoaded { get { return m_Handle == EngineLoop.CurrentSceneHandle || m_Handle == -1; } }
-		public bool IsValid() { return isLoaded; }
 	}
 
 	public static class SceneManager
 	{
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-		public static int sceneCount { get { return 1; } }
-		public static int sceneCountInBuildSettings { get { return System.Linq.Enumerable.Count(EngineLoop.SceneNames); } }
-
 		public static Scene GetActiveScene() { return new Scene(EngineLoop.CurrentSceneHandle); }
 
 		/// <summary>As in Unity, the scene is loaded at the end of the current frame.</summary>
 		public static void LoadScene(string sceneName) { EngineLoop.RequestScene(sceneName); }
 		public static void LoadScene(int sceneBuildIndex) { EngineLoop.RequestScene(EngineLoop.SceneName(sceneBuildIndex) ?? ("#" + sceneBuildIndex)); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(sceneName); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return EngineLoop.RequestScene(sceneName); }
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return EngineLoop.RequestScene(EngineLoop.SceneName(sceneBuildIndex) ?? ("#" + sceneBuildIndex)); }
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
 
 		internal static void RaiseSceneLoaded() { sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single); }
 	}

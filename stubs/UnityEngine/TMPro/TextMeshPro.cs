@@ -15,6 +15,4 @@ namespace TMPro
 	}
 
 	public class TextMeshPro : TMP_Text { }
-
-	public class TextMeshProUGUI : TMP_Text { }
 }

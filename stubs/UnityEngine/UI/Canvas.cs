@@ -1,11 +1,8 @@
 // Unity engine stand-in: CanvasGroup, Canvas and CanvasScaler as plain state holders (no rendering).
 using System;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-
 	public sealed class CanvasGroup : Behaviour
 	{
 		[SerializeField] float m_Alpha = 1f;
@@ -30,28 +27,5 @@ namespace UnityEngine
 				}
 			return true;
 		}
-	}
-
-	public sealed class Canvas : Behaviour
-	{
-		[SerializeField] RenderMode m_RenderMode;
-		[SerializeField] int m_SortingOrder;
-
-		public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; } }
-		public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-	}
-}
-
-namespace UnityEngine.UI
-{
-	public class CanvasScaler : UIBehaviour
-	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-
-		[SerializeField] ScaleMode m_UiScaleMode;
-		[SerializeField] Vector2 m_ReferenceResolution = new Vector2(800, 600);
-
-		public ScaleMode uiScaleMode { get { return m_UiScaleMode; } set { m_UiScaleMode = value; } }
-		public Vector2 referenceResolution { get { return m_ReferenceResolution; } set { m_ReferenceResolution = value; } }
 	}
 }

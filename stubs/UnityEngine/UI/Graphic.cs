@@ -18,13 +18,10 @@ namespace UnityEngine.UI
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 		public virtual Material material { get { return m_Material != null ? m_Material : defaultGraphicMaterial; } set { m_Material = value; } }
 		public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
 	public abstract class MaskableGraphic : Graphic
 	{
-		[SerializeField] bool m_Maskable = true;
-		public bool maskable { get { return m_Maskable; } set { m_Maskable = value; } }
 	}
 
 	public class Text : MaskableGraphic
@@ -43,17 +40,10 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-		public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
-
 		[SerializeField] Sprite m_Sprite;
-		[SerializeField] Type m_Type;
-		[SerializeField] FillMethod m_FillMethod = FillMethod.Radial360;
 		[SerializeField] float m_FillAmount = 1f;
 
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-		public Type type { get { return m_Type; } set { m_Type = value; } }
-		public FillMethod fillMethod { get { return m_FillMethod; } set { m_FillMethod = value; } }
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 	}
 

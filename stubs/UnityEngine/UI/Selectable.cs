@@ -16,8 +16,6 @@ namespace UnityEngine.UI
 		[SerializeField] bool m_Interactable = true;
 		[SerializeField] Graphic m_TargetGraphic;
 
-		public static List<Selectable> allSelectables { get { return s_Selectables; } }
-
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 		public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
 		public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
@@ -30,12 +28,6 @@ namespace UnityEngine.UI
 		/// <summary>Its own flag and every CanvasGroup above it.</summary>
 		public virtual bool IsInteractable() { return m_Interactable && CanvasGroup.Allows(transform, g => g.interactable); }
 
-		public virtual void Select()
-		{
-			if (EventSystem.current == null || EventSystem.current.alreadySelecting) return;
-			EventSystem.current.SetSelectedGameObject(gameObject);
-		}
-
 		public virtual void OnSelect(BaseEventData eventData) { }
 		public virtual void OnDeselect(BaseEventData eventData) { }
 
@@ -44,9 +36,7 @@ namespace UnityEngine.UI
 			if (IsActive() && IsInteractable() && EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject, eventData);
 		}
 
-		public Selectable FindSelectableOnLeft() { return FindSelectable(transform.rotation * Vector3.left); }
 		public Selectable FindSelectableOnRight() { return FindSelectable(transform.rotation * Vector3.right); }
-		public Selectable FindSelectableOnUp() { return FindSelectable(transform.rotation * Vector3.up); }
 		public Selectable FindSelectableOnDown() { return FindSelectable(transform.rotation * Vector3.down); }
 
 		/// <summary>Unity's automatic navigation: the interactable selectable that lies most nearly in that direction, nearest first.</summary>
@@ -164,15 +154,6 @@ namespace UnityEngine.UI
 		}
 
 		public bool AnyTogglesOn() { return m_Toggles.Any(t => t.isOn); }
-		public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.Where(t => t.isOn); }
-
-		public void SetAllTogglesOff(bool sendCallback = true)
-		{
-			bool old = m_AllowSwitchOff;
-			m_AllowSwitchOff = true;
-			foreach (Toggle t in m_Toggles.ToArray()) if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-			m_AllowSwitchOff = old;
-		}
 	}
 
 	public class Slider : Selectable
@@ -185,15 +166,7 @@ namespace UnityEngine.UI
 		[SerializeField] protected float m_Value;
 		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
-		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
-		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value); } }
 		public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
-		public float normalizedValue
-		{
-			get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
-			set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-		}
 		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		void Set(float input)
@@ -212,15 +185,11 @@ namespace UnityEngine.UI
 		public class OptionData
 		{
 			[SerializeField] string m_Text;
-			[SerializeField] Sprite m_Image;
 
 			public OptionData() { }
 			public OptionData(string text) { m_Text = text; }
-			public OptionData(Sprite image) { m_Image = image; }
-			public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
 
 			public string text { get { return m_Text; } set { m_Text = value; } }
-			public Sprite image { get { return m_Image; } set { m_Image = value; } }
 		}
 
 		[Serializable] public class DropdownEvent : UnityEvent<int> { }
@@ -230,8 +199,6 @@ namespace UnityEngine.UI
 		[SerializeField] int m_Value;
 		[SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-		/// <summary>Shows the chosen option's text.</summary>
-		public Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
 		public List<OptionData> options { get { return m_Options; } set { m_Options = value; RefreshShownValue(); } }
 		public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 		public int value { get { return m_Value; } set { Set(value); } }
@@ -251,7 +218,6 @@ namespace UnityEngine.UI
 			if (m_CaptionText != null) m_CaptionText.text = m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "";
 		}
 
-		public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
 		public void AddOptions(List<string> options) { foreach (string s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
 		public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
 	}
