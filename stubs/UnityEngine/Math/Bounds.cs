@@ -18,26 +18,6 @@ namespace UnityEngine
             m_Extents = size * 0.5f;
         }
 
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        /// <summary>The total size, twice the extents.</summary>
-        public Vector3 size
-        {
-            get { return m_Extents * 2f; }
-            set { m_Extents = value * 0.5f; }
-        }
-
-        /// <summary>Half the size.</summary>
-        public Vector3 extents
-        {
-            get { return m_Extents; }
-            set { m_Extents = value; }
-        }
-
         /// <summary>The minimal corner (center - extents); setting it keeps max where it is.</summary>
         public Vector3 min
         {
@@ -65,34 +45,6 @@ namespace UnityEngine
             SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
         }
 
-        /// <summary>Grows the box to include the other box.</summary>
-        public void Encapsulate(Bounds bounds)
-        {
-            Encapsulate(bounds.center - bounds.extents);
-            Encapsulate(bounds.center + bounds.extents);
-        }
-
-        /// <summary>Grows the size by amount along each side (the extents by half of it).</summary>
-        public void Expand(float amount)
-        {
-            amount *= 0.5f;
-            m_Extents += new Vector3(amount, amount, amount);
-        }
-
-        public void Expand(Vector3 amount)
-        {
-            m_Extents += amount * 0.5f;
-        }
-
-        /// <summary>True when the point is inside the box or on its surface.</summary>
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x
-                && point.y >= lo.y && point.y <= hi.y
-                && point.z >= lo.z && point.z <= hi.z;
-        }
-
         /// <summary>True when the two boxes overlap or touch.</summary>
         public bool Intersects(Bounds bounds)
         {
@@ -100,29 +52,6 @@ namespace UnityEngine
             return lo.x <= otherHi.x && hi.x >= otherLo.x
                 && lo.y <= otherHi.y && hi.y >= otherLo.y
                 && lo.z <= otherHi.z && hi.z >= otherLo.z;
-        }
-
-        /// <summary>The point in or on the box nearest to point.</summary>
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return new Vector3(
-                Mathf.Clamp(point.x, lo.x, hi.x),
-                Mathf.Clamp(point.y, lo.y, hi.y),
-                Mathf.Clamp(point.z, lo.z, hi.z));
-        }
-
-        /// <summary>The squared distance from the point to the box (0 inside).</summary>
-        public float SqrDistance(Vector3 point)
-        {
-            return (ClosestPoint(point) - point).sqrMagnitude;
-        }
-
-        /// <summary>True when the ray meets the box (see IntersectRay(Ray, out float)).</summary>
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
         }
 
         /// <summary>
@@ -173,13 +102,6 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool operator ==(Bounds lhs, Bounds rhs)
-        {
-            return lhs.center == rhs.center && lhs.extents == rhs.extents;
-        }
-
-        public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
-
         /// <summary>Exact comparison of centre and extents.</summary>
         public bool Equals(Bounds other) { return m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents); }
 
@@ -189,8 +111,6 @@ namespace UnityEngine
 
         /// <summary>As Unity: "Center: (0.0, 0.0, 0.0), Extents: (0.5, 0.5, 0.5)".</summary>
         public override string ToString() { return ToString(null, null); }
-
-        public string ToString(string format) { return ToString(format, null); }
 
         public string ToString(string format, IFormatProvider formatProvider)
         {

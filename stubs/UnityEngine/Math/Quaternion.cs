@@ -11,8 +11,6 @@ namespace UnityEngine
     [Serializable]
     public struct Quaternion : IEquatable<Quaternion>, IFormattable
     {
-        public const float kEpsilon = 0.000001f;
-
         public float x;
         public float y;
         public float z;
@@ -26,55 +24,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-        public void Set(float newX, float newY, float newZ, float newW)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
-        /// <summary>The rotation as Euler angles in degrees, each in [0, 360).</summary>
-        public Vector3 eulerAngles
-        {
-            get { return ToEulerDegrees(this); }
-            set { this = Euler(value); }
-        }
-
-        public Quaternion normalized { get { return Normalize(this); } }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
 
         /// <summary>The quaternion scaled to length 1 (identity when it is too small).</summary>
         public static Quaternion Normalize(Quaternion q)
@@ -98,8 +48,6 @@ namespace UnityEngine
             return qy * qx * qz;
         }
 
-        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-
         /// <summary>A rotation of angle degrees about axis (identity when axis is zero).</summary>
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
@@ -109,18 +57,6 @@ namespace UnityEngine
             float half = angle * Mathf.Deg2Rad * 0.5f;
             float s = (float)Math.Sin(half);
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
-        }
-
-        /// <summary>The angle in degrees and the axis of this rotation.</summary>
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-            float w = Mathf.Clamp(q.w, -1f, 1f);
-            angle = 2f * (float)Math.Acos(w) * Mathf.Rad2Deg;
-            float s = (float)Math.Sqrt(1f - w * w);
-            if (s < 0.0001f) axis = Vector3.right;
-            else axis = new Vector3(q.x / s, q.y / s, q.z / s);
         }
 
         /// <summary>
@@ -144,9 +80,6 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
-
         /// <summary>The rotation that turns fromDirection onto toDirection.</summary>
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
         {
@@ -166,78 +99,12 @@ namespace UnityEngine
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
         }
 
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            this = FromToRotation(fromDirection, toDirection);
-        }
-
         /// <summary>The inverse rotation.</summary>
         public static Quaternion Inverse(Quaternion rotation)
         {
             float n = Dot(rotation, rotation);
             if (n < Mathf.Epsilon) return identity;
             return new Quaternion(-rotation.x / n, -rotation.y / n, -rotation.z / n, rotation.w / n);
-        }
-
-        /// <summary>The angle in degrees between two rotations.</summary>
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            if (dot > 1f - kEpsilon) return 0f;
-            return (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-        }
-
-        /// <summary>Spherical interpolation from a to b by t, t clamped to [0, 1].</summary>
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        /// <summary>Spherical interpolation from a to b by t, going the short way round.</summary>
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            a = Normalize(a);
-            b = Normalize(b);
-            float cos = Dot(a, b);
-            if (cos < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                cos = -cos;
-            }
-            if (cos > 0.9995f) return LerpUnclamped(a, b, t);
-            double theta = Math.Acos(Math.Min(cos, 1f));
-            double sinTheta = Math.Sin(theta);
-            float wa = (float)(Math.Sin((1.0 - t) * theta) / sinTheta);
-            float wb = (float)(Math.Sin(t * theta) / sinTheta);
-            return Normalize(new Quaternion(
-                a.x * wa + b.x * wb,
-                a.y * wa + b.y * wb,
-                a.z * wa + b.z * wb,
-                a.w * wa + b.w * wb));
-        }
-
-        /// <summary>Linear interpolation from a to b by t (t clamped to [0, 1]), normalised afterwards.</summary>
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            return LerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            return Normalize(new Quaternion(
-                a.x + (b.x - a.x) * t,
-                a.y + (b.y - a.y) * t,
-                a.z + (b.z - a.z) * t,
-                a.w + (b.w - a.w) * t));
-        }
-
-        /// <summary>Rotates from towards to by at most maxDegreesDelta.</summary>
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f) return to;
-            return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
         }
 
         /// <summary>Combines two rotations: rhs is applied first, then lhs.</summary>
@@ -263,14 +130,6 @@ namespace UnityEngine
                 point.z + rotation.w * tz + (rotation.x * ty - rotation.y * tx));
         }
 
-        /// <summary>True when the two rotations are the same or very close (dot product near 1).</summary>
-        public static bool operator ==(Quaternion lhs, Quaternion rhs)
-        {
-            return Dot(lhs, rhs) > 1f - kEpsilon;
-        }
-
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
         /// <summary>Exact comparison, field by field.</summary>
         public bool Equals(Quaternion other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
 
@@ -283,8 +142,6 @@ namespace UnityEngine
 
         /// <summary>As Unity: "(0.0, 0.0, 0.0, 1.0)".</summary>
         public override string ToString() { return ToString(null, null); }
-
-        public string ToString(string format) { return ToString(format, null); }
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
@@ -323,49 +180,6 @@ namespace UnityEngine
                 q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
             }
             return Normalize(q);
-        }
-
-        // Euler angles (degrees, each in [0, 360)) for the order z, then x, then y: R = Ry * Rx * Rz.
-        private static Vector3 ToEulerDegrees(Quaternion q)
-        {
-            q = Normalize(q);
-            float xx = q.x * q.x, yy = q.y * q.y, zz = q.z * q.z;
-            float xy = q.x * q.y, xz = q.x * q.z, yz = q.y * q.z;
-            float wx = q.w * q.x, wy = q.w * q.y, wz = q.w * q.z;
-
-            float m00 = 1f - 2f * (yy + zz);
-            float m02 = 2f * (xz + wy);
-            float m10 = 2f * (xy + wz);
-            float m11 = 1f - 2f * (xx + zz);
-            float m12 = 2f * (yz - wx);
-            float m20 = 2f * (xz - wy);
-            float m22 = 1f - 2f * (xx + yy);
-
-            float sinX = Mathf.Clamp(-m12, -1f, 1f);
-            float cosX = (float)Math.Sqrt(m10 * m10 + m11 * m11);
-            float ex, ey, ez;
-            if (cosX > 1e-6f)
-            {
-                ex = (float)Math.Atan2(sinX, cosX);
-                ey = (float)Math.Atan2(m02, m22);
-                ez = (float)Math.Atan2(m10, m11);
-            }
-            else
-            {
-                // Looking straight up or down: y and z turn about the same axis, so put it all in y.
-                ex = sinX > 0f ? Mathf.PI * 0.5f : -Mathf.PI * 0.5f;
-                ey = (float)Math.Atan2(-m20, m00);
-                ez = 0f;
-            }
-            return new Vector3(WrapDegrees(ex * Mathf.Rad2Deg), WrapDegrees(ey * Mathf.Rad2Deg), WrapDegrees(ez * Mathf.Rad2Deg));
-        }
-
-        private static float WrapDegrees(float angle)
-        {
-            angle %= 360f;
-            if (angle < 0f) angle += 360f;
-            if (angle >= 360f) angle -= 360f;
-            return angle;
         }
     }
 }

@@ -39,8 +39,6 @@ namespace UnityEngine
         /// <summary>As Unity: "Origin: (0.0, 0.0, 0.0), Dir: (0.0, 0.0, 1.0)".</summary>
         public override string ToString() { return ToString(null, null); }
 
-        public string ToString(string format) { return ToString(format, null); }
-
         public string ToString(string format, IFormatProvider formatProvider)
         {
             if (string.IsNullOrEmpty(format)) format = "F1";

@@ -8,8 +8,6 @@ namespace UnityEngine
     [Serializable]
     public struct Vector4 : IEquatable<Vector4>, IFormattable
     {
-        public const float kEpsilon = 0.00001f;
-
         public float x;
         public float y;
         public float z;
@@ -23,168 +21,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        /// <summary>A vector with w set to 0.</summary>
-        public Vector4(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = 0f;
-        }
-
-        /// <summary>A vector with z and w set to 0.</summary>
-        public Vector4(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = 0f;
-            this.w = 0f;
-        }
-
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Vector4 index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Vector4 index!");
-                }
-            }
-        }
-
-        public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
-        public static Vector4 one { get { return new Vector4(1f, 1f, 1f, 1f); } }
-        public static Vector4 positiveInfinity { get { return new Vector4(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity); } }
-        public static Vector4 negativeInfinity { get { return new Vector4(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity); } }
-
-        public float magnitude { get { return (float)Math.Sqrt(Dot(this, this)); } }
-        public float sqrMagnitude { get { return Dot(this, this); } }
-        /// <summary>This vector with a magnitude of 1, or zero when it is too small to normalise.</summary>
-        public Vector4 normalized { get { return Normalize(this); } }
-
-        public void Set(float newX, float newY, float newZ, float newW)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
-        /// <summary>Makes this vector have a magnitude of 1 (zero when it is too small).</summary>
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
-        public static Vector4 Normalize(Vector4 a)
-        {
-            float mag = a.magnitude;
-            if (mag > kEpsilon) return a / mag;
-            return zero;
-        }
-
-        public static float Magnitude(Vector4 a) { return a.magnitude; }
-        public static float SqrMagnitude(Vector4 a) { return a.sqrMagnitude; }
-
-        public static float Distance(Vector4 a, Vector4 b) { return (a - b).magnitude; }
-
-        public static float Dot(Vector4 a, Vector4 b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-        /// <summary>Projects a onto b (zero when b is almost zero).</summary>
-        public static Vector4 Project(Vector4 a, Vector4 b)
-        {
-            float sqr = Dot(b, b);
-            if (sqr < Mathf.Epsilon) return zero;
-            return b * (Dot(a, b) / sqr);
-        }
-
-        /// <summary>Interpolates between a and b by t, t clamped to [0, 1].</summary>
-        public static Vector4 Lerp(Vector4 a, Vector4 b, float t)
-        {
-            return LerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Vector4 LerpUnclamped(Vector4 a, Vector4 b, float t)
-        {
-            return new Vector4(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
-        }
-
-        /// <summary>Moves current in a straight line towards target by at most maxDistanceDelta.</summary>
-        public static Vector4 MoveTowards(Vector4 current, Vector4 target, float maxDistanceDelta)
-        {
-            Vector4 delta = target - current;
-            float sqrDist = delta.sqrMagnitude;
-            if (sqrDist == 0f || (maxDistanceDelta >= 0f && sqrDist <= maxDistanceDelta * maxDistanceDelta))
-                return target;
-            float dist = (float)Math.Sqrt(sqrDist);
-            return current + delta / dist * maxDistanceDelta;
-        }
-
-        /// <summary>Multiplies two vectors component by component.</summary>
-        public static Vector4 Scale(Vector4 a, Vector4 b) { return new Vector4(a.x * b.x, a.y * b.y, a.z * b.z, a.w * b.w); }
-
-        /// <summary>Multiplies this vector by scale component by component.</summary>
-        public void Scale(Vector4 scale)
-        {
-            x *= scale.x;
-            y *= scale.y;
-            z *= scale.z;
-            w *= scale.w;
-        }
-
-        public static Vector4 Min(Vector4 lhs, Vector4 rhs)
-        {
-            return new Vector4(Math.Min(lhs.x, rhs.x), Math.Min(lhs.y, rhs.y), Math.Min(lhs.z, rhs.z), Math.Min(lhs.w, rhs.w));
-        }
-
-        public static Vector4 Max(Vector4 lhs, Vector4 rhs)
-        {
-            return new Vector4(Math.Max(lhs.x, rhs.x), Math.Max(lhs.y, rhs.y), Math.Max(lhs.z, rhs.z), Math.Max(lhs.w, rhs.w));
-        }
-
-        public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }
-        public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w); }
-        public static Vector4 operator -(Vector4 a) { return new Vector4(-a.x, -a.y, -a.z, -a.w); }
-        public static Vector4 operator *(Vector4 a, float d) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }
-        public static Vector4 operator *(float d, Vector4 a) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }
-        public static Vector4 operator /(Vector4 a, float d) { return new Vector4(a.x / d, a.y / d, a.z / d, a.w / d); }
-
-        /// <summary>True when the vectors are equal or very close (difference shorter than 1e-5).</summary>
-        public static bool operator ==(Vector4 lhs, Vector4 rhs)
-        {
-            float dx = lhs.x - rhs.x;
-            float dy = lhs.y - rhs.y;
-            float dz = lhs.z - rhs.z;
-            float dw = lhs.w - rhs.w;
-            return dx * dx + dy * dy + dz * dz + dw * dw < kEpsilon * kEpsilon;
-        }
-
-        public static bool operator !=(Vector4 lhs, Vector4 rhs) { return !(lhs == rhs); }
-
-        /// <summary>A Vector4 with w = 0.</summary>
-        public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
-        /// <summary>Drops w.</summary>
-        public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
-        /// <summary>A Vector4 with z = w = 0.</summary>
-        public static implicit operator Vector4(Vector2 v) { return new Vector4(v.x, v.y, 0f, 0f); }
-        /// <summary>Drops z and w.</summary>
-        public static implicit operator Vector2(Vector4 v) { return new Vector2(v.x, v.y); }
-
         /// <summary>Exact comparison, field by field.</summary>
         public bool Equals(Vector4 other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
 
@@ -197,8 +33,6 @@ namespace UnityEngine
 
         /// <summary>As Unity: "(1.0, 2.0, 3.0, 4.0)".</summary>
         public override string ToString() { return ToString(null, null); }
-
-        public string ToString(string format) { return ToString(format, null); }
 
         public string ToString(string format, IFormatProvider formatProvider)
         {
