@@ -1,4 +1,4 @@
-// Unity engine stand-in: AndroidJavaObject, AndroidJavaClass and AndroidJavaProxy exist so that the
+// Unity engine stand-in: AndroidJavaObject and AndroidJavaClass exist so that the
 // code compiles; this player is not Android, so creating or calling one throws, as it does off-device.
 using System;
 

@@ -1,4 +1,4 @@
-// Unity engine stand-in: Renderer, SpriteRenderer, MeshRenderer and TextMesh as state holders
+// Unity engine stand-in: Renderer, SpriteRenderer and TextMesh as state holders
 // (what they would draw is kept; nothing is drawn).
 namespace UnityEngine
 {

@@ -1,4 +1,4 @@
-// Unity engine stand-in: no Unity counterpart. The HTTP under WWW and UnityWebRequest: HttpClient,
+// Unity engine stand-in: no Unity counterpart. The HTTP under WWW: HttpClient,
 // outside hosts rewritten by WebHosts, file:// read from disk; each request is tracked by the frame loop.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Unity engine stand-in: CanvasGroup, Canvas and CanvasScaler as plain state holders (no rendering).
+// Unity engine stand-in: CanvasGroup as a plain state holder (no rendering).
 using System;
 
 namespace UnityEngine

@@ -1,4 +1,4 @@
-// Unity engine stand-in: UnityEngine.UI.LayoutElement, its sizes kept as state (no layout is run).
+// Unity engine stand-in: UnityEngine.UI.LayoutElement, an empty component (no layout is run).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
