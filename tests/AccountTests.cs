@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using AldaRex;
 using Facebook.Unity;
 using Newtonsoft.Json.Linq;
@@ -97,9 +95,8 @@ public class AccountTests
 		Assert.Contains("txtVIP: " + Localisation.instance.GetText("ID_Expired"), screen);
 		Assert.DoesNotContain("btnCancelBelverexSubscription", screen);
 
-		// test-only: the server's user gets days left, as a paid subscription would give; Refresh shows them on the badge too
-		var users = (Dictionary<string, JObject>)typeof(GameServerStandIn.GameServer).GetField("users", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game.Server);
-		lock (users) foreach (JObject user in users.Values) user["subscriptions"]["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = System.DateTime.UtcNow.AddDays(30).ToString("o") };
+		// The server's user gets days left (test-only); Refresh shows them on the badge too.
+		Game.GiveSubscriptions();
 		GlobalVariables.User.email = "stale@example.com";
 		Game.Do("tap Refresh");
 		screen = Game.Screen();
@@ -130,8 +127,7 @@ public class AccountTests
 		Assert.DoesNotContain("btnCancelBelverexSubscription", Game.Screen());
 
 		// test-only: the server's user gets a Belverex subscription, as a paid one would give
-		var users = (Dictionary<string, JObject>)typeof(GameServerStandIn.GameServer).GetField("users", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game.Server);
-		JObject user = users.Values.Last(u => (string)u["ph_belverex"] == Phone);
+		JObject user = Game.Users.Values.Last(u => (string)u["ph_belverex"] == Phone);
 		user["belverex_subscription"] = new JObject { ["productCode"] = "education_club", ["msisdn"] = Phone };
 		Game.Do("tap Refresh", "tap btnCancelBelverexSubscription");
 		Assert.Contains("Box_Message (box)", Game.Screen());

@@ -163,14 +163,26 @@ public static class Game
 		return message;
 	}
 
+	/// <summary>The server stand-in's store of users (test-only access).</summary>
+	public static Dictionary<string, JObject> Users
+	{
+		get { return (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server); }
+	}
+
+	/// <summary>In the server stand-in's store, gives every user a month of the education club (test-only: billing itself answers unpaid).</summary>
+	public static void GiveSubscriptions()
+	{
+		Dictionary<string, JObject> users = Users;
+		lock (users)
+			foreach (JObject user in users.Values)
+				user["subscriptions"]["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = DateTime.UtcNow.AddDays(30).ToString("o") };
+	}
+
 	/// <summary>Signs the player in and, in the server stand-in's store, gives the user a month of the education club (test-only: billing itself answers unpaid).</summary>
 	public static void Subscribe()
 	{
 		Call(cb => new PR_User().AuthenticateWithFacebook("kid@example.com", 7, "1001", "{\"id\":\"1001\",\"name\":\"Test Kid\"}", cb));
-		var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
-		lock (users)
-			foreach (JObject user in users.Values)
-				user["subscriptions"]["education_club"] = new JObject { ["club_slug"] = "education_club", ["expiry_date"] = DateTime.UtcNow.AddDays(30).ToString("o") };
+		GiveSubscriptions();
 		Call(cb => PR_User.RefreshUserData(cb));
 		Assert.False(PR_User.User.HasEducationClubExpired());
 	}

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
-using GameServerStandIn;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -77,7 +74,7 @@ public class SettingsAndLanguageTests : IDisposable
 	{
 		Game.Start();
 		// The server stand-in serves the whole run: the Facebook test account starts unpaid here.
-		var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server);
+		var users = Game.Users;
 		lock (users) foreach (JObject user in users.Values) user["subscriptions"] = new JObject();
 		Game.Do("tap LoginMenu/btnFacebook", "wait 2", "tap btnSettings");
 		Assert.Contains("toggle btnMyanmar \"Myanmar [on]\"", Game.Screen());

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
 using AldaRex;
-using GameServerStandIn;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -83,9 +80,8 @@ public class StartAndMenuTests
 	/// <summary>The server stand-in's record of the test account that the Facebook sign-in stand-in uses.</summary>
 	static JObject ServerUser()
 	{
-		var users = (Dictionary<string, JObject>)typeof(GameServer).GetField("users", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Server);
 		string fbId = PR_User.User.fb_id;
-		foreach (JObject u in users.Values) if ((string)u["fb_id"] == fbId) return u;
+		foreach (JObject u in Game.Users.Values) if ((string)u["fb_id"] == fbId) return u;
 		throw new Exception("no user with fb_id " + fbId);
 	}
 
