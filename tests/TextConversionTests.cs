@@ -75,6 +75,14 @@ public class TextConversionTests
 		Assert.Equal(unicode, MMText.ZG2UNI(zawgyi));
 	}
 
+	[Theory]
+	[InlineData("သင်္ဂြိုဟ်", MMText.TEXT_UNICODE, "\u101E\u1085\u1002\u1065\u1033\u101F\u103A")] // kinzi with i: an XP kinzi, not replaced again
+	[InlineData("ကန္႔", MMText.TEXT_ZAWGYI, "\u1000\u1014\u1037\u103A")] // na, asat and dot: one entry of the tables
+	public void ProcessTextMapsEachZawgyiFormOnce(string text, int encoding, string xp)
+	{
+		Assert.Equal(xp, MMText.processText(text, encoding, false, false));
+	}
+
 	[Fact]
 	public void UnicodeConverterDemoConvertsTheTypedTextAndEscapeGoesBack()
 	{

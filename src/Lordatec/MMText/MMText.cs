@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -114,12 +115,9 @@ namespace Lordatec.MMText
 
         public static string ZG2XP(string s)
         {
-            // Walks the tables in the reverse direction from XP2ZG.
-            for (int i = xp.Length - 1; i >= 0; i--)
-            {
-                s = s.Replace(zawgi[i], xp[i]);
-            }
-            return s;
+            // One pass over the text, so that no entry's output is replaced again: at each place the
+            // longer entries are tried first, and of equal entries the later one counts.
+            return System.Text.RegularExpressions.Regex.Replace(s, string.Join("|", zawgi.OrderByDescending(z => z.Length)), m => xp[System.Array.LastIndexOf(zawgi, m.Value)]);
         }
 
         private static bool isContain(char[] array, char c)
