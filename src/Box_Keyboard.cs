@@ -50,12 +50,14 @@ public class Box_Keyboard : HUDBox
 	public void Show(UI_InputField inputField)
 	{
 		this.targetInputText = inputField;
+		this.txtInput = null;
 		base.Show ();
 	}
 
 	public void Show(UI_Text txtInput)
 	{
 		this.txtInput = txtInput;
+		this.targetInputText = null;
 		base.Show ();
 	}
 

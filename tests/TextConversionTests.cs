@@ -134,6 +134,10 @@ public class TextConversionTests
 		answer.listener = go;
 		answer.submitMessage = "OnTyped";
 		Receiver receiver = go.AddComponent<Receiver>();
+		// The keyboard was open for an input field before.
+		UI_InputField earlier = new GameObject("Earlier", typeof(RectTransform)).AddComponent<UI_InputField>();
+		Keyboard.Show(earlier);
+		Game.Do("tap Key11", "tap Enter");
 		Keyboard.Show(answer);
 		// A language change (Settings) leaves the letter keys their letters.
 		Localisation.instance.ChangeLanguage(ELanguage.Myanmar);
@@ -143,6 +147,7 @@ public class TextConversionTests
 		Assert.Equal("ေက ", answer.Text);
 		Game.Do("tap Enter");
 		Assert.Equal("ေက ", receiver.Submitted);
+		Assert.Equal("ဆ", earlier.Text);
 		Assert.DoesNotContain("Box_Keyboard", Game.Screen());
 	}
 }
