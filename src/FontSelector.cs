@@ -237,13 +237,13 @@ public class FontSelector : MonoBehaviour
     public void SetShadowColor(Color color)
     {
         if (txtFont != null)
-            txtFont.color = color;
+            shadowColor = color;
     }
 
     public void SetOutlineColor(Color color)
     {
         if (txtFont != null)
-            txtFont.color = color;
+            outlineColor = color;
     }
 
 

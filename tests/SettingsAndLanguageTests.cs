@@ -114,4 +114,15 @@ public class SettingsAndLanguageTests : IDisposable
 		text.SetText("Level 12", false, true);
 		Assert.Equal(shown, text.Text);
 	}
+
+	[Fact]
+	public void ShadowAndOutlineColoursLeaveTheTextColour()
+	{
+		Game.Start();
+		FontSelector text = UnityEngine.Object.FindObjectOfType<SettingsMenu>().txtVersion;
+		text.SetColor(Color.white);
+		text.SetShadowColor(Color.cyan);
+		text.SetOutlineColor(new Color(0f, 0f, 0f, 1f));
+		Assert.Equal(Color.white, text.txtFont.color);
+	}
 }
