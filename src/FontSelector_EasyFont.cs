@@ -8,7 +8,7 @@ public class FontSelector_EasyFont : FontSelector {
 
 	public override string Text {	
 		get {
-			if(txtUnicode) return txtUnicode.Text;
+			if(txtUnicode && txtUnicode.gameObject.activeSelf) return txtUnicode.Text;
 			if(txtMM) return txtMM.Text;
 			return "";
 		}		
@@ -54,7 +54,7 @@ public class FontSelector_EasyFont : FontSelector {
 			str = GlobalVariables.ConvertToZawgyi (str);
 		}
 		
-		if(txtMM) { txtMM.Text = str; }
+		if(txtMM && language == ELanguage.Myanmar) { txtMM.Text = str; }
 		else if(txtUnicode) { txtUnicode.Text = str; }
 		
 	}

@@ -79,11 +79,11 @@ public class FontSelectors_EasyFont : MonoBehaviour {
 
 	void ActivateFont(ELanguage language) {
 		foreach(EasyFontTextMesh txtObj in MyanmarFonts) {
-			txtObj.gameObject.SetActive(false);
+			if(txtObj) txtObj.gameObject.SetActive(false);
 		}
 
 		foreach(EasyFontTextMesh txtObj in UnicodeFonts) {
-			txtObj.gameObject.SetActive(false);
+			if(txtObj) txtObj.gameObject.SetActive(false);
 		}
 
 		switch(language) {

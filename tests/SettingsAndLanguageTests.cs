@@ -125,4 +125,41 @@ public class SettingsAndLanguageTests : IDisposable
 		text.SetOutlineColor(new Color(0f, 0f, 0f, 1f));
 		Assert.Equal(Color.white, text.txtFont.color);
 	}
+
+	static EasyFontTextMesh Mesh(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform);
+		return go.AddComponent<EasyFontTextMesh>();
+	}
+
+	[Fact]
+	public void EasyFontLabelsWriteAndReadTheMeshTheyShow()
+	{
+		Game.Start();
+		// Built as a scene loads them: the inspector's fields are set before Awake.
+		GameObject go = new GameObject("Label");
+		go.SetActive(false);
+		go.AddComponent<Text>();
+		FontSelector_EasyFont label = go.AddComponent<FontSelector_EasyFont>();
+		label.txtUnicode = Mesh(go, "txtUnicode");
+		label.txtMM = Mesh(go, "txtMM");
+		GameObject group = new GameObject("Texts");
+		group.SetActive(false);
+		FontSelectors_EasyFont texts = group.AddComponent<FontSelectors_EasyFont>();
+		texts.bLocalise = false;
+		texts.MyanmarFonts = new[] { Mesh(group, "MM"), null };
+		texts.UnicodeFonts = new[] { Mesh(group, "Unicode"), null };
+		texts.txtIDs = new[] { "Hello" };
+		go.SetActive(true);
+		group.SetActive(true);
+		Assert.Equal("Hello", texts.MyanmarFonts[0].Text);
+
+		label.SetText(ELanguage.English, "Hello", false);
+		Assert.True(label.txtUnicode.gameObject.activeSelf);
+		Assert.Equal("Hello", label.Text);
+		label.SetText(ELanguage.Myanmar, "ေက", false);
+		Assert.Equal("ေက", label.Text);
+		Assert.Equal(0, Game.Exceptions);
+	}
 }
