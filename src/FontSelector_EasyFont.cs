@@ -50,7 +50,7 @@ public class FontSelector_EasyFont : FontSelector {
 		
 		if(!bLocalise) { str = strID; }
 		
-		if(curLanguage == ELanguage.Myanmar) {
+		if(language == ELanguage.Myanmar) {
 			str = GlobalVariables.ConvertToZawgyi (str);
 		}
 		
