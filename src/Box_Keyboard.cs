@@ -107,6 +107,9 @@ public class Box_Keyboard : HUDBox
 	void onClear()
 	{
 		inputText.text = "";
+		if (txtInput != null) {
+			txtInput.Text = inputText.text;
+		}
 	}
 
 	#endregion
