@@ -86,6 +86,6 @@ public class IngameMenuManager : MenuManager
                 break;
         }
 
-        return go.GetComponent<Menu>();
+        return go != null ? go.GetComponent<Menu>() : null;
     }
 }

@@ -102,6 +102,6 @@ public class MainMenuManager : MenuManager
                 break;
         }
 
-        return go.GetComponent<Menu>();
+        return go != null ? go.GetComponent<Menu>() : null;
     }
 }

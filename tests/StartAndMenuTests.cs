@@ -112,6 +112,21 @@ public class StartAndMenuTests
 		Assert.Equal(0, Game.Exceptions);
 	}
 
+	/// <summary>A menu type with no screen (ChatMenu; HUDMenu in a game scene) opens nothing: the shown menu stays, no exception.</summary>
+	[Fact]
+	public void AMenuTypeWithNoScreenLeavesTheShownMenu()
+	{
+		Game.Start();
+		Game.ToMainMenu();
+		Game.Do("tap Later");
+		Assert.Null(MainMenuManager.instance.CreateBox(MenuType.ChatMenu));
+		Assert.Contains("MainMenu (menu)", Game.Screen());
+		Game.Do("tap Readings", "tap ContentButton(Clone)#1");
+		Assert.Null(IngameMenuManager.instance.CreateBox(IngameMenuType.HUDMenu));
+		Assert.Contains("HUDLessonsMenu (menu)", Game.Screen());
+		Assert.Equal(0, Game.Exceptions);
+	}
+
 	[Fact]
 	public void EscapeAsksToQuitCancelStaysOkQuits()
 	{
