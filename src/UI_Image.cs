@@ -91,8 +91,8 @@ public class UI_Image : MonoBehaviour
         WWW www = new WWW(url);
         yield return www;
 
-        // set image
-        if (www.texture != null)
+        // set image; a failed download still gives a texture (a question mark), so the error decides
+        if (string.IsNullOrEmpty(www.error))
         {
             Texture2D img = www.texture;
             imgIcon.texture = img;
@@ -112,6 +112,7 @@ public class UI_Image : MonoBehaviour
                 imgIcon.texture = defaultSprite.texture;
             }
         }
+        www.Dispose();
     }
 
     IEnumerator ApplyLocalTexture(string path)
@@ -121,8 +122,9 @@ public class UI_Image : MonoBehaviour
 
         yield return world;
 
-        if (world.texture != null)
+        if (string.IsNullOrEmpty(world.error))
             imgIcon.texture = world.texture;
+        world.Dispose();
 
         if (listener != null)
             listener.SendMessage("OnImageDownloaded", SendMessageOptions.DontRequireReceiver);

@@ -169,4 +169,20 @@ public class AnalyticsTests
 		Assert.Equal(64, picture.texture.width);
 		Assert.Equal(0, Game.Exceptions);
 	}
+
+	[Fact]
+	public void AFailedDownloadShowsTheDefaultPictureAndCachesNothing()
+	{
+		Game.Start();
+		UI_Image image = new GameObject("Picture", typeof(RectTransform), typeof(RawImage)).AddComponent<UI_Image>();
+		Sprite sprite = PlayerInfoSetter.instance.defaultAvater;
+		image.AssignDefault(sprite);
+		string url = Game.Server.Address + "/images/missing";
+		image.LoadImage(url, false);
+		EngineLoop.Run(0.5f);
+
+		Assert.Same(sprite.texture, image.imgIcon.texture);
+		Assert.False(File.Exists(PR_CacheManager.GetLocalURL(url)));
+		Assert.Equal(0, Game.Exceptions);
+	}
 }

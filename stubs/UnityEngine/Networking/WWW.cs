@@ -38,15 +38,15 @@ namespace UnityEngine
 
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
-		/// <summary>The reply as an image; null when the request failed or the data is no image.</summary>
+		/// <summary>The reply as an image; as in Unity, a failed request or data that is no image gives an 8x8 (question-mark) texture.</summary>
 		public Texture2D texture
 		{
 			get
 			{
-				if (m_Texture == null && isDone && error == null)
+				if (m_Texture == null && isDone)
 				{
-					Texture2D tex = new Texture2D(2, 2);
-					if (tex.LoadImage(bytes)) m_Texture = tex;
+					m_Texture = new Texture2D(2, 2);
+					m_Texture.LoadImage(bytes);
 				}
 				return m_Texture;
 			}
