@@ -40,11 +40,9 @@ public class ItemAnimator : MonoBehaviour
 			canvasGroup = GetComponent<CanvasGroup>();
 		
 		if (image == null)
-		{
 			image = GetComponent<UnityEngine.UI.Image>();
-			if (image != null)
-				origColor = image.color;
-		}
+		if (image != null)
+			origColor = image.color;
 
 		curAlpha = 0;
 		
@@ -81,6 +79,7 @@ public class ItemAnimator : MonoBehaviour
 
             case UI_AnimationType.ScaleAndFade:
                 LeanTween.scale(gameObject, endScale, showTime).setEase(showTweenType).setDelay(startDelay).setUseEstimatedTime(false);
+                LeanTween.value(gameObject, OnCanvasAlphaUpdate, curAlpha, endAlpha, showTime).setEase(showTweenType).setDelay(startDelay).setUseEstimatedTime(false);
                 break;
         }
     }
@@ -150,7 +149,7 @@ public class ItemAnimator : MonoBehaviour
         {
             case UI_AnimationType.Movement:
             	if (rectTransform)
-					LeanTween.value(gameObject, OnCanvasPosUpdate, rectTransform.anchoredPosition3D, startPos, showTime).setEase(hideTweenType).setDelay(endDelay).setUseEstimatedTime(false);
+					LeanTween.value(gameObject, OnCanvasPosUpdate, rectTransform.anchoredPosition3D, startPos, hideTime).setEase(hideTweenType).setDelay(endDelay).setUseEstimatedTime(false);
                 break;
 
             case UI_AnimationType.Scale:
@@ -163,11 +162,12 @@ public class ItemAnimator : MonoBehaviour
 					canvasGroup.interactable = false;
 					canvasGroup.blocksRaycasts = false;
 				}
-                LeanTween.value(gameObject, OnCanvasAlphaUpdate, curAlpha, startAlpha, showTime).setEase(hideTweenType).setDelay(endDelay).setUseEstimatedTime(false);
+                LeanTween.value(gameObject, OnCanvasAlphaUpdate, curAlpha, startAlpha, hideTime).setEase(hideTweenType).setDelay(endDelay).setUseEstimatedTime(false);
                 break;
 
             case UI_AnimationType.ScaleAndFade:
-                LeanTween.value(gameObject, OnCanvasAlphaUpdate, curAlpha, startAlpha, showTime).setEase(hideTweenType).setDelay(endDelay).setUseEstimatedTime(false);
+                LeanTween.scale(gameObject, startScale, hideTime).setEase(hideTweenType).setDelay(endDelay).setUseEstimatedTime(false);
+                LeanTween.value(gameObject, OnCanvasAlphaUpdate, curAlpha, startAlpha, hideTime).setEase(hideTweenType).setDelay(endDelay).setUseEstimatedTime(false);
                 break;
         }
     }

@@ -142,6 +142,28 @@ public class DemosAndBoxesTests
 		Assert.Equal(0, Game.Exceptions);
 	}
 
+	/// <summary>A box's scale-and-fade picture (its image set as the inspector does): the hide takes the hide time, a new show brings it back in its own colour.</summary>
+	[Fact]
+	public void AnAnimatedItemShowsAgainInItsColourAfterAHide()
+	{
+		Game.Start();
+		GameObject go = new GameObject("Item", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+		ItemAnimator item = go.AddComponent<ItemAnimator>();
+		item.image = go.GetComponent<UnityEngine.UI.Image>();
+		item.image.color = new Color(1f, 0.5f, 0f, 1f);
+		item.animationType = UI_AnimationType.ScaleAndFade;
+		EngineLoop.Run(0.1f);
+		item.ShowAnimations();
+		EngineLoop.Run(0.6f);
+		item.HideAnimations();
+		EngineLoop.Run(0.35f);
+		Assert.Equal(0f, item.image.color.a);
+		item.ShowAnimations();
+		EngineLoop.Run(0.6f);
+		Assert.Equal(new Color(1f, 0.5f, 0f, 1f), item.image.color);
+		Assert.Equal(Vector3.one, go.transform.localScale);
+	}
+
 	[Fact]
 	public void TheLoadingBoxLoadsTheLevelItIsGiven()
 	{
