@@ -58,13 +58,13 @@ public class Box_CustomerService : HUDBox {
     foreach (UI_Button btn in btnCustomerServices) btn.gameObject.SetActive(false);
 
     int i = 0;
-    btnCustomerServices[0].gameObject.SetActive(true);
+    btnCustomerServices[0].gameObject.SetActive(numberLists.Count > 0);
     foreach (string number in numberLists)
     {
-      btnCustomerServices[i].gameObject.SetActive(true);
-      // Each entry activates the button at its own index. Entry 0 is an id rather than a label, so
-      // text is set from index 1 on.
-      if(i > 0) btnCustomerServices[i].SetText(number, false, ELanguage.English, false);
+      btnCustomerServices[i + 1].gameObject.SetActive(true);
+      // Each entry activates the button after its index (entry 0 the chat button; the page button
+      // shows with it). Entry 0 is an id rather than a label, so text is set from entry 1 on.
+      if(i > 0) btnCustomerServices[i + 1].SetText(number, false, ELanguage.English, false);
       i++;
     }
 	}

@@ -148,7 +148,7 @@ public class BuyingTests
 		Assert.True(Shown(box));
 		Box_CustomerService.instance.Show();
 		UI_Button[] service = Box_CustomerService.instance.btnCustomerServices;
-		Assert.Contains(box + " (box)\n  button btnCallPhone001 \"" + service[1].strID + "\"\n  button btnCallPhone002 \"" + service[2].strID + "\"", Game.Screen());
+		Assert.Contains(box + " (box)\n  button btnCallPhone001 \"" + service[2].strID + "\"\n  button btnCallPhone002 \"" + service[3].strID + "\"", Game.Screen());
 		Game.Do("tap " + box + "/btnCallPhone001", "tap " + box + "/btnFBMessenger");
 		Assert.Equal("fb://messaging/" + MyConfigurationsManager.instance.GetCustomerServiceNumbers()[0], Application.LastOpenedURL);
 		Game.Do("tap " + box + "/btnBack");

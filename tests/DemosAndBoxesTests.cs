@@ -134,8 +134,8 @@ public class DemosAndBoxesTests
 		Box_CustomerService.instance.Show();
 		Game.Do("wait 1");
 		string screen = Game.Screen();
-		Assert.Contains("\"09790000010\"", screen);
-		Assert.Contains("\"09790000011\"", screen);
+		Assert.Contains("button btnCustomerServices3 \"09790000010\"\n  button btnCustomerServices4 \"09790000011\"", screen.Replace("\r", ""));
+		Assert.DoesNotContain("btnCustomerServices2 \"0979", screen);
 		Game.Do("tap btnCustomerServices1");
 		Assert.Equal("fb://page/100000000000001", Application.LastOpenedURL);
 		Game.Do("tap btnCustomerServices3");
