@@ -32,7 +32,7 @@ public class Menu_AccountKit : MonoBehaviour
     void OnPhoneVerified(string ph_no)
     {
         objProfile.SetActive(true);
-        txtPhoneNumber.text = "txtPhoneNumber";
+        txtPhoneNumber.text = ph_no;
     }
 
    void onStart()

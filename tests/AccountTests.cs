@@ -65,7 +65,9 @@ public class AccountTests
 	public void PhoneLoginWithTheOtpFromTheServerShowsTheProfile(bool rightCode)
 	{
 		StartAtLoginMenu();
-		Game.Do("tap Login with phone number", "tap btnStart", "type inputPhoneNum " + Phone, "tap btnSubmitPhoneNumber");
+		Game.Do("tap Login with phone number");
+		Menu_AccountKit kit = UnityEngine.Object.FindObjectOfType<Menu_AccountKit>();
+		Game.Do("tap btnStart", "type inputPhoneNum " + Phone, "tap btnSubmitPhoneNumber");
 		string otp = Game.Otp(Phone);
 		Assert.NotNull(otp);
 		Game.Do("type inputOTP " + (rightCode ? otp : otp == "00000" ? "11111" : "00000"), "tap btnSubmitOTP");
@@ -79,6 +81,7 @@ public class AccountTests
 			Assert.Contains("txtPhNoBelverex: " + Phone, screen);
 			Assert.Contains("objVerifiedBelverex", screen);
 			Assert.Contains("PlayerInfo\n  text txtName: " + Phone, screen.Replace("\r", ""));
+			Assert.Equal(Phone, kit.txtPhoneNumber.text);
 		}
 	}
 
