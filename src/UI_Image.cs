@@ -152,6 +152,6 @@ public class UI_Image : MonoBehaviour
 		string hashString1 = input.Substring(0, input.Length / 2);
 		string hashString2 = input.Substring(input.Length / 2);
 
-		return ((long) hashString1.GetHashCode() << 32 | (long) hashString2.GetHashCode());
+		return ((long) hashString1.GetHashCode() << 32 | (long) (uint) hashString2.GetHashCode());
 	}
 }
