@@ -120,6 +120,7 @@ public class HUDBox : MonoBehaviour {
 
     #region Show/Hide Functions
     public virtual void Show(bool bInstant) {
+        CancelInvoke("DeactivatePopupBox");
         if (audioOpened != null)
         {
             SoundManager.instance.PlayAudioClip(audioOpened, Vector3.zero, 1f, 1f);
@@ -165,7 +166,9 @@ public class HUDBox : MonoBehaviour {
 
         }
         foreach (Transform trans in transform) {
-            trans.gameObject.SetActive(true);
+            if (trans != ignoredObject) {
+                trans.gameObject.SetActive(true);
+            }
         }
 
         Invoke("MakeActive", transitionTime);
@@ -225,6 +228,7 @@ public class HUDBox : MonoBehaviour {
         LeanTween.cancel(gameObject);
 
         if (bInstant) {
+            GlobalVariables.bShowingPopupBox = false;
             canvasGroup.alpha = 0;
             foreach (ItemAnimator item in itemAnimators) {
                 item.HideAnimationsIntant();
