@@ -36,6 +36,7 @@ public class Box_WaitingSMS : HUDBox {
         Invoke("onBack", 10);
     }
     protected override void onBack() {
+        CancelInvoke("onBack");
         base.onBack();
 
         oldGems = GlobalVariables.Player.gems;
