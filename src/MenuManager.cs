@@ -56,7 +56,7 @@ public class MenuManager : MonoBehaviour {
 	
 	protected virtual void onScriptDisable() {}
 	
-	void onDisable () {
+	void OnDisable () {
 		onScriptDisable();
 	}
 	
