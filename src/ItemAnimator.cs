@@ -107,6 +107,11 @@ public class ItemAnimator : MonoBehaviour
             case UI_AnimationType.Alpha:
                 OnCanvasAlphaUpdate(endAlpha);
                 break;
+
+            case UI_AnimationType.ScaleAndFade:
+                gameObject.transform.localScale = endScale;
+                OnCanvasAlphaUpdate(endAlpha);
+                break;
         }
     }
 
