@@ -134,12 +134,34 @@ public class DemosAndBoxesTests
 		Box_CustomerService.instance.Show();
 		Game.Do("wait 1");
 		string screen = Game.Screen();
-		Assert.Contains("\"09790000010\"", screen);
-		Assert.Contains("\"09790000011\"", screen);
+		Assert.Contains("button btnCustomerServices3 \"09790000010\"\n  button btnCustomerServices4 \"09790000011\"", screen.Replace("\r", ""));
+		Assert.DoesNotContain("btnCustomerServices2 \"0979", screen);
 		Game.Do("tap btnCustomerServices1");
 		Assert.Equal("fb://page/100000000000001", Application.LastOpenedURL);
 		Game.Do("tap btnCustomerServices3");
 		Assert.Equal(0, Game.Exceptions);
+	}
+
+	/// <summary>A box's scale-and-fade picture (its image set as the inspector does): the hide takes the hide time, a new show brings it back in its own colour.</summary>
+	[Fact]
+	public void AnAnimatedItemShowsAgainInItsColourAfterAHide()
+	{
+		Game.Start();
+		GameObject go = new GameObject("Item", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+		ItemAnimator item = go.AddComponent<ItemAnimator>();
+		item.image = go.GetComponent<UnityEngine.UI.Image>();
+		item.image.color = new Color(1f, 0.5f, 0f, 1f);
+		item.animationType = UI_AnimationType.ScaleAndFade;
+		EngineLoop.Run(0.1f);
+		item.ShowAnimations();
+		EngineLoop.Run(0.6f);
+		item.HideAnimations();
+		EngineLoop.Run(0.35f);
+		Assert.Equal(0f, item.image.color.a);
+		item.ShowAnimations();
+		EngineLoop.Run(0.6f);
+		Assert.Equal(new Color(1f, 0.5f, 0f, 1f), item.image.color);
+		Assert.Equal(Vector3.one, go.transform.localScale);
 	}
 
 	[Fact]
