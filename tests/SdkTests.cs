@@ -58,14 +58,16 @@ public class SdkTests
 		question = new PR_Question(Game.One(cb => PR_Question.GetQuestionDetails(question.ID, cb)));
 		Assert.Equal("က,ခ,ဂ", question.possible_answers);
 		Assert.Equal("consonants", question.chapter.slug);
-		Assert.NotEqual("", new PR_Chapter(First(cb => PR_Chapter.GetChapters("", "", "", callbackFunction: cb))).localised_title);
+		PR_Chapter chapter = new PR_Chapter(First(cb => PR_Chapter.GetChapters("", "", "", callbackFunction: cb)));
+		Assert.Equal(("consonants", true), (chapter.slug, chapter.localised_title != ""));
 		Assert.Equal("chicken", new PR_Glossary(First(cb => PR_Glossary.Search("ကြက်", callbackFunction: cb))).definition);
 		Assert.Equal("for-parents", new PR_Note(First(cb => PR_Note.GetNotes("updated_at", -1, 0, 10, cb))).slug);
 
 		PR_AudioGroup group = new PR_AudioGroup(First(cb => PR_AudioGroup.GetAudioGroups(callbackFunction: cb)));
 		Assert.Equal("Consonant songs", new PR_AudioGroup(Game.One(cb => PR_AudioGroup.GetAudioGroupDetails(group.ID, cb))).title);
 		PR_AudioContent audio = new PR_AudioContent(First(cb => PR_AudioContent.GetAudioContents(callbackFunction: cb)));
-		Assert.Equal(group.ID, new PR_AudioContent(Game.One(cb => PR_AudioContent.GetQuestionDetails(audio.ID, cb))).audio_group_id);
+		audio = new PR_AudioContent(Game.One(cb => PR_AudioContent.GetQuestionDetails(audio.ID, cb)));
+		Assert.Equal((group.ID, "ka-song"), (audio.audio_group_id, audio.slug));
 
 		PR_DownloadableContent sticker = new PR_DownloadableContent(First(cb => PR_DownloadableContent.GetContents("sticker", "updated_at", -1, 0, 10, cb)));
 		Assert.EndsWith("/images/blank.png", sticker.content_url);
@@ -159,6 +161,18 @@ public class SdkTests
 		PR_Telecom telecom = new PR_Telecom((Hashtable)PR_Utility.ParseArrayList(configuration.data, "telecom_payments")[0]);
 		Assert.Equal("belverex_subscription", telecom.type);
 		Assert.Equal("global-settings", new PR_Setting(PR_Resource.LoadData(Game.Call(cb => PR_Setting.GetSettings("global-settings", cb)).text, out _)).slug);
+	}
+
+	[Fact]
+	public void TheSignedAppInfoDoesNotCarryTheSecretThatSignsIt()
+	{
+		Game.Start();
+		Hashtable headers = new Hashtable();
+		PR_Resource.AddJWTAppInfo(ref headers);
+		string claims = System.Text.Encoding.UTF8.GetString(new JWT.JwtBase64UrlEncoder().Decode(((string)headers["app_info"]).Split('.')[1]));
+
+		Assert.Contains("app_key", claims);
+		Assert.DoesNotContain(PR_Config.SecretCode, claims);
 	}
 
 	[Fact]

@@ -31,6 +31,8 @@ namespace AldaRex
             lyrics = PR_Utility.ParseString(data, "lyrics", false);
             audios = PR_Utility.ParseHashtable(data, "audios");
             audio_group_id = PR_Utility.ParseString(data, "audio_group_id", false);
+            slug = PR_Utility.ParseString(data, "slug", false);
+            image_url = PR_Utility.ParseString(data, "image_url", false);
         }
 
         public void ProcessTexts()

@@ -215,7 +215,6 @@ namespace AldaRex
                             .WithSecret(PR_Config.SecretCode)
                             .AddClaim("app_id", AppID)
                             .AddClaim("app_key", AppKey)
-                            .AddClaim("secret_code", PR_Config.SecretCode)
                             .Build();
 
             long unixTimestamp = new DateTimeOffset(System.DateTime.UtcNow).ToUnixTimeSeconds();

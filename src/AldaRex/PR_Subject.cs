@@ -24,6 +24,7 @@ namespace AldaRex
         public override void SetData (JObject data)
         {
             base.SetData (data);
+            slug = PR_Utility.ParseString (data, "slug", false);
         }
 
         public void SetDataMinimum(JObject data)
