@@ -34,6 +34,11 @@ public class AccountTests
 		Assert.Contains("MainMenu (menu)", screen);
 		Assert.DoesNotContain("LoginMenu (menu)", screen);
 		Assert.Contains("txtName: Test Parent", screen);
+		// the stand-in's Facebook profile was born on 01/15/1990 and has one friend and one invitable friend
+		System.DateTime now = System.DateTime.UtcNow;
+		Assert.Equal(now.Year - 1990 - (now < new System.DateTime(now.Year, 1, 15) ? 1 : 0), PR_User.User.age);
+		Assert.Equal("100000000000102,", PR_Profile.FriendIDs);
+		Assert.Equal("invitable-100000000000103,", PR_Profile.InvitableFriendIDs);
 		Assert.Equal(0, Game.Exceptions);
 	}
 

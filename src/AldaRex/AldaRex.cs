@@ -255,7 +255,7 @@ namespace AldaRex
                 {
                     
                     TimeSpan ts = new System.TimeSpan(DateTime.UtcNow.Ticks - birthday.Ticks);
-                    age = (int)Mathf.CeilToInt((float)(ts.TotalDays / 365f));
+                    age = (int)Mathf.FloorToInt((float)(ts.TotalDays / 365.25f));
                     
                     Debug.Log("Age : " + age);
                 }
@@ -318,7 +318,7 @@ namespace AldaRex
         public static IEnumerator RetrieveFriendsList()
         {
             ArrayList friendsList = new ArrayList();
-            strFriendsList = "";
+            string strFriendsList = "";
 
             if (!PR_Config.bReleaseVersion)
             {
@@ -384,7 +384,7 @@ namespace AldaRex
         public static IEnumerator RetrieveInvitableFriendsList()
         {
             ArrayList friendsList = new ArrayList();
-            strFriendsList = "";
+            string strFriendsList = "";
 
             if (!PR_Config.bReleaseVersion)
             {
