@@ -147,6 +147,28 @@ public class AnalyticsTests
 	}
 
 	[Fact]
+	public void AFailedEventIsCachedWithItsOwnDataTellsItsCallerAndClearDataEmptiesTheCache()
+	{
+		SignIn();
+		string first = "event-" + Guid.NewGuid().ToString("N"), second = "event-" + Guid.NewGuid().ToString("N");
+		WWW failed = null;
+		ServerDown();
+		try { PR_AnalyticsEvent.AddAnalytics(first, "minigame_finished", new Hashtable { { "stars", 1 } }, www => { failed = www; return 0; }); }
+		finally { ServerBack(); }
+		PR_AnalyticsEvent.AddAnalytics(second, "minigame_finished", new Hashtable { { "stars", 3 } });
+		EngineLoop.Run(0.5f);
+
+		Assert.False(string.IsNullOrEmpty(failed?.error));
+		Assert.Contains(first, File.ReadAllText(EventCache));
+		Assert.DoesNotContain(second, File.ReadAllText(EventCache));
+		Assert.Contains(second, ServerEvents());
+
+		PR_OfflineCacheManager.ClearData();
+		Assert.Equal("", File.ReadAllText(EventCache));
+		Assert.Equal(0, Game.Exceptions);
+	}
+
+	[Fact]
 	public void TheProfilePictureIsDownloadedCachedAndTakenFromTheCache()
 	{
 		SignIn();

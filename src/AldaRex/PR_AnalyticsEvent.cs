@@ -8,6 +8,7 @@ namespace AldaRex
     public class PR_AnalyticsEvent : PR_Resource
     {
         private Func<WWW, int> callbackMiddleware;
+        private Hashtable custom_data;
 
         public string user_id = "";
         public string player_id = "";
@@ -77,8 +78,8 @@ namespace AldaRex
 
     
 
-            GlobalVariables.type = type;
-            GlobalVariables.custom_data = param;
+            this.type = type;
+            this.custom_data = param;
 
             this.callbackMiddleware = callbackFunction;
 
@@ -132,12 +133,16 @@ namespace AldaRex
                     PlayerProfile.NeedSync = true;
                     Hashtable cacheData = new Hashtable();
                     cacheData.Add("cache_type", "analytics_event");
-                    cacheData.Add("type", GlobalVariables.type);
-                    cacheData.Add("data", GlobalVariables.custom_data);
+                    cacheData.Add("type", this.type);
+                    cacheData.Add("data", this.custom_data);
                     
                     PR_OfflineCacheManager.AddToOfflineCache("event-caches.data", cacheData.toJson());
                 }
-               
+
+                if (this.callbackMiddleware != null)
+                {
+                    callbackMiddleware(www);
+                }
 
             }
             return 0;

@@ -33,14 +33,17 @@ namespace AldaRex
 
         public static void ClearData()
         {
-            filePath = GetApplicationPath() + "/";
+            foreach (string fileName in instance.fileNames)
+            {
+                filePath = GetApplicationPath() + "/" + fileName;
 
-            File.WriteAllText(filePath, "");
+                File.WriteAllText(filePath, "");
+            }
         }
 
         public static void AddToOfflineCache(string fileName, string strData)
         {
-            filePath = GetApplicationPath() + "/" + fileName;
+            string filePath = GetApplicationPath() + "/" + fileName;
 
             QPickle.Loom.RunAsync(() =>
             {
