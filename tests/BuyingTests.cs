@@ -167,6 +167,34 @@ public class BuyingTests
 	}
 
 	[Fact]
+	public void EasypointsCodeRefusedInA200ReplyShowsTheReason()
+	{
+		LogInAndBuy();
+		Game.Do("tap ProviderItem003");
+		string server = PR_Config.instance.Host, host = Game.FreeAddress();
+		using (HttpListener listener = new HttpListener())
+		{
+			listener.Prefixes.Add(host + "/");
+			listener.Start();
+			listener.BeginGetContext(r =>
+			{
+				HttpListenerResponse response = listener.EndGetContext(r).Response;
+				byte[] body = Encoding.UTF8.GetBytes("{\"code\":200,\"message\":{\"ConfirmRes\":{\"ResCode\":\"14\",\"ResDesc\":\"Digital code already used\"}}}");
+				response.OutputStream.Write(body, 0, body.Length);
+				response.Close();
+			}, null);
+			try
+			{
+				PR_Config.instance.Host = host;
+				Game.Do("type inputCode 1234567890123456", "tap btnRedeem");
+			}
+			finally { PR_Config.instance.Host = server; }
+		}
+		Assert.Contains("Digital code already used", Game.Screen());
+		AssertUnpaid();
+	}
+
+	[Fact]
 	public void HiyPayPageAnsweredUnpaidClosesTheWebView()
 	{
 		LogInAndBuy();

@@ -75,6 +75,8 @@ namespace AldaRex
 				{
 					if (easyPoint.ResCode == "00")	// Success!!!
 						PR_IAPManager.instance.MakeIAPPaymentSucceed("easypoints", EasyPoint.easypointCode);
+					else
+						Box_Message.instance.Show(null, "Error", easyPoint.ResDesc, MessageBoxType.OK);
 				}else{
 					Box_Message.instance.Show(null, "Error", easyPoint.ResDesc, MessageBoxType.OK); 
 				}           
