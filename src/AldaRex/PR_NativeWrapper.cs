@@ -22,8 +22,10 @@ namespace AldaRex
           _androidPlugin = pluginClass.CallStatic<AndroidJavaObject>("instance");
         }
 
-        AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
+        using (AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+          activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
+        }
 
         if (_androidPlugin != null)
           Debug.Log("Successfully get the instance of AldaRex Android API");
@@ -38,26 +40,26 @@ namespace AldaRex
 
     public static string ReturnString()
     {
-      AndroidJavaClass testPlugins = new AndroidJavaClass("com.NorlaTor.SoldeRixSocial.TestPlugins");
-      return testPlugins.CallStatic<string>("ReturnString");
+      using (AndroidJavaClass testPlugins = new AndroidJavaClass("com.NorlaTor.SoldeRixSocial.TestPlugins"))
+        return testPlugins.CallStatic<string>("ReturnString");
     }
 
     public static int ReturnInt()
     {
-      AndroidJavaClass testPlugins = new AndroidJavaClass("com.NorlaTor.SoldeRixSocial.TestPlugins");
-      return testPlugins.CallStatic<int>("ReturnInt");
+      using (AndroidJavaClass testPlugins = new AndroidJavaClass("com.NorlaTor.SoldeRixSocial.TestPlugins"))
+        return testPlugins.CallStatic<int>("ReturnInt");
     }
 
     public static string ReturnInstanceString()
     {
-      AndroidJavaClass testPlugins = new AndroidJavaClass("com.NorlaTor.SoldeRixSocial.TestPlugins");
-      return testPlugins.Call<string>("ReturnInstanceString");
+      using (AndroidJavaObject testPlugins = new AndroidJavaObject("com.NorlaTor.SoldeRixSocial.TestPlugins"))
+        return testPlugins.Call<string>("ReturnInstanceString");
     }
 
     public static int ReturnInstanceInt()
     {
-      AndroidJavaClass testPlugins = new AndroidJavaClass("com.NorlaTor.SoldeRixSocial.TestPlugins");
-      return testPlugins.Call<int>("ReturnInstanceInt");
+      using (AndroidJavaObject testPlugins = new AndroidJavaObject("com.NorlaTor.SoldeRixSocial.TestPlugins"))
+        return testPlugins.Call<int>("ReturnInstanceInt");
     }
 
 
@@ -114,8 +116,8 @@ namespace AldaRex
         {
           if (chooser)
           {
-            AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, chooserText);
-            currentActivity.Call("startActivity", jChooser);
+            using (AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, chooserText))
+              currentActivity.Call("startActivity", jChooser);
           }
           else
           {
