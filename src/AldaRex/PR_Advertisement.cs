@@ -204,8 +204,8 @@ namespace AldaRex
                         }
                     }
 
-                    PR_Profile.CachedAds = displayableAds.toJson();
                     displayableAds.Shuffle();
+                    PR_Profile.CachedAds = displayableAds.toJson();
                 }
             }
 

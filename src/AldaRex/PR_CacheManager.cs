@@ -167,7 +167,7 @@ namespace AldaRex
                 f.Delete();
             }
 
-            return false;
+            return true;
             
         }
 
@@ -175,10 +175,11 @@ namespace AldaRex
         {
 
 
-            if (HasCachedImage(url))
+            if (IsFileExist(GetLocalURL(url)))
             {
                 url = UrlShortener.Decode(url).ToString() + ".png";
                 File.Delete(GetApplicationPath() + "/" + url);
+                return true;
             }
 
             return false;

@@ -161,6 +161,10 @@ namespace AldaRex
                 PR_Resource.LoadJData(www.text, out iStatusCode);
 
             }
+            else
+            {
+                Box_Toast.instance.Show(www.error);
+            }
             return 0;
         }
 
