@@ -188,6 +188,7 @@ public class FacebookManager : MonoBehaviour {
                 Box_Message.instance.Show(this.gameObject, "Error", www.text);
             }
         } else {
+            Box_BusyIndicator.instance.Hide();
             Box_Message.instance.Show(this.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true); 
         }
         return (0);
@@ -207,6 +208,7 @@ public class FacebookManager : MonoBehaviour {
                 Box_Message.instance.Show(this.gameObject, "Error", www.text);
             }
         } else {
+            Box_BusyIndicator.instance.Hide();
             Box_Message.instance.Show(this.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true); 
         }
         return (0);

@@ -88,6 +88,18 @@ public class FacebookTests
 	}
 
 	[Fact]
+	public void AnInviteRewardThatCannotReachTheServerHidesTheBusyBox()
+	{
+		SignIn();
+		Game.Server.Stop();
+		FacebookManager.instance.InviteFriends("ID_Invite", "ID_InviteMessage");
+		EngineLoop.Run(1f);
+
+		OnScreen(Text("ID_ConnectionError"));
+		Assert.Equal(0f, Box_BusyIndicator.instance.GetComponent<CanvasGroup>().alpha);
+	}
+
+	[Fact]
 	public void PastTheInviteLimitNoRewardIsGiven()
 	{
 		SignIn();
