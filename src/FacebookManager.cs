@@ -150,7 +150,7 @@ public class FacebookManager : MonoBehaviour {
         }
         else
         {
-            PR_PlayerBase.AddCredits(MyConfigurationsManager.instance.BonusFacebookInvite, "share_scores", PR_Config.instance.appSKU);
+            PR_PlayerBase.AddCredits(MyConfigurationsManager.instance.BonusFacebookShare, "share_scores", PR_Config.instance.appSKU);
             AnalyticsManager.instance.AddShareOnFacebook();
         }
     }
