@@ -60,6 +60,7 @@ public class SoundManager : MonoBehaviour {
     retAudioSource.volume = volume;
     retAudioSource.pitch = pitch;
     retAudioSource.Play();
+    tr.GetComponent<PoolObject>().DeSpawn(clip.length + 0.1f);
     return retAudioSource;
   }
 

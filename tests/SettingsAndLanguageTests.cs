@@ -37,6 +37,11 @@ public class SettingsAndLanguageTests : IDisposable
 		Game.Do("tap btnSFX");
 		Assert.False(PlayerProfile.MuteSFX);
 		Assert.NotNull(SoundManager.instance.PlaySFX(SFXType.SFX_WinA, Vector3.zero));
+
+		// A clip of its own (a button's or a box's) goes back to the pool once it has played.
+		AudioSource clip = SoundManager.instance.PlayAudioClip(Resources.Load<AudioClip>("Sounds/Click"), Vector3.zero);
+		EngineLoop.Run(2f);
+		Assert.False(clip.gameObject.activeSelf);
 		Assert.Equal(0, Game.Exceptions);
 	}
 
