@@ -89,8 +89,8 @@ public class MyStopwatch : MonoBehaviour {
     /* call this to resume timer from the paused time */
     public void ResumeTimer()
     {
-      // startTime is not shifted, so paused time still counts and the display jumps ahead by the
-      // pause length.
+      // startTime moves on by the pause, so the display goes on from the time shown at the pause.
+      startTime = Time.time - playTime;
       go=true;
     }
 }
