@@ -166,20 +166,32 @@ public class LevelBehaviors : MonoBehaviour
 	{
 		CurIndex ++;
 		if (CurIndex < MaxIndex && CurIndex <= PlayerProfile.GetCurLevel(GlobalVariables.gameType)) {
-			GlobalVariables.curReadingIndex = CurIndex;
+			if (GlobalVariables.gameType == GameType.Practice)
+				GlobalVariables.curPracticeIndex = CurIndex;
+			else if (GlobalVariables.gameType == GameType.Minigames)
+				GlobalVariables.curLevel = CurIndex;
+			else
+				GlobalVariables.curReadingIndex = CurIndex;
 			FadeManager.instance.FadeIn();
 			Invoke("LoadGame", 0.25F);
-		}
+		} else
+			CurIndex --;
 	}
 
 	void onPrevious()
 	{
 		CurIndex --;
 		if (CurIndex >= 0) {
-			GlobalVariables.curReadingIndex = CurIndex;
+			if (GlobalVariables.gameType == GameType.Practice)
+				GlobalVariables.curPracticeIndex = CurIndex;
+			else if (GlobalVariables.gameType == GameType.Minigames)
+				GlobalVariables.curLevel = CurIndex;
+			else
+				GlobalVariables.curReadingIndex = CurIndex;
 			FadeManager.instance.FadeIn();
 			Invoke("LoadGame", 0.25F);
-		}
+		} else
+			CurIndex ++;
 	}
 
 	void onClear()
