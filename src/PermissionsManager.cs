@@ -103,11 +103,14 @@ public class PermissionsManager : MonoBehaviour
         if (response != AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_GRANTED)
         {
             // A status that is neither granted nor requestable opens app settings instead of
-            // queuing a request.
+            // queuing a request, and the phone state stays unreadable.
             if (response == AndroidPermissions.StatusResponse.PERMISSION_RESPONSE_CAN_REQUEST)
                 permissionRequests.Add("android.permission.READ_PHONE_STATE");
             else
+            {
                 PR_NativeWrapper.GotoAppSettings();
+                return false;
+            }
         }
         // Launch request for mission request
         if (permissionRequests.Count > 0)
@@ -148,10 +151,15 @@ public class PermissionsManager : MonoBehaviour
         if (permissionRequests.Count > 0)
         {
             PR_NativeWrapper.RequestPermissions(permissionRequests.ToArray());
-            // Settings open only together with a request, that is, when one permission is
-            // requestable and the other is not.
+            // One permission requestable and the other not: the dialog and the settings both open.
             if (needGoToSetting)
                 PR_NativeWrapper.GotoAppSettings();
+            return false;
+        }
+        // Nothing to request and one still denied: only the settings can grant it.
+        if (needGoToSetting)
+        {
+            PR_NativeWrapper.GotoAppSettings();
             return false;
         }
         return true;
@@ -177,6 +185,11 @@ public class PermissionsManager : MonoBehaviour
             PR_NativeWrapper.RequestPermissions(permissionRequests.ToArray());
             if (needGoToSetting)
                 PR_NativeWrapper.GotoAppSettings();
+            return false;
+        }
+        if (needGoToSetting)
+        {
+            PR_NativeWrapper.GotoAppSettings();
             return false;
         }
         return true;
