@@ -86,6 +86,9 @@ public class GameTapTap : MonoBehaviour
 
     void OnTap(TouchInfo3D touchInfo)
     {
+    	if (!bGameStarted)
+    		return;
+
     	numTap++;
     	txtScore.text = "Score : " + numTap;
     }
