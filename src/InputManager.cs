@@ -88,9 +88,11 @@ public class InputManager : MonoBehaviour {
 
                 EventSystem.current.RaycastAll (eventData, raycastResults);
 
+                bool bOverUI = false;
                 foreach(RaycastResult obj in raycastResults) {
-                if (obj.gameObject.tag == "UI") return;
+                if (obj.gameObject.tag == "UI") bOverUI = true;
                 }
+                if (bOverUI) break;
 
                 TouchInfo info = new TouchInfo ();
                 info.touchIndex = touch.fingerId;
@@ -108,7 +110,6 @@ public class InputManager : MonoBehaviour {
             case TouchPhase.Ended:
                 TouchInfo info1 = new TouchInfo ();
                 info1.touchIndex = touch.fingerId;
-                info1.touchIndex = 0;
 
                 info1.touchPos = cam3D.ScreenToWorldPoint (touch.position);
                 Messenger<TouchInfo>.Invoke ("CancelledOnScreen", info1);

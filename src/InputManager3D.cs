@@ -138,7 +138,6 @@ public class InputManager3D : MonoBehaviour {
             case TouchPhase.Ended:
                 TouchInfo3D info1 = new TouchInfo3D ();
                 info1.touchIndex = touch.fingerId;
-                info1.touchIndex = 0;
 
                 info1.touchPos = cam.ScreenToWorldPoint (touch.position);
                 Messenger<TouchInfo3D>.Invoke ("CancelledOnScreen3D", info1);

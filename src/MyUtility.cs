@@ -35,7 +35,7 @@ public static class MyUtility
 		bool bThousand = false;
 		string shortMetricWord = "";
 
-        if (longValue > 999999) {
+        if (longValue > 999999 || longValue < -999999) {
             bMillion = true;
             shortMetricWord = "M";
         }

@@ -10,8 +10,8 @@ public class ParentChanger : MonoBehaviour
         if (mainParent !=null)
         {
             this.transform.SetParent(mainParent, false);
+            if (oldParent != null)
+                Destroy(oldParent.gameObject);
         }
-
-        Destroy(oldParent.gameObject);
     }
 }
