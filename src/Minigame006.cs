@@ -117,6 +117,7 @@ public class Minigame006 : Minigame
             if (answer)
             {
                 Messenger<bool>.Invoke("BoxChosen", true);
+                StartCoroutine(DestroyAnswerBoxes(0f));
                 GoToNext();
             }
         }

@@ -191,6 +191,22 @@ public class MinigameTests
 		WaitForQuestion(3);
 	}
 
+	/// <summary>006: a box left over is tapped right after the last part, before the boxes go: it neither counts nor moves the round on.</summary>
+	[Fact]
+	public void ATapJustAfterTheLastPartOf006IsNotCounted()
+	{
+		Open(6);
+		WaitForQuestion(1);
+		string[] parts = Current.AnswerIndexesList.Cast<object>().Select(p => p.ToString()).ToArray();
+		string leftOver = Handle(Current.AnswersList.Cast<object>().Select(a => a.ToString()).First(a => !parts.Contains(a)));
+		foreach (string part in parts) { GameHost.View.Tap(Handle(part)); EngineLoop.Step(); }
+		GameHost.View.Tap(leftOver);
+
+		WaitForQuestion(2);
+		Assert.Equal(("1", "0"), (Text("txtRight"), Text("txtWrong")));
+		Assert.Equal(4, UnityEngine.Object.FindObjectsOfType<AnswerBox_Minigame>().Count(b => b.gameObject.activeInHierarchy));
+	}
+
 	[Fact]
 	public void HudMusicRestartAndHome()
 	{
