@@ -150,7 +150,7 @@ public class FacebookManager : MonoBehaviour {
         }
         else
         {
-            PR_PlayerBase.AddCredits(MyConfigurationsManager.instance.BonusFacebookInvite, "share_scores", PR_Config.instance.appSKU);
+            PR_PlayerBase.AddCredits(MyConfigurationsManager.instance.BonusFacebookShare, "share_scores", PR_Config.instance.appSKU);
             AnalyticsManager.instance.AddShareOnFacebook();
         }
     }
@@ -188,6 +188,7 @@ public class FacebookManager : MonoBehaviour {
                 Box_Message.instance.Show(this.gameObject, "Error", www.text);
             }
         } else {
+            Box_BusyIndicator.instance.Hide();
             Box_Message.instance.Show(this.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true); 
         }
         return (0);
@@ -207,6 +208,7 @@ public class FacebookManager : MonoBehaviour {
                 Box_Message.instance.Show(this.gameObject, "Error", www.text);
             }
         } else {
+            Box_BusyIndicator.instance.Hide();
             Box_Message.instance.Show(this.gameObject, "ID_Error", "ID_ConnectionError", MessageBoxType.OK, 1, true); 
         }
         return (0);
