@@ -156,6 +156,22 @@ public class BuyingTests
 		Assert.Equal(0, Game.Exceptions);
 	}
 
+	/// <summary>A local listener at address that answers its first request with body.</summary>
+	static HttpListener AnswerOnce(string address, string body)
+	{
+		HttpListener listener = new HttpListener();
+		listener.Prefixes.Add(address + "/");
+		listener.Start();
+		listener.BeginGetContext(r =>
+		{
+			HttpListenerResponse response = listener.EndGetContext(r).Response;
+			byte[] bytes = Encoding.UTF8.GetBytes(body);
+			response.OutputStream.Write(bytes, 0, bytes.Length);
+			response.Close();
+		}, null);
+		return listener;
+	}
+
 	[Fact]
 	public void EasypointsCodeIsAnsweredUnpaid()
 	{
@@ -172,17 +188,8 @@ public class BuyingTests
 		LogInAndBuy();
 		Game.Do("tap ProviderItem003");
 		string server = PR_Config.instance.Host, host = Game.FreeAddress();
-		using (HttpListener listener = new HttpListener())
+		using (HttpListener listener = AnswerOnce(host, "{\"code\":200,\"message\":{\"ConfirmRes\":{\"ResCode\":\"14\",\"ResDesc\":\"Digital code already used\"}}}"))
 		{
-			listener.Prefixes.Add(host + "/");
-			listener.Start();
-			listener.BeginGetContext(r =>
-			{
-				HttpListenerResponse response = listener.EndGetContext(r).Response;
-				byte[] body = Encoding.UTF8.GetBytes("{\"code\":200,\"message\":{\"ConfirmRes\":{\"ResCode\":\"14\",\"ResDesc\":\"Digital code already used\"}}}");
-				response.OutputStream.Write(body, 0, body.Length);
-				response.Close();
-			}, null);
 			try
 			{
 				PR_Config.instance.Host = host;
@@ -212,17 +219,8 @@ public class BuyingTests
 		LogInAndBuy();
 		string page = Game.FreeAddress();
 		string server = WebHosts.Server;
-		using (HttpListener listener = new HttpListener())
+		using (HttpListener listener = AnswerOnce(page, "<html><body><p>Payment unsuccessful</p></body></html>"))
 		{
-			listener.Prefixes.Add(page + "/");
-			listener.Start();
-			listener.BeginGetContext(r =>
-			{
-				HttpListenerResponse response = listener.EndGetContext(r).Response;
-				byte[] body = Encoding.UTF8.GetBytes("<html><body><p>Payment unsuccessful</p></body></html>");
-				response.OutputStream.Write(body, 0, body.Length);
-				response.Close();
-			}, null);
 			try
 			{
 				WebHosts.Server = page;
