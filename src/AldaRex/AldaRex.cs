@@ -254,8 +254,8 @@ namespace AldaRex
                 if (DateTime.TryParse(strBirthDay, out birthday))
                 {
                     
-                    TimeSpan ts = new System.TimeSpan(DateTime.UtcNow.Ticks - birthday.Ticks);
-                    age = (int)Mathf.FloorToInt((float)(ts.TotalDays / 365.25f));
+                    age = DateTime.UtcNow.Year - birthday.Year;
+                    if (DateTime.UtcNow < birthday.AddYears(age)) age--;
                     
                     Debug.Log("Age : " + age);
                 }
