@@ -465,7 +465,7 @@ public class Analytics : BaseProfile
 
         // The cast assumes the stored text is a JSON array, which is the form
         // AddCorrectionAnalytics writes.
-        ArrayList jsonArray_Data = (ArrayList)MiniJSONL.jsonDecode (data);
+        ArrayList jsonArray_Data = (ArrayList)MiniJSON.jsonDecode (data);
         return jsonArray_Data;
     }
 
@@ -497,16 +497,16 @@ public class Analytics : BaseProfile
         {
             jsonArray.Add(bCorrect);
 
-            data = MiniJSONL.jsonEncode (jsonArray);
+            data = MiniJSON.jsonEncode (jsonArray);
 
             print ("Array Data (FirstTime) " + data);
         }
         else
         {
-            jsonArray = (ArrayList)MiniJSONL.jsonDecode (data);
+            jsonArray = (ArrayList)MiniJSON.jsonDecode (data);
             jsonArray.Add(bCorrect);
 
-            data = MiniJSONL.jsonEncode (jsonArray);
+            data = MiniJSON.jsonEncode (jsonArray);
             print ("Data : " + data);
         }
         // Stores under the same game type and alphabet index the data was read from.

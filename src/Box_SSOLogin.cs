@@ -100,7 +100,7 @@ public class Box_SSOLogin : HUDBox
         Box_BusyIndicator.instance.Hide();
         if (string.IsNullOrEmpty(www.error))
         {
-            int code = PR_Utility.ParseInt((Hashtable)MiniJSONL.jsonDecode(www.text), "code");
+            int code = PR_Utility.ParseInt((Hashtable)MiniJSON.jsonDecode(www.text), "code");
             if (code == 200)
             {
                 Debug.Log("Player authorized!");

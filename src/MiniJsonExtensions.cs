@@ -3,19 +3,19 @@ using System.Collections.Generic;
 
 
 /// <summary>
-/// Extension shortcuts over MiniJSONL.
+/// Extension shortcuts over MiniJSON.
 /// </summary>
 public static class MiniJsonExtensions
 {
 	public static string toJson( this Hashtable obj )
 	{
-		return MiniJSONL.jsonEncode( obj );
+		return MiniJSON.jsonEncode( obj );
 	}
 
 
 	public static string toJson( this Dictionary<string,string> obj )
 	{
-		return MiniJSONL.jsonEncode( obj );
+		return MiniJSON.jsonEncode( obj );
 	}
 
 
@@ -23,13 +23,13 @@ public static class MiniJsonExtensions
 	public static ArrayList arrayListFromJson( this string json )
 	{
 		// The as cast yields null when the decoded root is not the requested type.
-		return MiniJSONL.jsonDecode( json ) as ArrayList;
+		return MiniJSON.jsonDecode( json ) as ArrayList;
 	}
 
 
 	public static Hashtable hashtableFromJson( this string json )
 	{
-		return MiniJSONL.jsonDecode( json ) as Hashtable;
+		return MiniJSON.jsonDecode( json ) as Hashtable;
 	}
 
 }

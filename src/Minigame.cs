@@ -62,7 +62,7 @@ public class Minigame : MonoBehaviour
 
     public virtual void PrepareQuestions(bool bCheckForNone = false)
     {
-        ArrayList questions = (ArrayList)MiniJSONL.jsonDecode(configQuestions.text);
+        ArrayList questions = (ArrayList)MiniJSON.jsonDecode(configQuestions.text);
 
         foreach (object x in questions)
         {

@@ -352,7 +352,7 @@ namespace AldaRex
                     Debug.Log("Friends list retrieved");
                 }
 
-                Hashtable friendsInfo = (Hashtable)MiniJSONL.jsonDecode(www.text);
+                Hashtable friendsInfo = (Hashtable)MiniJSON.jsonDecode(www.text);
 
                 ArrayList friendsListData = PR_Utility.ParseArrayList(friendsInfo, "data");
 
@@ -419,7 +419,7 @@ namespace AldaRex
                     Debug.Log("Invitable Friends list retrieved");
                 }
 
-                Hashtable friendsInfo = (Hashtable)MiniJSONL.jsonDecode(www.text);
+                Hashtable friendsInfo = (Hashtable)MiniJSON.jsonDecode(www.text);
 
                 ArrayList friendsListData = PR_Utility.ParseArrayList(friendsInfo, "data");
 

@@ -282,7 +282,7 @@ namespace AldaRex
                         string strJson = strLine.Remove(strLine.Length - 1, 1);
                         if (!string.IsNullOrEmpty(strJson))
                         {
-                            Hashtable jsonDecoded = (Hashtable)MiniJSONL.jsonDecode(strJson);
+                            Hashtable jsonDecoded = (Hashtable)MiniJSON.jsonDecode(strJson);
 
                             if (jsonDecoded.ContainsKey("event_name") == true)
                             {

@@ -121,7 +121,7 @@ namespace AldaRex
 
                                     string cache_type = PR_Utility.ParseString(parseHolder, "cache_type", false);
                                     if (cache_type == "analytics_event")
-                                        PR_Resource.Post("/analytics/events", (Hashtable)MiniJSONL.jsonDecode(parseHolder["data"].ToString()));
+                                        PR_Resource.Post("/analytics/events", (Hashtable)MiniJSON.jsonDecode(parseHolder["data"].ToString()));
                                 }
                                 else
                                     Debug.Log("Cache parsing error");

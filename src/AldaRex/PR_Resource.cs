@@ -118,7 +118,7 @@ namespace AldaRex
 			Hashtable resdata = new Hashtable ();
 			statusCode = -1;
 			try {
-				resdata = (Hashtable)MiniJSONL.jsonDecode (strContent);
+				resdata = (Hashtable)MiniJSON.jsonDecode (strContent);
 				
 				if (resdata != null && resdata.ContainsKey ("message") && resdata.ContainsKey ("code")) {
 					statusCode = PR_Utility.ParseInt (resdata, "code");
@@ -238,7 +238,7 @@ namespace AldaRex
             Hashtable resdata = new Hashtable();
             statusCode = -1;
             try {
-                resdata = (Hashtable)MiniJSONL.jsonDecode (strContent);
+                resdata = (Hashtable)MiniJSON.jsonDecode (strContent);
 
 			if (resdata != null && resdata.ContainsKey ("message") && resdata.ContainsKey ("code")) {
 				statusCode = PR_Utility.ParseInt (resdata, "code");

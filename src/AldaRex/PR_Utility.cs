@@ -8,7 +8,7 @@ using Newtonsoft.Json.Linq;
 namespace AldaRex
 {
     /// <summary>
-    /// Readers of the fields of server replies, decoded as Hashtable (MiniJSONL), Dictionary (Facebook) or JObject (Newtonsoft).
+    /// Readers of the fields of server replies, decoded as Hashtable (MiniJSON), Dictionary (Facebook) or JObject (Newtonsoft).
     /// A missing or unreadable field gives "", 0, false, an empty table or DateTime.MinValue.
     /// </summary>
     public class PR_Utility

@@ -1,4 +1,4 @@
-// Stands in for MiniJSON in its Hashtable/ArrayList form (renamed MiniJSONL): JSON text to Hashtable,
+// Stands in for MiniJSON in its Hashtable/ArrayList form: JSON text to Hashtable,
 // ArrayList, string, double, bool or null (null for text that is not JSON), and back; Newtonsoft.Json does the reading and writing.
 using System;
 using System.Collections;
@@ -7,7 +7,7 @@ using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-public class MiniJSONL
+public class MiniJSON
 {
 	public static object jsonDecode(string json)
 	{
