@@ -66,7 +66,7 @@ public class SdkTests
 		PR_AudioGroup group = new PR_AudioGroup(First(cb => PR_AudioGroup.GetAudioGroups(callbackFunction: cb)));
 		Assert.Equal("Consonant songs", new PR_AudioGroup(Game.One(cb => PR_AudioGroup.GetAudioGroupDetails(group.ID, cb))).title);
 		PR_AudioContent audio = new PR_AudioContent(First(cb => PR_AudioContent.GetAudioContents(callbackFunction: cb)));
-		audio = new PR_AudioContent(Game.One(cb => PR_AudioContent.GetQuestionDetails(audio.ID, cb)));
+		audio = new PR_AudioContent(Game.One(cb => PR_AudioContent.GetAudioContentDetails(audio.ID, cb)));
 		Assert.Equal((group.ID, "ka-song"), (audio.audio_group_id, audio.slug));
 
 		PR_DownloadableContent sticker = new PR_DownloadableContent(First(cb => PR_DownloadableContent.GetContents("sticker", "updated_at", -1, 0, 10, cb)));

@@ -49,7 +49,7 @@ namespace AldaRex
             tempObj.GetAudioContentsInternal(order_by, order, page_index, count_per_page, callbackFunction);
         }
 
-        public static void GetQuestionDetails(string audio_content_id, Func<WWW, int> callbackFunction = null)
+        public static void GetAudioContentDetails(string audio_content_id, Func<WWW, int> callbackFunction = null)
         {
             PR_AudioContent tempObj = new PR_AudioContent();
             tempObj.GetAudioContentDetailsInternal(audio_content_id, callbackFunction);
