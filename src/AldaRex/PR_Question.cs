@@ -64,10 +64,10 @@ namespace AldaRex
             question.GetQuestionsInternal(search_string, subject_id, subject_slug, order_by, is_body_included, order, page_index, count_per_page, callbackFunction);
         }
 
-        public static void GetQuestionDetails(String short_question_id,  Func<WWW, int> callbackFunction = null)
+        public static void GetQuestionDetails(String question_id,  Func<WWW, int> callbackFunction = null)
         {
             PR_Question question = new PR_Question();
-            question.GetQuestionDetailsInternal(short_question_id, callbackFunction);
+            question.GetQuestionDetailsInternal(question_id, callbackFunction);
         }
 
 
@@ -96,11 +96,11 @@ namespace AldaRex
 
         }
 
-        public void GetQuestionDetailsInternal(String short_question_id,   Func<WWW, int> callbackFunction = null)
+        public void GetQuestionDetailsInternal(String question_id,   Func<WWW, int> callbackFunction = null)
         {
             Hashtable data = new Hashtable();
             PR_Resource.AddAppDetails(ref data);
-            data.Add("question_id", short_question_id);
+            data.Add("question_id", question_id);
             if (callbackFunction == null)
             {
                 PR_Resource.Get("/education/question/details", data, callBackDefault);
