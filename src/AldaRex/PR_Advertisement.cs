@@ -117,7 +117,7 @@ namespace AldaRex
             requestArgList.Add("campaign_id", campaign_id);
             requestArgList.Add("campaign_key", campaign_key);
 
-            gh = callbackFunction;
+            callerCallback = callbackFunction;
 
             Get("/advertisements/all", requestArgList, callbackAdvertisements);
         }
@@ -209,8 +209,8 @@ namespace AldaRex
                 }
             }
 
-            if (gh != null)
-                gh(www);
+            if (callerCallback != null)
+                callerCallback(www);
 
             return 0;
         }

@@ -49,7 +49,7 @@ namespace AldaRex
             queryParams.Add ("amount", amount);
             queryParams.Add ("action", action);
             queryParams.Add ("subscription_type", subscription_type);
-            gh = callbackFunction;
+            callerCallback = callbackFunction;
             Post ("", queryParams, callBackUpdateUserInfo);
         }
 
@@ -62,7 +62,7 @@ namespace AldaRex
             queryParams.Add ("ph_no", ph_no);
             queryParams.Add ("amount", amount);
             queryParams.Add ("action", action);
-            gh = callbackFunction;
+            callerCallback = callbackFunction;
             GetDirect ("https://www.payments.example/payment/belverex/subscribe", queryParams, callBackUpdateUserInfo);
         }
 
@@ -87,8 +87,8 @@ namespace AldaRex
                         Box_Toast.instance.Show (www.text, false);
                 }
             } else Box_Toast.instance.Show (www.error, false);
-            if (gh != null)
-                gh (www);
+            if (callerCallback != null)
+                callerCallback (www);
 
             return 0;
         }

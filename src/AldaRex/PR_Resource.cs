@@ -29,7 +29,7 @@ namespace AldaRex
 
         protected Func<WWW, int> callbackMiddlewarePlayer;
 
-        protected Func<WWW,int> gh;
+        protected Func<WWW,int> callerCallback;
  
         public string ID
 		{
