@@ -127,7 +127,7 @@ namespace AldaRex
 #if UNITY_WEBPLAYER
             return false;
 #endif
-            url = UrlShortener.Decode(url).ToString() + ".png";
+            url = UrlShortener.Decode(url) + ".png";
 
             string finalPath = GetApplicationPath() + "/" + url;
 
@@ -177,7 +177,7 @@ namespace AldaRex
 
             if (IsFileExist(GetLocalURL(url)))
             {
-                url = UrlShortener.Decode(url).ToString() + ".png";
+                url = UrlShortener.Decode(url) + ".png";
                 File.Delete(GetApplicationPath() + "/" + url);
                 return true;
             }
@@ -187,14 +187,14 @@ namespace AldaRex
 
         public static string GetLocalURL(string url)
         {
-            url = UrlShortener.Decode(url).ToString() + ".png";
+            url = UrlShortener.Decode(url) + ".png";
 
             return GetApplicationPath() + "/" + url;
         }
 
         public static Texture2D GetImageFromCache(string url)
         {
-            url = UrlShortener.Decode(url).ToString() + ".png";
+            url = UrlShortener.Decode(url) + ".png";
 
             string finalPath = GetApplicationPath() + "/" + url;
             Texture2D texture = null;
@@ -230,7 +230,7 @@ namespace AldaRex
 
         public static void SaveTextureToFile(Texture2D texture, string url)
         {
-            url = UrlShortener.Decode(url).ToString() + ".png";
+            url = UrlShortener.Decode(url) + ".png";
 
             byte[] tex = texture.EncodeToPNG();
             
@@ -248,7 +248,7 @@ namespace AldaRex
 
         public static void SaveDataToFile(string url,string extension, byte[] bytes)
         {
-            url = UrlShortener.Decode(url).ToString() + extension;
+            url = UrlShortener.Decode(url) + extension;
 
             string finalPath = GetApplicationPath();
 

@@ -157,7 +157,7 @@ namespace AldaRex
 
         public static bool HasDataExist(string url)
         {
-            url = UrlShortener.Decode(url).ToString() + ".data";
+            url = UrlShortener.Decode(url) + ".data";
 
             if (IsFileExist(GetApplicationPath() + "/" + url))
             {
@@ -169,14 +169,14 @@ namespace AldaRex
 
         public static void SaveDataToFile(string url, string data)
         {
-            url = UrlShortener.Decode(url).ToString() + ".data";
+            url = UrlShortener.Decode(url) + ".data";
 
             File.WriteAllText(GetApplicationPath() + "/" + url, data);
         }
 
         public static string LoadDataFromFile(string url)
         {
-            url = UrlShortener.Decode(url).ToString() + ".data";
+            url = UrlShortener.Decode(url) + ".data";
 
             string filePath = GetApplicationPath() + "/" + url;
 

@@ -191,7 +191,7 @@ namespace AldaRex
                 Hashtable h = LoadData(www.text, out code);
                 if (code == 200)
                 {
-                    PR_Profile.Player = ((Hashtable)h).toJson();
+                    PR_Profile.Player = h.toJson();
                     GlobalVariables.Player = PR_Player.Player;
                     if (GlobalVariables.Player.is_banned)
                     {
@@ -240,7 +240,7 @@ namespace AldaRex
                     Hashtable h = LoadData(www.text, out code);
                     if (code == 200)
                     {
-                        PR_Profile.Player = ((Hashtable)h).toJson();
+                        PR_Profile.Player = h.toJson();
                         GlobalVariables.Player = PR_Player.Player;
                         if (GlobalVariables.Player.is_banned)
                         {

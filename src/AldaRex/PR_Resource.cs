@@ -229,8 +229,8 @@ namespace AldaRex
                             .AddClaim("application_code", "mm")
                             .Build();
 
-            headers["app_info"] = appJWTToken.ToString();
-            headers["app_auth"] = JWTToken.ToString();
+            headers["app_info"] = appJWTToken;
+            headers["app_auth"] = JWTToken;
         }
 
         public static ArrayList LoadDataArray(string strContent, out int statusCode)

@@ -98,7 +98,7 @@ namespace AldaRex
             UniWebViewLogger.Instance.LogLevel = UniWebViewLogger.Level.Verbose;
 
             webViewGameObject = new GameObject("UniWebView");
-            UniWebView webView = (UniWebView)webViewGameObject.AddComponent<UniWebView>();
+            UniWebView webView = webViewGameObject.AddComponent<UniWebView>();
 
             webView.Frame = new Rect(0, 0, GlobalVariables.ScreenWidth, GlobalVariables.ScreenHeight);
 
