@@ -195,10 +195,10 @@ namespace AldaRex
                     JArray displayableAds = new JArray();
                     foreach (JObject ad in resultData)
                     {
-                        string adBundleID = PR_Config.instance.BundleID;
+                        string appBundleID = PR_Config.instance.BundleID;
                         PR_Advertisement mad = new PR_Advertisement(ad);
-                        string mBundleID = mad.bundle_id;
-                        if (adBundleID != mBundleID && !PR_NativeWrapper.IsAppInstalled(mad.bundle_id))
+                        string adBundleID = mad.bundle_id;
+                        if (appBundleID != adBundleID && !PR_NativeWrapper.IsAppInstalled(mad.bundle_id))
                         {
                             displayableAds.Add(ad);
                         }
