@@ -37,11 +37,11 @@ namespace AldaRex
             s.Get (slug, callbackFunction);
         }
 
-        public void Get(string type, Func<WWW, int> callbackFunction = null)
+        public void Get(string slug, Func<WWW, int> callbackFunction = null)
         {
             Hashtable queryParams = new Hashtable ();
             AddAppDetails (ref queryParams);
-            queryParams.Add ("slug", type);
+            queryParams.Add ("slug", slug);
 
             if(callbackFunction == null)
                 Get ("/settings", queryParams, callBackInfo);
