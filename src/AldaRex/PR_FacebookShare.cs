@@ -34,14 +34,14 @@ namespace AldaRex
 
         public static void GetFacebookShares(string order_by = "updated_at", int order = -1, int page_index = 0, int count_per_page = 10, System.Func<WWW, int> callbackFunction = null)
         {
-            PR_FacebookShare facebookSahre = new PR_FacebookShare();
-            facebookSahre.GetFacebookSharesInternal(order_by, order, page_index, count_per_page, callbackFunction);
+            PR_FacebookShare facebookShare = new PR_FacebookShare();
+            facebookShare.GetFacebookSharesInternal(order_by, order, page_index, count_per_page, callbackFunction);
         }
 
         public static void GetFacebookShareDetails(string facebook_share_id, System.Func<WWW, int> callbackFunction = null)
         {
-            PR_FacebookShare facebookSahre = new PR_FacebookShare();
-            facebookSahre.GetFacebookShareDetailsInternal(facebook_share_id, callbackFunction);
+            PR_FacebookShare facebookShare = new PR_FacebookShare();
+            facebookShare.GetFacebookShareDetailsInternal(facebook_share_id, callbackFunction);
         }
 
         #region private methods
