@@ -172,7 +172,6 @@ namespace AldaRex
         public static String LoadMessage(string strContent)
         {
 
-            JObject resdata = new JObject();
             try
             {
                 return PR_Utility.ParseString(JObject.Parse(strContent), "message",false);
