@@ -17,7 +17,7 @@ namespace AldaRex
                 {
                     s_Instance = FindObjectOfType(typeof(PR_OfflineCacheManager)) as PR_OfflineCacheManager;
                     if (s_Instance == null)
-                        print("Could not locate an MenuManager object. \n You have to have exactly one MenuManager in the scene.");
+                        print("Could not locate an PR_OfflineCacheManager object. \n You have to have exactly one PR_OfflineCacheManager in the scene.");
                 }
 
                 return s_Instance;
