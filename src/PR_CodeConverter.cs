@@ -295,8 +295,7 @@ public class PR_CodeConverter
             int tempUcodeVal = strZawgyi[i];
             int tempWinVal = -1;
 
-            // The cast to ushort loses nothing, since a char value never exceeds 0xFFFF.
-            switch ((ushort)tempUcodeVal)
+            switch (tempUcodeVal)
             {
                 case 0x1000:
                     tempWinVal = 0x75;
@@ -724,7 +723,7 @@ public class PR_CodeConverter
             int tempUcodeVal = strWinMyanmar[i];
             int tempZgVal = 0;
             
-            switch ((ushort)tempUcodeVal)
+            switch (tempUcodeVal)
             {
                 case 0x75:
                     tempZgVal = 0x1000;
@@ -1145,7 +1144,7 @@ public class PR_CodeConverter
     }
     public static string ConvertCountryToCode(string strCountryCode)
     {
-        _ = (CountryCode)Enum.Parse(typeof(CountryCode), strCountryCode, true);
+        _ = Enum.Parse(typeof(CountryCode), strCountryCode, true);
         return "";
     }
 

@@ -79,7 +79,7 @@ namespace Lordatec.MMText
             for (int i = 0; i < s.Length; i++)
             {
 
-                if (s[i] >= (char)0x1000 && s[i] <= (char)0x109F)
+                if (s[i] >= 0x1000 && s[i] <= 0x109F)
                 {
                     sb.Append((char)(s[i] + 0xD000));
                 }
