@@ -254,8 +254,6 @@ public class Box_Keyboard : HUDBox
 
 	public void AssignTexts(int shiftedIndex)
 	{
-		string[] tmpArr = new string[charactersEng.Length];
-
 		int i = 0;
 
 		foreach (KeyboardButton button in keyboardButtons)
@@ -278,8 +276,7 @@ public class Box_Keyboard : HUDBox
 		case KeyboardKeyType.Delete:
 			if (inputText.text.Length > 0)
 			{
-				string newText = inputText.text.Remove(inputText.text.Length-1);
-				inputText.text = newText;				
+				inputText.text = inputText.text.Remove(inputText.text.Length-1);
 			}
 			if (txtInput != null) {
 				txtInput.Text = inputText.text;
