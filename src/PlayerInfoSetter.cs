@@ -59,9 +59,9 @@ public class PlayerInfoSetter : MonoBehaviour {
             return;
         }
 
-        bool myBool = false;
-        int iHours = PR_User.GetSubscriptionDaysLeft(out myBool);
-        if (myBool) txtVIP.SetText (string.Format (Localisation.instance.GetText ("ID_HoursLeft"), iHours), true);
-        else txtVIP.SetText (string.Format (Localisation.instance.GetText ("ID_DaysLeft"), iHours), true);
+        bool bHoursLeft = false;
+        int daysLeft = PR_User.GetSubscriptionDaysLeft(out bHoursLeft);
+        if (bHoursLeft) txtVIP.SetText (string.Format (Localisation.instance.GetText ("ID_HoursLeft"), daysLeft), true);
+        else txtVIP.SetText (string.Format (Localisation.instance.GetText ("ID_DaysLeft"), daysLeft), true);
     }
 }
