@@ -12,7 +12,7 @@ public class MinigamesSelectionMenu : Menu
 		base.Started();
 
 		txtTitle.SetText("ID_Minigames", true);
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < PlayerProfile.maxLevelMinigames; i++)
 		{
 			GameObject win = Instantiate(objReading, spawnPoint.position, Quaternion.identity) as GameObject;
 			win.GetComponent<ContentButton>().Initialise(GameType.Minigames, i);

@@ -13,7 +13,7 @@ public class PracticesSelectionMenu : Menu {
 
         txtTitle.SetText("ID_Poems");
 
-        int count = 22;
+        int count = PlayerProfile.maxLevelPoems;
 
         for (int i = 0; i < count; i++)
         {

@@ -13,7 +13,7 @@ public class ReadingsSelectionMenu : Menu {
 
         txtTitle.SetText("ID_Readings");
 
-        int count = 14;
+        int count = PlayerProfile.maxLevelReadings;
 
         for (int i = 0; i < count; i++)
         {
