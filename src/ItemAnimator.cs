@@ -158,7 +158,7 @@ public class ItemAnimator : MonoBehaviour
                 break;
 
             case UI_AnimationType.Scale:
-                LeanTween.scale(gameObject, (Vector3)startScale, hideTime).setEase(hideTweenType).setDelay(endDelay).setUseEstimatedTime(false);
+                LeanTween.scale(gameObject, startScale, hideTime).setEase(hideTweenType).setDelay(endDelay).setUseEstimatedTime(false);
                 break;
 
             case UI_AnimationType.Alpha:

@@ -14,10 +14,10 @@ public class MinigamesSelectionMenu : Menu
 		txtTitle.SetText("ID_Minigames", true);
         for (int i = 0; i < PlayerProfile.maxLevelMinigames; i++)
 		{
-			GameObject win = Instantiate(objReading, spawnPoint.position, Quaternion.identity) as GameObject;
-			win.GetComponent<ContentButton>().Initialise(GameType.Minigames, i);
-			win.transform.SetParent(spawnPoint);
-			win.transform.localScale = new Vector3(1, 1, 1);
+			GameObject obj = Instantiate(objReading, spawnPoint.position, Quaternion.identity);
+			obj.GetComponent<ContentButton>().Initialise(GameType.Minigames, i);
+			obj.transform.SetParent(spawnPoint);
+			obj.transform.localScale = new Vector3(1, 1, 1);
         }
 	}
 

@@ -17,7 +17,7 @@ public class PracticesSelectionMenu : Menu {
 
         for (int i = 0; i < count; i++)
         {
-            GameObject obj  = (GameObject)Instantiate(objPractice, spawnPoint.position, Quaternion.identity);
+            GameObject obj  = Instantiate(objPractice, spawnPoint.position, Quaternion.identity);
             obj.GetComponent<ContentButton>().Initialise(GameType.Practice, i);
             obj.transform.SetParent(spawnPoint);
             obj.transform.localScale = new Vector3(1, 1, 1);

@@ -17,7 +17,7 @@ public class ReadingsSelectionMenu : Menu {
 
         for (int i = 0; i < count; i++)
         {
-            GameObject obj  = (GameObject)Instantiate(objReading, spawnPoint.position, Quaternion.identity);
+            GameObject obj  = Instantiate(objReading, spawnPoint.position, Quaternion.identity);
             obj.GetComponent<ContentButton>().Initialise(GameType.Reading, i);
             obj.transform.SetParent(spawnPoint);
             obj.transform.localScale = new Vector3(1, 1, 1);
