@@ -57,10 +57,10 @@ public class HUDLessonsMenu : Menu
 		btnPrevious.AddEventListener(gameObject, "onPrevious", "onSelectionChanged");
 		btnMusic.AddEventListener(gameObject, "onMusic", "onMusic");
 
-        string tempStr = "";
+        string title = "";
         if (GlobalVariables.gameType == GameType.Reading)
         {
-			tempStr = string.Format("{0}-{1}", Localisation.instance.GetText("ID_Reading"), (GlobalVariables.curReadingIndex + 1));
+			title = string.Format("{0}-{1}", Localisation.instance.GetText("ID_Reading"), (GlobalVariables.curReadingIndex + 1));
 			curIndex = GlobalVariables.curReadingIndex;
 			profileIndex = PlayerProfile.GetCurLevel(GameType.Reading);
 			maxIndex = PlayerProfile.maxLevelReadings;
@@ -69,11 +69,11 @@ public class HUDLessonsMenu : Menu
 		{                    
             
 			curIndex = GlobalVariables.curPracticeIndex;
-			tempStr = Localisation.instance.GetText(titlePoems[curIndex]);
+			title = Localisation.instance.GetText(titlePoems[curIndex]);
 			profileIndex = PlayerProfile.GetCurLevel(GameType.Practice);
 			maxIndex = PlayerProfile.maxLevelPoems;
         }
-        txtTitle.SetText(tempStr);
+        txtTitle.SetText(title);
         
         
         if (curIndex <= 0)

@@ -118,9 +118,9 @@ public class MainMenu : Menu
         return 0;
     }
 
-    void onMessageBoxOKClicked(int returedCode)
+    void onMessageBoxOKClicked(int returnedCode)
     {
-        switch (returedCode)
+        switch (returnedCode)
         {
             case (int)eMessageBoxReturnCode.eMessageBoxReturnCode_QuitGame:
                 Debug.Log("Quitting application");

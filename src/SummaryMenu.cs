@@ -120,33 +120,33 @@ public class SummaryMenu : Menu
         if(index + 1 >= curMax)
         {
             string text = "";
-            bool bValue = false;
+            bool bCompleted = false;
 
             switch(GlobalVariables.gameType)
             {
                 case GameType.Reading:
                 {
                     text = "Readings";
-                    bValue = PlayerProfile.ReadingsCompleted;
+                    bCompleted = PlayerProfile.ReadingsCompleted;
                     break;
                 }
                 
                 case GameType.Practice:
                 {
                     text = "Practices";
-                    bValue = PlayerProfile.PracticesCompleted;
+                    bCompleted = PlayerProfile.PracticesCompleted;
                     break;
                 }
 
                 case GameType.Minigames:
                 {
                     text = "Minigames";
-                    bValue = PlayerProfile.MinigamesCompleted;
+                    bCompleted = PlayerProfile.MinigamesCompleted;
                     break;
                 }
             }
 
-            if(!bValue)
+            if(!bCompleted)
             {
                 string title = text + " completed!";
                 string description = string.Format("WOW! My child just completed all the lessons \"{0}\" from Grade 01 Myanmar Application", text);

@@ -118,13 +118,13 @@ public class UI_Image : MonoBehaviour
     IEnumerator ApplyLocalTexture(string path)
     {
         path = PR_CacheManager.GetLocalURL(path);
-        WWW world = new WWW ("file://" + path);
+        WWW www = new WWW ("file://" + path);
 
-        yield return world;
+        yield return www;
 
-        if (string.IsNullOrEmpty(world.error))
-            imgIcon.texture = world.texture;
-        world.Dispose();
+        if (string.IsNullOrEmpty(www.error))
+            imgIcon.texture = www.texture;
+        www.Dispose();
 
         if (listener != null)
             listener.SendMessage("OnImageDownloaded", SendMessageOptions.DontRequireReceiver);

@@ -28,9 +28,9 @@ public class UI_ToggleButton : MonoBehaviour
         {
             // Fires on every isOn change, including ToggleOnOff from code and a group switching
             // this toggle off.
-            btnMain.onValueChanged.AddListener((userid) =>
+            btnMain.onValueChanged.AddListener((isOn) =>
             {
-                onClicked(userid);
+                onClicked(isOn);
             });
         }
         else
