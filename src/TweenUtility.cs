@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 using AldaRex;
 
@@ -12,31 +11,16 @@ public static class TweenUtility
   private static GameObject objTarget;
 	public static void MoveObjectTo(this GameObject obj, Vector3 newPos, LeanTweenType easeType, float transitionTime = 1.0f, float delay = 0f, bool bUseScreenPos = true)
 	{
-		Hashtable hash = new Hashtable();
-		hash.Add("delay",delay);
-		hash.Add("ease",easeType);
-		if(delay == 0)
-			hash.Add("useEstimatedTime",true);
     LeanTween.move(obj, newPos, transitionTime).setDelay(delay).setEase(easeType);
 	}
 
   public static void ScaleObjectTo(this GameObject obj, Vector3 newScale, LeanTweenType easeType, float transitionTime = 1.0f, float delay = 0f)
 	{
-		Hashtable hash = new Hashtable();
-		hash.Add("delay",delay);
-		hash.Add("ease",easeType);
-		if(delay == 0)
-			hash.Add("useEstimatedTime",true);
     LeanTween.scale(obj, newScale, transitionTime).setDelay(delay).setEase(easeType);
 	}
 
   public static void FadeObjectTo(GameObject obj, float alpha, LeanTweenType easeType, float transitionTime = 1.0f, float delay = 0.0f)
   {
-    Hashtable hash = new Hashtable();
-    hash.Add("ease",easeType);
-    if(delay == 0)
-      hash.Add("useEstimatedTime",true);
-
     LeanTween.alpha(obj, alpha, transitionTime).setEase(easeType).setDelay(delay);
   }
 
@@ -45,11 +29,6 @@ public static class TweenUtility
   /// </summary>
   public static void FadeObjectTo(RectTransform obj, float alpha, LeanTweenType easeType, float transitionTime = 1.0f, float delay = 0.0f)
   {
-    Hashtable hash = new Hashtable();
-    hash.Add("ease",easeType);
-    if(delay == 0)
-      hash.Add("useEstimatedTime",true);
-
     LeanTween.alpha(obj, alpha, transitionTime).setEase(easeType).setDelay(delay);
   }
 
@@ -65,10 +44,6 @@ public static class TweenUtility
   {
     // objTarget is shared and keeps only the most recent obj.
     objTarget = obj;
-    Hashtable hash = new Hashtable();
-    hash.Add("useEstimatedTime",true);
-    hash.Add("ease",easeType);
-    hash.Add("delay",delay);
     LeanTween.value(obj, callOnUpdate, curVal, toVal, transitionTime).setDelay(delay).setEase(easeType);
   }
 }
