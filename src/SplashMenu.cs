@@ -58,8 +58,6 @@ public class SplashMenu : MonoBehaviour
 
     void CheckQualitySettings()
     {
-         string[] names = QualitySettings.names;
-
         Screen.orientation = ScreenOrientation.LandscapeLeft;
 
         GlobalVariables.ScreenWidth = Screen.currentResolution.width;
