@@ -95,12 +95,12 @@ public class MainMenu : Menu
             PR_Application app = new PR_Application(AldaRex.PR_Resource.LoadJData(www.text, out status_code));
 
             double cur_bundle_version = AldaRex.PR_NativeWrapper.GetCurAppBundleVersion();
-            double n = app.bundle_code_ios;
+            double latest_bundle_version = app.bundle_code_ios;
 #if UNITY_ANDROID
-            n = app.bundle_code_android;
+            latest_bundle_version = app.bundle_code_android;
 #endif
 
-            if (n > cur_bundle_version)
+            if (latest_bundle_version > cur_bundle_version)
             {                        
                 Box_Download.instance.Show();
             }
