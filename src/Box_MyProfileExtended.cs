@@ -249,7 +249,7 @@ public class Box_MyProfileExtended : Box_MyProfile
         {
             int responseCode = -1;
 
-            Newtonsoft.Json.Linq.JObject jdata = PR_Resource.LoadJData(www.text, out responseCode);
+            PR_Resource.LoadJData(www.text, out responseCode);
 
             if (responseCode != 200)
             {

@@ -199,7 +199,7 @@ public class Box_SSOLogin : HUDBox
         if (string.IsNullOrEmpty(www.error))
         {
             int statusCode = -1;
-            object jData = PR_Resource.LoadData(www.text, out statusCode);
+            PR_Resource.LoadData(www.text, out statusCode);
 
             PR_Profile.User = "";
             PR_Profile.Player = "";

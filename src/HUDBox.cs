@@ -192,7 +192,7 @@ public class HUDBox : MonoBehaviour {
                 SoundManager.instance.PlayAudioClip(audioClosed, Vector3.zero, 1f, 1f);
             }
         }
-        catch (Exception e) { 
+        catch (Exception) { 
         }
 
         DOTween.ClearCachedTweens();
