@@ -98,8 +98,8 @@ public class HUDMinigamesMenu : Menu
     private void OnQuestionAdded(int curIndex)
     {
         
-        string sTxtAnswer = string.Format("{0} : {1}/{2}", Localisation.instance.GetText("ID_Questions"), curIndex, LevelBehaviors.instance.NumTimesPerLevel);
-        txtQuestionProgress.SetText(sTxtAnswer);
+        string questionProgress = string.Format("{0} : {1}/{2}", Localisation.instance.GetText("ID_Questions"), curIndex, LevelBehaviors.instance.NumTimesPerLevel);
+        txtQuestionProgress.SetText(questionProgress);
       
     }
 
