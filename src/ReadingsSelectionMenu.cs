@@ -13,11 +13,11 @@ public class ReadingsSelectionMenu : Menu {
 
         txtTitle.SetText("ID_Readings");
 
-        int count = 14;
+        int count = PlayerProfile.maxLevelReadings;
 
         for (int i = 0; i < count; i++)
         {
-            GameObject obj  = (GameObject)Instantiate(objReading, spawnPoint.position, Quaternion.identity);
+            GameObject obj  = Instantiate(objReading, spawnPoint.position, Quaternion.identity);
             obj.GetComponent<ContentButton>().Initialise(GameType.Reading, i);
             obj.transform.SetParent(spawnPoint);
             obj.transform.localScale = new Vector3(1, 1, 1);
