@@ -16,7 +16,7 @@ public class SoundManager : MonoBehaviour {
 
   bool bMusicShouldChange;
   bool bIntroShouldPlay;
-  AudioClip bNextMusicTrack;
+  AudioClip nextMusicTrack;
 
   AudioSource curBackgroundMusic;
 
@@ -41,7 +41,7 @@ public class SoundManager : MonoBehaviour {
 
   void Awake()
   {
-    bNextMusicTrack = null;
+    nextMusicTrack = null;
     bMusicShouldChange = false;
     curBackgroundMusic = GetComponent<AudioSource>();
     // Applies the saved music mute at load, so playback matches the profile before any track
@@ -145,7 +145,7 @@ public class SoundManager : MonoBehaviour {
   {
     if(GlobalVariables.bSoundMute) return;
     bMusicShouldChange = true;
-    bNextMusicTrack = clip;
+    nextMusicTrack = clip;
     
     curBackgroundMusic.loop = false;
     bIntroShouldPlay = bIncludeIntro;
@@ -155,7 +155,7 @@ public class SoundManager : MonoBehaviour {
   {
     if(GlobalVariables.bSoundMute) return;
     // Clears any queued track and plays the ending clip once.
-    bNextMusicTrack = null;
+    nextMusicTrack = null;
     curBackgroundMusic.clip = clip;
     curBackgroundMusic.loop = false;
     curBackgroundMusic.Play();
