@@ -20,7 +20,7 @@ public class Minigame : MonoBehaviour
 
     protected int maxQuestions;
     protected ArrayList answerBoxes;
-    protected bool bRoundedEnded, bAnswerClicked;
+    protected bool bRoundEnded, bAnswerClicked;
     protected List<Question_Minigame> questionsList;
     protected Question_Minigame curQuestion;
 
@@ -107,7 +107,7 @@ public class Minigame : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
-        bRoundedEnded = true;
+        bRoundEnded = true;
 
         TweenUtility.MoveObjectTo(objQuestionBox, endPosQuestionBox.position + new Vector3(0, 10, 0), LeanTweenType.easeInQuart, 0.5f);
 
@@ -162,7 +162,7 @@ public class Minigame : MonoBehaviour
 
         curQuestion = questionsList[curQuestionIndex];
 
-        bRoundedEnded = false;
+        bRoundEnded = false;
 
         return curQuestion;
     }
@@ -196,7 +196,7 @@ public class Minigame : MonoBehaviour
 
     protected virtual void OnTimeEnded (bool val)
     {    
-        if (bRoundedEnded == false)
+        if (bRoundEnded == false)
         {
             bAnswerClicked = true;
             SpawnManager.instance.SpawnParticle(ParticleType.Particle_Stars_Timer, new Vector3(9.6f, -5.4f, -5f), 3f);

@@ -63,7 +63,7 @@ public class Minigame002 : Minigame
     {
         yield return new WaitForSeconds(delay);
 
-        bRoundedEnded = true;
+        bRoundEnded = true;
 
         TweenUtility.MoveObjectTo(objQuestionBox, endPosQuestionBox.position + new Vector3(-11.6f, 0, 0), LeanTweenType.easeInQuart, 0.5f);
 

@@ -83,7 +83,7 @@ public class Minigame004 : Minigame
     {
         yield return new WaitForSeconds(delay);
 
-        bRoundedEnded = true;
+        bRoundEnded = true;
 
         TweenUtility.MoveObjectTo(objQuestionBox, endPosQuestionBox.position + new Vector3(0, 10, 0), LeanTweenType.easeInQuart, 0.5f);
 

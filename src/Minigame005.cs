@@ -33,7 +33,7 @@ public class Minigame005 : Minigame
         Question_Minigame question = GetNextQuestion();
         subQuestionIndex = 0;
             
-        bRoundedEnded = false;
+        bRoundEnded = false;
 
         Timer.instance.Reset(10f);
 
@@ -93,7 +93,7 @@ public class Minigame005 : Minigame
     {
         yield return new WaitForSeconds(delay);
 
-        bRoundedEnded = true;
+        bRoundEnded = true;
 
         // Destroy Question box
         TweenUtility.MoveObjectTo(objQuestionBox, endPosQuestionBox.position + new Vector3(0f, 10f, 0f), LeanTweenType.easeInQuart, 0.5f, 0f, true);
