@@ -40,15 +40,15 @@ public class GameResources : MonoBehaviour
 	void LoadGameObjects ()
 	{
 		string path = "Prefabs/Readings/";
-		Readings = new GameObject[14];
-		for (int i = 0; i < 14; i++) {
+		Readings = new GameObject[(int)ReadingType.Max];
+		for (int i = 0; i < (int)ReadingType.Max; i++) {
 			string name = ((ReadingType)i).ToString ();
 			Readings [i] = LoadObject (path, name);
 		}
 
 		path = "Prefabs/Practices/";
-		Practices = new GameObject[22];
-		for (int i = 0; i < 22; i++) {
+		Practices = new GameObject[(int)PracticeType.Max];
+		for (int i = 0; i < (int)PracticeType.Max; i++) {
 			string name = ((PracticeType)i).ToString ();
 			Practices [i] = LoadObject (path, name);
 		}
@@ -67,8 +67,8 @@ public class GameResources : MonoBehaviour
 	void LoadHUDs ()
 	{
 		string path = "Prefabs/HUDs/";
-		HUDs = new GameObject[8];
-		for (int i = 0; i < 8; i++) {
+		HUDs = new GameObject[(int)HUDType.Max];
+		for (int i = 0; i < (int)HUDType.Max; i++) {
 			string name = ((HUDType)i).ToString ();
 			HUDs [i] = LoadObject (path, name);
 		}
@@ -77,8 +77,8 @@ public class GameResources : MonoBehaviour
 	void LoadParticles ()
 	{
 		string path = "ParticleEffects/";
-		Particles = new GameObject[14];
-		for (int i = 0; i < 14; i++) {
+		Particles = new GameObject[(int)ParticleType.Max];
+		for (int i = 0; i < (int)ParticleType.Max; i++) {
 			string name = ((ParticleType)i).ToString ();
 			Particles [i] = LoadObject (path, name);
 		}
@@ -105,8 +105,8 @@ public class GameResources : MonoBehaviour
 	void LoadAudioClips ()
 	{
 		string path = "MusicAndSFXs/SFXs/";
-		SFXs = new AudioClip[25];
-		for (int i = 0; i < 25; i++) {
+		SFXs = new AudioClip[(int)SFXType.Max];
+		for (int i = 0; i < (int)SFXType.Max; i++) {
 			string name = ((SFXType)i).ToString ();
 			SFXs [i] = (AudioClip)Resources.Load (path + name);
 			CheckAudioClip (SFXs [i], path + name);
