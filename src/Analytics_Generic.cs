@@ -84,6 +84,6 @@ public class Analytics_Generic : MonoBehaviour
 
     float GetPercent(int CurVal, int MaxVal)
     {
-        return (float)CurVal/(float)MaxVal;
+        return (float)CurVal/MaxVal;
     }
 }

@@ -165,7 +165,7 @@ public class Minigame006 : Minigame
 
         for (int i = 0; i < curQuestion.AnswerIndexesList.Count; i++)
         {
-            Transform txtAnswer_t = SpawnManager.instance.SpawnAnswerText(MinigameType.Minigame_006, startPosAnswer.position + new Vector3(1.05f * (float)i, 0f, 0f),
+            Transform txtAnswer_t = SpawnManager.instance.SpawnAnswerText(MinigameType.Minigame_006, startPosAnswer.position + new Vector3(1.05f * i, 0f, 0f),
                 curQuestion.AnswerIndexesList[i].ToString(), new Color(1f, 1f, 1f));
             answersList.Add(txtAnswer_t.GetComponent<AnswerText>());
 

@@ -11,7 +11,7 @@ public class QRCodeDemo2 : MonoBehaviour
         GUILayout.BeginArea(new Rect(10, 10, Screen.width - 20, Screen.height - 20));
         GUILayout.BeginHorizontal();
         GUILayout.FlexibleSpace();
-        GUILayout.Label((Texture)testImages[current], new GUILayoutOption[2]
+        GUILayout.Label(testImages[current], new GUILayoutOption[2]
         {
       GUILayout.Width(512f),
       GUILayout.Height(512f)
