@@ -127,26 +127,17 @@ public class Analytics : BaseProfile
     /// </summary>
     static string GetCurReadingsCorrection(int type)
     {
-        string value = "";
-        string[] arrCorrected =  PlayerPrefsX.GetStringArray(prefCurReadingsCorrection);
-        value = arrCorrected[type];
-        return (value);
+        return PlayerPrefsX.GetStringArray(prefCurReadingsCorrection)[type];
     }
 
     static string GetCurPoemsCorrection(int type)
     {
-        string value =  "";
-        string[] arrCorrected =  PlayerPrefsX.GetStringArray(prefCurPoemsCorrection);
-        value = arrCorrected[type];
-        return (value);
+        return PlayerPrefsX.GetStringArray(prefCurPoemsCorrection)[type];
     }
 
     static string GetCurMinigamesCorrection(int type)
     {
-        string value = "";
-        string[] arrCorrected =  PlayerPrefsX.GetStringArray(prefCurMinigamesCorrection);
-        value = arrCorrected[type];
-        return (value);
+        return PlayerPrefsX.GetStringArray(prefCurMinigamesCorrection)[type];
     }
 
     /// <summary>
@@ -460,8 +451,6 @@ public class Analytics : BaseProfile
                 data = GetCurMinigamesCorrection(alphabetType);
                 break;
         }
-
-        ArrayList jsonArray = new ArrayList();
 
         // The cast assumes the stored text is a JSON array, which is the form
         // AddCorrectionAnalytics writes.

@@ -143,7 +143,6 @@ public class GlobalVariables : MonoBehaviour
 
 	public static int GetIndex (GameType type)
 	{
-		int index = 0;
-		return index;
+		return 0;
 	}
 }

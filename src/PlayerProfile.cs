@@ -211,8 +211,7 @@ public class PlayerProfile : BaseProfile
     /// </summary>
     public static int GetMinigameStarsFromIndex (int index)
     {
-        int value = PlayerPrefsX.GetIntArray(prefMinigameStars) [index];
-        return value;
+        return PlayerPrefsX.GetIntArray(prefMinigameStars) [index];
     }
 
     public static void SetMinigameStarsFromIndex (int index, int val)
