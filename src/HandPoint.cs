@@ -60,8 +60,8 @@ public class HandPoint : MonoBehaviour {
 	{
 		if(Input.touchCount > 0)
 		{
-			Touch touches = Input.touches[0];
-			Vector3 worldPos1 = cam.ScreenToWorldPoint(touches.position);
+			Touch touch = Input.touches[0];
+			Vector3 worldPos1 = cam.ScreenToWorldPoint(touch.position);
 			worldPos1.z = -3;
 			transform.position = worldPos1;
 		}
