@@ -37,8 +37,8 @@ namespace AldaRex
 
         public void ProcessTexts()
         {
-            title = Lordatec.MMText.MMText.processText(title, 1, true, false);
-            lyrics = Lordatec.MMText.MMText.processText(lyrics, 1, true, false);
+            title = Lordatec.MMText.MMText.processText(title, Lordatec.MMText.MMText.TEXT_UNICODE, true, false);
+            lyrics = Lordatec.MMText.MMText.processText(lyrics, Lordatec.MMText.MMText.TEXT_UNICODE, true, false);
         }
 
         #region GET

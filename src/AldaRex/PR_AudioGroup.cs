@@ -29,7 +29,7 @@ namespace AldaRex
 
         public void ProcessTexts()
         {
-            title = Lordatec.MMText.MMText.processText(title, 1, true, false);
+            title = Lordatec.MMText.MMText.processText(title, Lordatec.MMText.MMText.TEXT_UNICODE, true, false);
         }
 
         #region GET

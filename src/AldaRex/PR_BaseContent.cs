@@ -66,19 +66,19 @@ namespace AldaRex
             localised_subtitle = PR_Utility.ParseString(subtitle, "mm", false);
             localised_description = PR_Utility.ParseString(description, "mm", false);
 
-            localised_title = Lordatec.MMText.MMText.processText(localised_title, 1, true, false);
-            localised_subtitle = Lordatec.MMText.MMText.processText(localised_subtitle, 1, true, false);
+            localised_title = Lordatec.MMText.MMText.processText(localised_title, Lordatec.MMText.MMText.TEXT_UNICODE, true, false);
+            localised_subtitle = Lordatec.MMText.MMText.processText(localised_subtitle, Lordatec.MMText.MMText.TEXT_UNICODE, true, false);
         }
 
         public void ProcessTexts()
         {
-            localised_description = Lordatec.MMText.MMText.processText(localised_description, 1, true, false);
+            localised_description = Lordatec.MMText.MMText.processText(localised_description, Lordatec.MMText.MMText.TEXT_UNICODE, true, false);
 
             JArray processedBodies = new JArray();
             foreach (JToken body in bodies_mm)
             {
                 string text = (string)body;
-                processedBodies.Add(Lordatec.MMText.MMText.processText(text, 1, true, false));
+                processedBodies.Add(Lordatec.MMText.MMText.processText(text, Lordatec.MMText.MMText.TEXT_UNICODE, true, false));
             }
             bodies_mm = processedBodies;
 
@@ -86,7 +86,7 @@ namespace AldaRex
             foreach (JToken titleToken in titles_mm)
             {
                 string text = (string)titleToken;
-                processedTitles.Add(Lordatec.MMText.MMText.processText(text, 1, true, false));
+                processedTitles.Add(Lordatec.MMText.MMText.processText(text, Lordatec.MMText.MMText.TEXT_UNICODE, true, false));
             }
             titles_mm = processedTitles;
         }

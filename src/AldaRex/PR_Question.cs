@@ -52,10 +52,10 @@ namespace AldaRex
 
         public void ProcessTexts()
         {
-            this.title = Lordatec.MMText.MMText.processText(this.title, 1,true,true);
-            this.answer = Lordatec.MMText.MMText.processText(this.answer, 1,true,true);
-            this.correct_answer = Lordatec.MMText.MMText.processText(this.correct_answer, 1,true,true);
-            this.possible_answers = Lordatec.MMText.MMText.processText(this.possible_answers, 1,true,true);
+            this.title = Lordatec.MMText.MMText.processText(this.title, Lordatec.MMText.MMText.TEXT_UNICODE,true,true);
+            this.answer = Lordatec.MMText.MMText.processText(this.answer, Lordatec.MMText.MMText.TEXT_UNICODE,true,true);
+            this.correct_answer = Lordatec.MMText.MMText.processText(this.correct_answer, Lordatec.MMText.MMText.TEXT_UNICODE,true,true);
+            this.possible_answers = Lordatec.MMText.MMText.processText(this.possible_answers, Lordatec.MMText.MMText.TEXT_UNICODE,true,true);
         }
 
         public static void GetQuestions(String search_string, String subject_id, String subject_slug, String order_by = "updated_at", bool is_body_included= false, int order = -1, int page_index = 0, int count_per_page = 10, Func<WWW, int> callbackFunction = null)

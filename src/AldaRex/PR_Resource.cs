@@ -56,8 +56,8 @@ namespace AldaRex
             localised_description = PR_Utility.ParseString(this.description, this.languageCode,false);
             if (this.languageCode == "mm")
             {
-                localised_title = Lordatec.MMText.MMText.processText(localised_title, 1, true, true);
-                localised_description = Lordatec.MMText.MMText.processText(localised_description, 1, true, true);
+                localised_title = Lordatec.MMText.MMText.processText(localised_title, Lordatec.MMText.MMText.TEXT_UNICODE, true, true);
+                localised_description = Lordatec.MMText.MMText.processText(localised_description, Lordatec.MMText.MMText.TEXT_UNICODE, true, true);
             }
             this.created_at = PR_Utility.ParseDate(data, "created_at");
 			this.updated_at = PR_Utility.ParseDate(data, "updated_at");
@@ -81,8 +81,8 @@ namespace AldaRex
             this.localised_description = PR_Utility.ParseString(this.description, this.languageCode,false);
             if (this.languageCode == "mm")
             {
-                localised_title = Lordatec.MMText.MMText.processText(localised_title, 1, true, true); 
-                localised_description = Lordatec.MMText.MMText.processText(localised_description, 1, true, true); 
+                localised_title = Lordatec.MMText.MMText.processText(localised_title, Lordatec.MMText.MMText.TEXT_UNICODE, true, true); 
+                localised_description = Lordatec.MMText.MMText.processText(localised_description, Lordatec.MMText.MMText.TEXT_UNICODE, true, true); 
             }
             this.updated_at = PR_Utility.ParseDate(data, "updated_at");
         }
